@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class Bombs1 : BaseConsumable {
+
+
+	public int numberOfBombs = 4;
+	private float tempDistanceBetweenBombs;
+	public float distanceBetweenBombs = 90f;
+	
+	public GameObject bomb;
+	private BombBehavior bombBehavior;
+	
+	public Bombs1():base(){}
+
+	// Use this for initialization
+	public override void Init () 
+	{
+		base.Init();
+		quality = "Common";
+		consumableType = ConsumableType.Bombs1;
+	}
+	public override void OnUse()
+	{
+		base.OnUse();
+		
+		Vector2 rando = new Vector2(Random.value,Random.value);
+		rando.Normalize();
+		tempDistanceBetweenBombs = Random.Range(0.9f,1.1f)*distanceBetweenBombs;
+		
+		for(int i = 0; i < numberOfBombs; i++)
+		{
+			
+			if(i%2 == 0)
+			{
+				rando = RotateVector(rando, (tempDistanceBetweenBombs * i) * Mathf.Deg2Rad );
+			}
+			else
+			{
+				rando = RotateVector(rando, -(tempDistanceBetweenBombs * (i)) * Mathf.Deg2Rad );
+			}
+			GameObject tempBomb = (GameObject)Instantiate(bomb,playerController.transform.position,this.transform.rotation);
+			tempBomb.name = i.ToString();
+			bombBehavior = tempBomb.GetComponent<BombBehavior>();
+			bombBehavior.direction = rando;
+			bombBehavior.bombType = 0;
+		}
+		Destroy(this.gameObject);
+	}
+	public override void UpdateConsumable ()
+	{
+		base.UpdateConsumable();
+	}
+	public override void EndConsumableEffects ()
+	{
+		base.EndConsumableEffects();
+	}
+}

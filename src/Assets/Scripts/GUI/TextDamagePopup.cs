@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TextDamagePopup : MonoBehaviour {
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

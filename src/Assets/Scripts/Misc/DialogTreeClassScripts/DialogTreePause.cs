@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+public class DialogTreePause : DialogTreeNode {
+	public DialogTreePause(System.Xml.XmlAttributeCollection attributes) {
+		if(attributes["dur"] != null) {
+			duration = float.Parse(attributes["dur"].Value);
+		} else {
+			UnityEngine.Debug.LogError("Parameter \"dur\" (duration) must be specified.");
+		}
+	}
+
+	public override List<string> run(string tag = "") {
+		List<string> pause = new List<string>();
+		pause.Add("[PAUSE]|" + duration);
+		return pause;
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BoostPower2 : BaseShipRune {
+	float boosterIncrease = .3f;
+	public override void Init() {
+		base.Init();
+	}
+
+	public override void OnEquip() {
+		base.OnEquip();
+		playerController.boostModifier += boosterIncrease;
+	}
+
+	public override void OnUnequip() {
+		base.OnUnequip();
+		playerController.boostModifier -= boosterIncrease;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StopAnimating : MonoBehaviour
+{
+	void Start()
+	{
+		GetComponent<Animation>().Stop();
+	}
+}

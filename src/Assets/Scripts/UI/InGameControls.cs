@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class InGameControls : MonoBehaviour {
+
+    private GameObject controls;
+	// Use this for initialization
+	void Start () {
+        controls = transform.Find("Controls").gameObject;
+        if (!controls)
+            this.enabled = false;
+
+        controls.SetActive(false); //start with disabled to work around objects only getting set active (TURN THIS OFF IF SIMPLE CONTROLS THAT ISN'T PART OF ANIMATION)
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    public void showControls()
+    {
+        controls.SetActive(true);
+    }
+
+    public void hideControls()
+    {
+        controls.SetActive(false);
+    }
+}

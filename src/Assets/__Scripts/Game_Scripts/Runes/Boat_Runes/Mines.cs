@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Mines : MonoBehaviour {
+
+    void Start ()
+    {
+		
+	}
+	
+	void Update ()
+    {
+		
+	}
+}

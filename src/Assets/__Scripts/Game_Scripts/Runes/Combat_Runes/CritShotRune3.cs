@@ -1,0 +1,30 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CritShotRune3 : BaseRune
+{
+    private int randomCritChance;
+    [SerializeField]
+    private int critMultiplier = 4;
+    
+    public override void Init()
+    {
+        spearProjectile = GetComponent<SpearProjectile>();
+        base.Init();
+        StartCoroutine("RandomCrit");
+        
+        spearRuneType = SpearRuneType.CritShotRune3;
+    }
+
+    private IEnumerator RandomCrit()
+    {
+        yield return new WaitForSeconds(0.1f);
+        randomCritChance = Random.Range(0, 5);
+
+        if (randomCritChance == 4)
+        {
+            spearProjectile.damage = spearProjectile.damage * critMultiplier;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EmptyRune : BaseRune
+{
+
+    public override void Init()
+    {
+        base.Init();
+    }
+}
