@@ -7,6 +7,24 @@ public enum ShipRuneType {
 	AttackSpeed,
 	Size,
 	Boost
+	,BloodBoost,
+	BoostCooldown1,
+	BoostCooldown2,
+	BoostCooldown3,
+	Fireball1,
+	GuardianAngel,
+	HealthRune1,
+	HealthRune2,
+	HealthRune3,
+	IceTrail1,
+	IceTrail2,
+	IceTrail3,
+	InterGalacticLaser1,
+	RuneOfTravel,
+	SpeedRune1,
+	SpeedRune2,
+	SpeedRune3,
+	ShipRuneNull = None
 }
 
 public enum SpearRuneType {
@@ -15,6 +33,36 @@ public enum SpearRuneType {
 	Bleed,
 	Stun,
 	Shield
+	,AttackSpeedRune1,
+	AttackSpeedRune2,
+	AttackSpeedRune3,
+	BigSpearRune,
+	BloodSpear1,
+	CritShotRune1,
+	CritShotRune2,
+	CritShotRune3,
+	DamageRune1,
+	DamageRune2,
+	DamageRune3,
+	FireRune1,
+	FireRune2,
+	FireRune3,
+	FlameTrailRune,
+	GrievousWounds1,
+	HeatSeekerRune,
+	HoldHerSteady1,
+	IceRune1,
+	IceRune2,
+	IceRune3,
+	KnockBackRune1,
+	KnockBackRune2,
+	KnockBackRune3,
+	PoisonRune1,
+	PoisonRune2,
+	PoisonRune3,
+	SniperShotRune1,
+	SplitShotRune3,
+	SpearRuneNull = None
 }
 
 public enum ConsumableType {
@@ -25,6 +73,31 @@ public enum ConsumableType {
 	Radar,
 	BullBoat,
 	Key
+	,AthenasWhisper,
+	AttackSpeed1,
+	AttackSpeed2,
+	AttackSpeed3,
+	BerserkerPotion,
+	Bombs1,
+	Bombs2,
+	Bombs3,
+	Bombs4,
+	DamageReduction1,
+	DamageReduction2,
+	DamageReduction3,
+	DamageUpgrade,
+	HealthUpgrade,
+	ManisWatch,
+	Mjolnir,
+	RepairProbe1,
+	RepairProbe2,
+	RepairProbe3,
+	RepairShip1,
+	RepairShip2,
+	RepairShip3,
+	Steroids1,
+	Warp,
+	ConsumableNull = None
 }
 
 public enum ItemQuality {

@@ -6,7 +6,7 @@ public class AudioManager
 
 	static Dictionary<GameObject, Dictionary<string, CustomAudioSource>> dict = new Dictionary<GameObject, Dictionary<string, CustomAudioSource>>();
 
-	public static void Generate (GameObject gameObject, string[] clipNames, bool logError = true) {
+	public static void Generate (GameObject gameObject, string[] clipNames, bool shouldSync = true) {
 		CustomAudioSource source;
 		Dictionary<string, CustomAudioSource> tempDict = new Dictionary<string, CustomAudioSource>();
 		for(int i = 0; i < clipNames.Length; i++) {
@@ -18,7 +18,7 @@ public class AudioManager
 
 			source.eventInstance = FMOD_StudioSystem.instance.GetEvent("event:/" + clipNames[i]);
 
-			if(source.eventInstance == null && logError) {
+			if(source.eventInstance == null && shouldSync) {
 				Debug.LogError("ERROR: Cannot load an audio clip: " + clipNames[i]);
 			}
 			tempDict.Add("event:/" + clipNames[i], source);

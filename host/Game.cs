@@ -1,0 +1,14 @@
+using UnityEngine;
+
+// Registers the game's scenes and prefabs with the engine stand-in (once; tests call it too).
+public static class Game {
+	public const string FirstScene = "Presents";
+	static bool registered;
+
+	public static void Register() {
+		if (registered)
+			return;
+		registered = true;
+		Menus.Register();
+	}
+}

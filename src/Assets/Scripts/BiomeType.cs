@@ -1,0 +1,6 @@
+public enum BiomeType {
+	Tropical,
+	Crystal,
+	Desert,
+	Nether
+}

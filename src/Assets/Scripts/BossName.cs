@@ -1,0 +1,6 @@
+public enum BossName {
+	Krakhammer,
+	Glasslasher,
+	QueenVerminess,
+	Leviathan
+}

@@ -1,0 +1,7 @@
+public enum HarpoonMode {
+	None,
+	LowCharging,
+	MedCharging,
+	HighCharging,
+	Fire
+}

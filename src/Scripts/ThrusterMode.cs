@@ -1,0 +1,7 @@
+public enum ThrusterMode {
+	None,
+	Normal,
+	BoostLow,
+	BoostMed,
+	BoostHigh
+}

@@ -1,0 +1,52 @@
+// Stand-in for UnityEngine.Mathf (Unity engine): float maths helpers, same formulas as Unity.
+using System;
+
+namespace UnityEngine {
+	public static class Mathf {
+		public const float PI = (float)Math.PI;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Infinity = float.PositiveInfinity;
+
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Round(float f) { return (float)Math.Round(f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+
+		public static float Clamp(float value, float min, float max) {
+			if (value < min) return min;
+			if (value > max) return max;
+			return value;
+		}
+
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+
+		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+
+		public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
+
+		public static float LerpAngle(float a, float b, float t) {
+			float delta = Repeat(b - a, 360f);
+			if (delta > 180f) delta -= 360f;
+			return a + delta * Clamp01(t);
+		}
+
+		public static float MoveTowards(float current, float target, float maxDelta) {
+			if (Abs(target - current) <= maxDelta) return target;
+			return current + Math.Sign(target - current) * maxDelta;
+		}
+
+		public static float SmoothStep(float from, float to, float t) {
+			t = Clamp01(t);
+			t = -2f * t * t * t + 3f * t * t;
+			return to * t + from * (1f - t);
+		}
+	}
+}
