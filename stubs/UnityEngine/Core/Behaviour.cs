@@ -12,7 +12,7 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool isActiveAndEnabled { get { return isOn; } }
+		public bool isActiveAndEnabled { get { return isLive; } }
 
 		internal override bool enabledSelf { get { return m_Enabled; } }
 	}

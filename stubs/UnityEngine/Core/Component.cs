@@ -3,7 +3,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		internal GameObject m_GameObject;
 		internal bool awoken;
-		internal bool isOn;
+		internal bool isLive;
 		internal bool started;
 
 		public GameObject gameObject { get { return m_GameObject; } }

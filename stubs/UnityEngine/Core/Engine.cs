@@ -75,7 +75,7 @@ namespace UnityEngine {
 				go.destroyed = true;
 				foreach (Component c in go.components) {
 					c.destroyed = true;
-					c.isOn = false;
+					c.isLive = false;
 				}
 			}
 			objects.Clear();
@@ -123,7 +123,7 @@ namespace UnityEngine {
 				objects.Remove(g);
 				foreach (Component c in g.components) {
 					live.Remove(c);
-					c.isOn = false;
+					c.isLive = false;
 				}
 			}
 		}
@@ -162,12 +162,12 @@ namespace UnityEngine {
 			}
 			bool active = go.activeInHierarchy;
 			bool on = active && c.awoken && c.enabledSelf && !c.destroyed;
-			if (on && !c.isOn) {
-				c.isOn = true;
+			if (on && !c.isLive) {
+				c.isLive = true;
 				Send(c, OnEnable);
 				if (!c.started) startQueue.Add(c);
-			} else if (!on && c.isOn) {
-				c.isOn = false;
+			} else if (!on && c.isLive) {
+				c.isLive = false;
 				Send(c, OnDisable);
 			}
 			if (!active) StopCoroutines(c);
@@ -178,7 +178,7 @@ namespace UnityEngine {
 				Component[] batch = startQueue.ToArray();
 				startQueue.Clear();
 				foreach (Component c in batch) {
-					if (c.isOn && !c.started && !c.destroyed) {
+					if (c.isLive && !c.started && !c.destroyed) {
 						c.started = true;
 						Send(c, Start);
 					}
@@ -188,7 +188,7 @@ namespace UnityEngine {
 
 		static void Broadcast(int message) {
 			foreach (Component c in live.ToArray()) {
-				if (c.isOn && c.started) Send(c, message);
+				if (c.isLive && c.started) Send(c, message);
 			}
 		}
 
@@ -231,8 +231,8 @@ namespace UnityEngine {
 		}
 
 		static void TurnOff(Component c) {
-			if (c.isOn) {
-				c.isOn = false;
+			if (c.isLive) {
+				c.isLive = false;
 				Send(c, OnDisable);
 			}
 			StopCoroutines(c);
