@@ -44,12 +44,13 @@ public static class Program {
 			Engine.Step(FrameTime);
 			break;
 		case "hold":
-			Input.Hold(words[1], true);
-			Wait(Number(words[2]));
-			Input.Hold(words[1], false);
+			string held = arg.Substring(0, arg.LastIndexOf(' '));
+			Input.Hold(held, true);
+			Wait(Number(arg.Substring(arg.LastIndexOf(' ') + 1)));
+			Input.Hold(held, false);
 			break;
 		case "axis":
-			Input.SetAxis(words[1], Number(words[2]));
+			Input.SetAxis(arg.Substring(0, arg.LastIndexOf(' ')), Number(arg.Substring(arg.LastIndexOf(' ') + 1)));
 			break;
 		case "mouse":
 			Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0);

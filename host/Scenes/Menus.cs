@@ -11,7 +11,7 @@ static class Menus {
 		+ "Take a bounty, fly out with your spear and harpoon, and bring back the catch.";
 
 	public static void Register() {
-		Resources.Register("Audio/AudioMixer", Resources.Load<AudioMixer>("Audio/AudioMixer"));
+		Resources.Register("Audio/AudioMixer", new AudioMixer());
 		Engine.RegisterScene("Presents", BuildPresents);
 		Engine.RegisterScene("Story", BuildStory);
 		Engine.RegisterScene("Start", BuildStart);
@@ -33,7 +33,7 @@ static class Menus {
 		Common.Loader(canvas);
 		GameObject raw = Common.Make("RawImage", canvas);
 		raw.AddComponent<RawImage>();
-		raw.AddComponent<PlayMovie>();
+		raw.AddComponent<PlayMovie>().movie = new MovieTexture();
 		Text text = Common.Text("StoryText", canvas, StoryText);
 		text.transform.localPosition = new Vector3(0, -400, 0);
 		TextScroll scroll = text.gameObject.AddComponent<TextScroll>();
@@ -44,6 +44,11 @@ static class Menus {
 
 	// The title ("press Start" goes to Tutorial) and the sliding main menu with its panels.
 	static void BuildStart() {
+		// Steam first: SteamController.Start loads playerStats.dat before the stats panel shows it
+		new GameObject("SteamManager").AddComponent<SteamManager>();
+		new GameObject("SteamController").AddComponent<SteamController>();
+		new GameObject("SteamStatsAndAchievements").AddComponent<SteamStatsAndAchievements>();
+		new GameObject("SteamScript").AddComponent<SteamScript>();
 		Common.MainCamera();
 		Transform canvas = Common.Canvas();
 		Common.Loader(canvas);
@@ -73,11 +78,6 @@ static class Menus {
 		Options(Panel("Options", menu, 0, -1080));
 		Common.Text("CreditsText", Panel("Credits", menu, 0, 1080), "Credits");
 		Common.GUIButton("BackButton", menu, ButtonName.MainMenuScreen_Back, "Back");
-
-		new GameObject("SteamManager").AddComponent<SteamManager>();
-		new GameObject("SteamController").AddComponent<SteamController>();
-		new GameObject("SteamStatsAndAchievements").AddComponent<SteamStatsAndAchievements>();
-		new GameObject("SteamScript").AddComponent<SteamScript>();
 	}
 
 	static Transform Panel(string name, Transform menu, float x, float y) {
@@ -116,8 +116,12 @@ static class Menus {
 		Common.Button("LanguageButton", panel, "English", options, "TogglePanel", language.transform.parent.gameObject);
 
 		Slider music = Common.Make("MusicSlider", panel).AddComponent<Slider>();
+		music.minValue = -80;
+		music.maxValue = 0;
 		music.onValueChanged.AddPersistentListener(options, "SetMusicLevel");
 		Slider sfx = Common.Make("SfxSlider", panel).AddComponent<Slider>();
+		sfx.minValue = -80;
+		sfx.maxValue = 0;
 		sfx.onValueChanged.AddPersistentListener(options, "SetSfxLevel");
 		Slider brightness = Common.Make("BrightnessSlider", panel).AddComponent<Slider>();
 		brightness.maxValue = 2;

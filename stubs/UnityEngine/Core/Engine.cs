@@ -306,10 +306,14 @@ namespace UnityEngine {
 			try {
 				return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
 			} catch (Exception e) {
-				string[] lines = e.ToString().Split('\n');
-				Console.Out.WriteLine("Exception: " + lines[0].Trim() + (lines.Length > 1 ? " " + lines[1].Trim() : ""));
+				Report(e);
 				return null;
 			}
+		}
+
+		internal static void Report(Exception e) {
+			string[] lines = e.ToString().Split('\n');
+			Console.Out.WriteLine("Exception: " + lines[0].Trim() + (lines.Length > 1 ? " " + lines[1].Trim() : ""));
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method) {

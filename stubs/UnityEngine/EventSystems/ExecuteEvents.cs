@@ -51,7 +51,11 @@ namespace UnityEngine.EventSystems {
 				handlers.Add((T)(object)c);
 			}
 			foreach (T h in handlers) {
-				functor(h, eventData);
+				try {
+					functor(h, eventData);
+				} catch (System.Exception e) {
+					Engine.Report(e);
+				}
 			}
 			return handlers.Count > 0;
 		}
