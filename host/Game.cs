@@ -9,6 +9,12 @@ public static class Game {
 		if (registered)
 			return;
 		registered = true;
+		Items.Register();
 		Menus.Register();
+		Ship.Register();
+		Fish.Register();
+		TutorialScene.Register();
+		MapScene.Register();
+		Biomes.Register();
 	}
 }

@@ -10,6 +10,8 @@ namespace UnityEngine {
 		[SerializeField] private string m_State = "";
 		private float stateTime;
 		private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		// Stand-in only: the animator controller's transitions that the scene sets; a bool parameter turning true enters that state.
+		public Dictionary<string, string> transitions = new Dictionary<string, string>();
 
 		public float speed {
 			get { return m_Speed; }
@@ -35,6 +37,10 @@ namespace UnityEngine {
 
 		public void SetBool(string name, bool value) {
 			bools[name] = value;
+			string state;
+			if (value && transitions.TryGetValue(name, out state)) {
+				Play(state);
+			}
 		}
 
 		// Enters the state (by name, with or without the layer prefix); a state that is already playing goes on.

@@ -1,0 +1,186 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+// The hunting scenes CrystalBiome, TropicalBiome, DesertBiome and NetherBiome: the ship (Ship.Build), the BiomeController
+// with music and chests, the enemy spawn zones, the rock field, the minimap sonar, the boss spawner and the score screen.
+static class Biomes {
+	static GameObject spawnZone, structure;
+	static readonly Dictionary<BiomeType, string[]> enemies = new Dictionary<BiomeType, string[]> {
+		{ BiomeType.Crystal, new[] { "CrystalPiranha", "CrystalMinnow", "CrystalPuffling", "CrystalSpitter", "CrystalPuffer",
+			"CrystalFrostDaddyPuffer", "CrystalIcePiercer", "CrystalIcePoker", "CrystalIceCrusher" } }
+	};
+
+	public static void Register() {
+		Engine.RegisterScene("CrystalBiome", () => Build(BiomeType.Crystal));
+		Engine.RegisterScene("TropicalBiome", () => Build(BiomeType.Tropical));
+		Engine.RegisterScene("DesertBiome", () => Build(BiomeType.Desert));
+		Engine.RegisterScene("NetherBiome", () => Build(BiomeType.Nether));
+
+		// a spot where a group of fish waits: CenterPoint and one marker per fish
+		spawnZone = Engine.NewPrefab("SpawnZone");
+		spawnZone.AddTag("SpawnZone");
+		CircleCollider2D zone = spawnZone.AddComponent<CircleCollider2D>();
+		zone.isTrigger = true;
+		zone.radius = 15;
+		spawnZone.AddComponent<EnemySpawnZone>();
+		Part("CenterPoint", spawnZone, 0, 0);
+		for (int i = 1; i <= 4; i++)
+			Part("Fish" + i, spawnZone, 0, 0);
+
+		// a piece of the rock field, joined to the others at its Right/Left/Top/Bottom nodes
+		structure = Engine.NewPrefab("Structure");
+		structure.AddTag("Structure");
+		Box(structure, 6, true);
+		structure.AddComponent<MeshRenderer>();
+		structure.AddComponent<Destructible2D.D2dDestructible>();
+		ResetProceduralStructure rock = structure.AddComponent<ResetProceduralStructure>();
+		rock.objectSize = 2;
+		rock.maxNumberOfLights = 0;
+		rock.lightLocations = new Transform[0];
+		rock.lightSprites = new GameObject[0];
+		GameObject solid = Part("Collider", structure, 0, 0);
+		solid.AddTag("HardSurface");
+		rock.spriteCollider = Box(solid, 5, false);
+		GameObject icon = Part("MiniMapIcon", structure, 0, 0);
+		icon.AddComponent<SpriteRenderer>();
+		rock.miniMapIcon = icon.transform;
+		string[] nodes = { "Right", "Left", "Top", "Bottom" };
+		for (int i = 0; i < 4; i++) {
+			GameObject node = Part(nodes[i], structure, i == 0 ? 3 : i == 1 ? -3 : 0, i == 2 ? 3 : i == 3 ? -3 : 0);
+			node.AddTag("NodePosition");
+			node.transform.localEulerAngles = new Vector3(0, 0, i * 90);
+		}
+	}
+
+	static BoxCollider2D Box(GameObject go, float size, bool trigger) {
+		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
+		box.size = new Vector2(size, size);
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	static GameObject Part(string name, GameObject parent, float x, float y) {
+		GameObject go = Engine.NewPrefab(name);
+		go.transform.SetParent(parent.transform, false);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
+	static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0) {
+		GameObject go = Common.Make(name, parent, false);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
+	static void Build(BiomeType biome) {
+		Transform canvas = Ship.Build(true);
+		Transform player = GameObject.Find("Player").transform;
+		// the sonar turns it off once it starts sweeping
+		player.gameObject.AddComponent<CircleCollider2D>().radius = 1.2f;
+
+		GameObject controller = Make("BiomeController");
+		controller.AddComponent<MusicController>();
+		ChestSpawnController chests = controller.AddComponent<ChestSpawnController>();
+		chests.chest = Items.Get("ItemPrefab/Chest");
+		chests.isDesert = biome == BiomeType.Desert;
+		for (int i = 0; i < 8; i++) {
+			float angle = i * Mathf.PI / 4;
+			float distance = 25 + 6 * i;
+			chests.chestSpawnLocations.Add(Make("ChestSpawnLocation" + i, null, Mathf.Sin(angle) * distance, Mathf.Cos(angle) * distance).transform);
+		}
+		Make("MusicBox").AddComponent<AudioSource>();
+		Make("BossMusicBox").AddComponent<AudioSource>();
+		Make("Enemies");
+
+		EnemySpawnController spawner = Make("EnemySpawnController").AddComponent<EnemySpawnController>();
+		string[] types = enemies.ContainsKey(biome) ? enemies[biome] : enemies[BiomeType.Crystal];
+		for (int i = 0; i < 9; i++)
+			spawner.enemyTypes[i] = Fish.Get(types[i]);
+		spawner.spawnZone = spawnZone;
+		spawner.numberOfZones = 5;
+		spawner.innerNodeSpacing = 25;
+
+		// the rock field: a few generators around the arena
+		for (int i = 0; i < 4; i++) {
+			float angle = Mathf.PI / 4 + i * Mathf.PI / 2;
+			ProceduralLevelGeneration generator = Make("LevelGenerator" + i, null, Mathf.Sin(angle) * 45, Mathf.Cos(angle) * 45).AddComponent<ProceduralLevelGeneration>();
+			Ship.Set(generator, "structures", new GameObject[] { structure });
+			generator.structureSize = 3;
+			generator.playerTransform = player;
+			generator.chanceForSpacing = 0;
+		}
+
+		// the sonar: a camera over the ship whose sweep lights fish, chests and rocks up on the minimap
+		GameObject sonar = Make("SonarCamera");
+		sonar.AddComponent<Camera>();
+		SonarFollow follow = sonar.AddComponent<SonarFollow>();
+		follow.cameraSize = 60;
+		follow.sweepSpeed = 180;
+		GameObject sweep = Make("SonarSweep", sonar.transform);
+		sweep.AddTag("SonarSweep");
+		BoxCollider2D beam = Box(sweep, 1, true);
+		beam.size = new Vector2(1, 120);
+		beam.offset = new Vector2(0, 60);
+		sweep.AddComponent<Rigidbody2D>().isKinematic = true;
+		Common.Make("RenderTexture", canvas).AddComponent<RawImage>();
+
+		// the boss of the bounty wakes 55-60 units away after 5 s (only the Crystal bosses are built)
+		if (biome == BiomeType.Crystal) {
+			GameObject bossSpawner = Make("BossSpawner");
+			bossSpawner.AddComponent<CircleCollider2D>().isTrigger = true;
+			bossSpawner.AddComponent<Rigidbody2D>().isKinematic = true;
+			string[] names = { "Krakhammer", "Glasslasher" };
+			BossSpawner bosses = bossSpawner.AddComponent<BossSpawner>();
+			bosses.bosses = new GameObject[names.Length];
+			for (int i = 0; i < names.Length; i++) {
+				GameObject boss = (GameObject)Object.Instantiate(Fish.Get(names[i]));
+				boss.name = names[i];
+				boss.transform.SetParent(bossSpawner.transform, false);
+				boss.SetActive(false);
+				bosses.bosses[i] = boss;
+			}
+		}
+
+		BuildScore(canvas);
+	}
+
+	// The end of the hunt on the GameCanvas: the fade (GUITexture), the score and the bounty board with its Continue button.
+	static void BuildScore(Transform canvas) {
+		canvas.gameObject.AddComponent<GUITexture>();
+		ScoreManager score = canvas.gameObject.AddComponent<ScoreManager>();
+		Common.Text("Score", canvas, "");
+		GameObject screen = Common.Make("ScoreScreen", canvas);
+		Common.Make("Header", screen.transform).AddComponent<Image>();
+		string[] names = { "EnemiesKilled", "ElitesKilled", "SpawnZones", "ChestBounty", "BossBounty", "SpeedRunBonus" };
+		score.scores = new Transform[names.Length];
+		score.scoresNumbers = new GameObject[names.Length];
+		score.scoreTargetPositions = new float[names.Length];
+		Text[] numbers = new Text[names.Length];
+		for (int i = 0; i < names.Length; i++) {
+			score.scores[i] = Common.Text(names[i] + "Label", screen.transform, names[i].SplitCamelCase()).transform;
+			numbers[i] = Common.Text(names[i], screen.transform, "");
+			score.scoresNumbers[i] = numbers[i].gameObject;
+			numbers[i].gameObject.SetActive(false);
+		}
+		score.enemiesKilled = numbers[0];
+		score.elitesKilled = numbers[1];
+		score.spawnZones = numbers[2];
+		score.chestBounty = numbers[3];
+		score.bossBounty = numbers[4];
+		score.speedRunBonus = numbers[5];
+		score.totalBountyScore = Common.Text("TotalBountyLabel", screen.transform, "Total Bounty").gameObject;
+		score.totalBounty = Common.Text("TotalBounty", screen.transform, "");
+		score.totalBountyNumber = score.totalBounty.gameObject;
+		score.totalBountyScore.SetActive(false);
+		score.totalBountyNumber.SetActive(false);
+		score.bountyBoard = Common.Make("BountyBoard", screen.transform).transform;
+		score.bountyCompleteBoard = Common.Make("BountyCompleteBoard", screen.transform).transform;
+		score.bountyContinueBoard = Common.Make("BountyContinueBoard", screen.transform).transform;
+		Common.GUIButton("ContinueButton", score.bountyContinueBoard, ButtonName.Game_Continue, "Continue").isBiomeScreen = true;
+		score.inventoryitems = new RectTransform[0];
+		score.inventoryPositions = new Vector2[0];
+		score.GameOverSprite = new Sprite();
+		screen.SetActive(false);
+	}
+}
