@@ -13,6 +13,8 @@ public static class Play {
 			Contestant.Clear();
 		Global.isInit = false;
 		Global.instance = null;
+		Global.currentLevel = 1;
+		Global.customInput = null;
 		if (scene != null)
 			Engine.LoadScene(scene);
 	}

@@ -440,7 +440,7 @@ public class Global {
 
 		public string ToString() {
 			StringBuilder sb = new StringBuilder();
-			System.Reflection.FieldInfo[] infos = this.GetType().GetFields();
+			System.Reflection.FieldInfo[] infos = this.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 			foreach (var info in infos) {
 				sb.Append(TextUtils.SplitCamelCase(info.Name) + ": " + info.GetValue(this) + "\n");
 			}
@@ -448,17 +448,17 @@ public class Global {
 		}
 
 		public void SetStat(string name, float data) {
-			System.Reflection.FieldInfo[] infos = this.GetType().GetFields();
+			System.Reflection.FieldInfo[] infos = this.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 			foreach (var info in infos) {
 				if (info.Name == name) {
-					info.SetValue(this, data);
+					info.SetValue(this, System.Convert.ChangeType(data, info.FieldType));
 					return;
 				}
 			}
 		}
 
 		public float GetStat(string name) {
-			System.Reflection.FieldInfo[] infos = this.GetType().GetFields();
+			System.Reflection.FieldInfo[] infos = this.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 			foreach (var info in infos) {
 				if (info.Name == name) {
 					return float.Parse(info.GetValue(this).ToString());

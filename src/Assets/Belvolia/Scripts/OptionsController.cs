@@ -223,7 +223,7 @@ public class OptionsController : MonoBehaviour
 			{
 				foreach (KeyValuePair<string, string> button in dict)
 				{
-					if(mapping.Key == button.Key)
+					if(mapping.Key == button.Value)
 					{
 						GameObject.Find(button.Key).GetComponentInChildren<Text>().text = mapping.Value.ToString();
 					}

@@ -1662,7 +1662,7 @@ public class Inventory : MonoBehaviour {
                     }
                     else if (parentNames.Length > 10)
                     {
-                        var boatSubString = parentNames.Substring(parentNames.IndexOf("Slot") + 4);
+                        var boatSubString = (5 - int.Parse(parentNames.Substring(parentNames.IndexOf("Slot") + 4))).ToString(); // shipArray runs from BoatRuneSlot4 to BoatRuneSlot1
 
                         item.transform.parent = shipArray[(int.Parse(boatSubString) - 1)].transform;
 
