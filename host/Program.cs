@@ -40,7 +40,8 @@ public static class Program {
 			Wait(Number(words[1]));
 			break;
 		case "press":
-			Input.Press(arg);
+			foreach (string key in arg.Split('+'))
+				Input.Press(key);
 			Engine.Step(FrameTime);
 			break;
 		case "hold":

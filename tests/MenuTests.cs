@@ -162,6 +162,7 @@ public class MenuTests {
 			Assert.Equal(best + 1, steam);
 			Assert.Equal(best + 1, Global.playerStatsData.GetStat("bestScore"));
 			Assert.Equal(best + 1, Load<Global.PlayerStatsData>("playerStats.dat").GetStat("bestScore"));
+			Play.Input("press LeftShift+Tab", "wait 0.1", "press LeftShift+Tab", "wait 0.1");
 		} finally {
 			Console.SetOut(console);
 		}
@@ -169,6 +170,7 @@ public class MenuTests {
 		Assert.Equal(4, log.ToString().Split("Received stats and achievements from Steam").Length - 1);
 		Assert.DoesNotContain("GetAchievement failed", log.ToString());
 		Assert.Contains("StoreStats - success", log.ToString());
+		Assert.Contains("Steam Overlay has been activated.\nSteam Overlay has been closed.", log.ToString());
 	}
 
 	[Fact]

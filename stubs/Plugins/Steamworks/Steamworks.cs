@@ -74,6 +74,7 @@ namespace Steamworks {
 
 	public static class SteamAPI {
 		static bool running;
+		static bool overlayActive;
 		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
 		public static bool Init() {
@@ -87,8 +88,13 @@ namespace Steamworks {
 			pending.Clear();
 		}
 
-		// raises the callbacks queued before this frame, as Steam's replies arrive after the call that asked for them
+		// raises the callbacks queued before this frame, as Steam's replies arrive after the call that asked for them;
+		// the Steam client's overlay key, Shift+Tab, opens and closes the overlay
 		public static void RunCallbacks() {
+			if (Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.Tab)) {
+				overlayActive = !overlayActive;
+				Queue(new GameOverlayActivated_t { m_bActive = (byte)(overlayActive ? 1 : 0) });
+			}
 			List<KeyValuePair<int, Action>> due = pending.FindAll(p => p.Key < Time.frameCount);
 			pending.RemoveAll(p => p.Key < Time.frameCount);
 			foreach (KeyValuePair<int, Action> p in due) {
