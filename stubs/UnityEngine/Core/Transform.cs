@@ -33,7 +33,7 @@ namespace UnityEngine {
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
-		internal Vector3 TransformPoint(Vector3 p) {
+		public Vector3 TransformPoint(Vector3 p) {
 			Vector3 r = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
 			return m_Parent == null ? r : m_Parent.TransformPoint(r);
 		}

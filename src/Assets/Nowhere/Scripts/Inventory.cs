@@ -407,7 +407,12 @@ public class Inventory : MonoBehaviour {
             {
                 // Is a shop item
                 selectedItem = button.transform.GetChild(1).gameObject;
-                BuyAndSell();
+                if (!BuyAndSell())
+                {
+                    // bought: the item has left its slot, as after the secret right click
+                    MultiTagsHelperMethods.RemoveTag(button, "Full");
+                    MultiTagsHelperMethods.AddTag(button, "Empty");
+                }
             }
         }
         else if (isItemSelected)
