@@ -8,43 +8,9 @@ static class MapScene {
 	static GameObject bountyNode;
 
 	public static void Register() {
-		Resources.Register("Dialogs/StartingInteractions", new TextAsset(Dialog("StartingInteractions",
-			Lines("0", "Xezemoth|Another season, another pile of bounties. Mine, mostly.", "Old Man|We'll see about that."),
-			Lines("1", "Emerald Jones|Careful out there, old man. The crystal fish bite.", "Old Man|So do I."),
-			Lines("2", "Rade Lawson|I hear the Krakhammer is back.", "Xezemoth|Then it is as good as mounted on my wall."),
-			Lines("3", "Old Man|Nice day for a hunt.", "Emerald Jones|Every day is a nice day for a hunt."),
-			Lines("4", "Xezemoth|Still flying that rust bucket?", "Old Man|It still flies. That's more than your last ship did."),
-			Lines("5", "Rade Lawson|Pick a bounty already, we haven't got all day.", "Old Man|Patience, boy."),
-			Lines("6", "Emerald Jones|May the biggest fish win.", "Rade Lawson|The biggest fish always wins."))));
-		Resources.Register("Dialogs/RandomInteractions", new TextAsset(Dialog("RandomInteractions",
-			Lines("0", "Xezemoth|Did you see the size of that last one?"),
-			Lines("1", "Emerald Jones|My harpoon line snapped twice today.", "Rade Lawson|Buy a better one."),
-			Lines("2", "Ta'bi|Fresh runes in stock! Come and have a look."),
-			Lines("3", "Rade Lawson|The leaderboard doesn't lie.", "Old Man|It does when you're on top of it."),
-			Lines("4", "Old Man|Back in my day the fish were bigger."),
-			Lines("5", "Ta'bi|Credits, credits, who has credits for me?"),
-			Lines("6", "Emerald Jones|Anyone seen my lucky spear?", "Xezemoth|No."),
-			Lines("7", "Xezemoth|Out of my way, I have a bounty to claim."))));
-		Resources.Register("Dialogs/TheStoryOfTheOldMan", new TextAsset(Dialog("TheStoryOfTheOldMan",
-			Lines("0", "Old Man|I was hunting these waters before any of you were born.", "Emerald Jones|Here we go again."),
-			Lines("1", "Old Man|I lost my first ship to a Leviathan. I never forgot it."),
-			Lines("2", "Old Man|One last big catch, then I'll rest.", "Rade Lawson|You say that every year."))));
+		foreach (string dialog in new[] { "StartingInteractions", "RandomInteractions", "TheStoryOfTheOldMan" })
+			TutorialScene.RegisterDialog(dialog);
 		Engine.RegisterScene("Map", Build);
-	}
-
-	// One tag of a tag-selector: "actor|text" lines in turn, a short pause after each.
-	static string Lines(string tag, params string[] lines) {
-		string xml = "<text_group tagVal=\"" + tag + "\" type=\"sequencer\">";
-		foreach (string line in lines) {
-			string[] parts = line.Split('|');
-			xml += "<text actor=\"" + parts[0] + "\" dur=\"3\">" + parts[1] + "</text><pause dur=\"0.5\"/>";
-		}
-		return xml + "</text_group>";
-	}
-
-	static string Dialog(string name, params string[] groups) {
-		return "<?xml version=\"1.0\" encoding=\"utf-8\"?><dialog name=\"" + name + "\"><text_group type=\"tag-selector\" tagKey=\"" + name
-			+ "\" tagDefaultVal=\"0\">" + string.Concat(groups) + "</text_group></dialog>";
 	}
 
 	static void Build() {

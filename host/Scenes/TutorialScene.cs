@@ -1,37 +1,25 @@
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
 // The guided tutorial: the ship, TutorialController on the BiomeController with its fish, chest and instruction sprites,
-// the old man's dialog, the progress slider, the arrow and the Skip button.
+// the old man's dialog (Data/Dialogs/TutorialDialog.xml), the progress slider, the arrow and the Skip button.
 static class TutorialScene {
-
-	// The old man's lines: the tag-selector picks the one for the step the player has just reached (tutorialStep before it
-	// goes up), so line N asks for what completes step N+1.
-	const string Dialog = @"<?xml version=""1.0"" encoding=""utf-8""?>
-<dialog name=""TutorialDialog"">
-	<text_group type=""tag-selector"" tagKey=""tutorialStep"" tagDefaultVal=""0"" actor=""Player"">
-		<text tagVal=""0"" dur=""2"">Ahoy! Let's see if you still know how to fly this old tub.</text>
-		<text tagVal=""1"" dur=""3"">Steer and thrust with W, A, S and D.</text>
-		<text tagVal=""2"" dur=""3"">A fish! Aim with the mouse and throw your spear with the left button.</text>
-		<text tagVal=""3"" dur=""3"">Tap Space to boost.</text>
-		<text tagVal=""4"" dur=""3"">Hold Space a little longer for a stronger boost.</text>
-		<text tagVal=""5"" dur=""3"">Hold Space longer still: the strongest boost uses all three charges.</text>
-		<text tagVal=""6"" dur=""3"">Hold the right button to charge the harpoon, let go to throw it.</text>
-		<text tagVal=""7"" dur=""3"">That Ice Piercer has weak points. Harpoon them!</text>
-		<text tagVal=""8"" dur=""3"">When a weak point breaks, press the harpoon again to rip it off.</text>
-		<text tagVal=""9"" dur=""3"">A chest! Fly into it; the key from the fish opens it.</text>
-		<text tagVal=""10"" dur=""3"">Open the inventory with Tab and put a rune in a spear slot.</text>
-		<text tagVal=""11"" dur=""3"">Use an item on your belt with Q or E.</text>
-		<text tagVal=""12"" dur=""2"">Well done. Off to the map with you!</text>
-	</text_group>
-</dialog>";
 
 	static GameObject chest;
 
 	public static void Register() {
-		Resources.Register("Dialogs/TutorialDialog", new TextAsset(Dialog));
+		RegisterDialog("TutorialDialog");
 		chest = Chest("TutorialChest", "ItemPrefab/SpearRunes/DamageRune1", "ItemPrefab/Consumables/RepairShip1");
 		Engine.RegisterScene("Tutorial", Build);
+	}
+
+	// The dialog script Data/Dialogs/name.xml, shipped beside the program, as the TextAsset Resources/Dialogs/name. The files hold
+	// no XML comments (DialogTreeTextGroup takes every child node for a line or a pause). In TutorialDialog line N shows as
+	// tutorialStep goes from N to N+1 and asks for what completes step N+1.
+	public static void RegisterDialog(string name) {
+		Resources.Register("Dialogs/" + name, new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Dialogs", name + ".xml"))));
 	}
 
 	// A key-locked chest that drops the given items (paths under Resources) instead of random loot.
@@ -83,6 +71,8 @@ static class TutorialScene {
 		GameObject bubble = Common.Make("SpeechBubble", dialog.transform);
 		Common.Text("TextBox", bubble.transform, "");
 		Common.Make("Background", bubble.transform).AddComponent<Image>();
+		// the speaker of the dialog's lines (its actor), whose portrait the speech bubble sits on
+		Common.Make("Old Man", canvas).transform.localPosition = new Vector3(-800, -400, 0);
 
 		Slider progress = Common.Make("TutorialProgress", canvas).AddComponent<Slider>();
 		progress.maxValue = 12;
