@@ -13,8 +13,10 @@ public static class Game {
 		Menus.Register();
 		Ship.Register();
 		Fish.Register();
+		DesertTropicalFish.Register();
 		TutorialScene.Register();
 		MapScene.Register();
 		Biomes.Register();
+		Legacy.Register();
 	}
 }

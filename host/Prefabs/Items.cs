@@ -45,10 +45,11 @@ static class Items {
 		crosshair.AddComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Crosshair");
 		Register("GUIPrefab/CrosshairBest", crosshair);
 
-		GameObject credit = Drop("Credit", 0.3f, "Credit");
+		// touching the ship takes a credit or key some frames before the vacuum's own grab (0.5 from its centre), never both
+		GameObject credit = Drop("Credit", 0.5f, "Credit");
 		credit.AddComponent<Credit>().value = 10;
 		Register("Credit", credit);
-		GameObject key = Drop("Chest Key", 0.3f, "Credit");
+		GameObject key = Drop("Chest Key", 0.5f, "Credit");
 		key.AddComponent<Key>();
 		Register("ItemPrefab/Chest Key", key);
 		GameObject fakeKey = Prefab("Fake Key");

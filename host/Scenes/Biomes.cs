@@ -5,7 +5,7 @@ using UnityEngine.UI;
 // The hunting scenes CrystalBiome, TropicalBiome, DesertBiome and NetherBiome: the ship (Ship.Build), the BiomeController
 // with music and chests, the enemy spawn zones, the rock field, the minimap sonar, the boss spawner and the score screen.
 static class Biomes {
-	static GameObject spawnZone, structure;
+	static GameObject spawnZone, structure, generatorPrefab, star, backgroundRock;
 	static readonly Dictionary<BiomeType, string[]> enemies = new Dictionary<BiomeType, string[]> {
 		{ BiomeType.Crystal, new[] { "CrystalPiranha", "CrystalMinnow", "CrystalPuffling", "CrystalSpitter", "CrystalPuffer",
 			"CrystalFrostDaddyPuffer", "CrystalIcePiercer", "CrystalIcePoker", "CrystalIceCrusher" } }
@@ -31,7 +31,9 @@ static class Biomes {
 		// a piece of the rock field, joined to the others at its Right/Left/Top/Bottom nodes
 		structure = Engine.NewPrefab("Structure");
 		structure.AddTag("Structure");
-		Box(structure, 6, true);
+		// a body so that pieces see each other; the box a little inside the 6 units between joined pieces' centres
+		structure.AddComponent<Rigidbody2D>().isKinematic = true;
+		Box(structure, 5.8f, true);
 		structure.AddComponent<MeshRenderer>();
 		structure.AddComponent<Destructible2D.D2dDestructible>();
 		ResetProceduralStructure rock = structure.AddComponent<ResetProceduralStructure>();
@@ -45,12 +47,27 @@ static class Biomes {
 		GameObject icon = Part("MiniMapIcon", structure, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		rock.miniMapIcon = icon.transform;
-		string[] nodes = { "Right", "Left", "Top", "Bottom" };
+		// each node's right axis points out of the piece: a joined piece turns its node against the other's
+		string[] nodes = { "Right", "Top", "Left", "Bottom" };
 		for (int i = 0; i < 4; i++) {
-			GameObject node = Part(nodes[i], structure, i == 0 ? 3 : i == 1 ? -3 : 0, i == 2 ? 3 : i == 3 ? -3 : 0);
+			GameObject node = Part(nodes[i], structure, i == 0 ? 3 : i == 2 ? -3 : 0, i == 1 ? 3 : i == 3 ? -3 : 0);
 			node.AddTag("NodePosition");
 			node.transform.localEulerAngles = new Vector3(0, 0, i * 90);
 		}
+		// what an empty stretch at the field's edge starts when the ship comes near
+		generatorPrefab = Engine.NewPrefab("LevelGenerator");
+		Ship.Set(generatorPrefab.AddComponent<ProceduralLevelGeneration>(), "structures", new GameObject[] { structure });
+
+		// the star field and the rocks drifting in the background
+		star = Engine.NewPrefab("Star");
+		star.AddComponent<SpriteRenderer>();
+		star.AddComponent<BackgroundParallax>();
+		backgroundRock = Engine.NewPrefab("BackgroundRock");
+		backgroundRock.AddComponent<SpriteRenderer>();
+		Rigidbody2D drift = backgroundRock.AddComponent<Rigidbody2D>();
+		drift.gravityScale = 0;
+		drift.drag = 1;
+		backgroundRock.AddComponent<Rigidbody2DParallax>().parallaxSpeed = 1;
 	}
 
 	static BoxCollider2D Box(GameObject go, float size, bool trigger) {
@@ -94,9 +111,12 @@ static class Biomes {
 		Make("Enemies");
 
 		EnemySpawnController spawner = Make("EnemySpawnController").AddComponent<EnemySpawnController>();
-		string[] types = enemies.ContainsKey(biome) ? enemies[biome] : enemies[BiomeType.Crystal];
+		bool desertOrTropical = biome == BiomeType.Desert || biome == BiomeType.Tropical;
+		System.Func<string, GameObject> get = desertOrTropical ? DesertTropicalFish.Get : Fish.Get;
+		string[] types = desertOrTropical ? (biome == BiomeType.Desert ? DesertTropicalFish.desert : DesertTropicalFish.tropical)
+			: enemies.ContainsKey(biome) ? enemies[biome] : enemies[BiomeType.Crystal];
 		for (int i = 0; i < 9; i++)
-			spawner.enemyTypes[i] = Fish.Get(types[i]);
+			spawner.enemyTypes[i] = get(types[i]);
 		spawner.spawnZone = spawnZone;
 		spawner.numberOfZones = 5;
 		spawner.innerNodeSpacing = 25;
@@ -109,7 +129,19 @@ static class Biomes {
 			generator.structureSize = 3;
 			generator.playerTransform = player;
 			generator.chanceForSpacing = 0;
+			// beyond it the field's edge: its waves show and, the first time, more rocks are made there when the ship comes near
+			GameObject edge = Make("FieldEdge" + i, null, Mathf.Sin(angle) * 70, Mathf.Cos(angle) * 70);
+			edge.AddComponent<SpriteRenderer>();
+			Make("Black", edge.transform).AddComponent<SpriteRenderer>();
+			GameObject waves = Make("Waves", edge.transform);
+			Box(waves, 12, true);
+			CheckToGenerate check = waves.AddComponent<CheckToGenerate>();
+			check.spawnPoint = generatorPrefab;
+			check.playerTransform = player;
+			waves.SetActive(false);
+			edge.AddComponent<DisableAtDistance>();
 		}
+		BuildBackground(player);
 
 		// the sonar: a camera over the ship whose sweep lights fish, chests and rocks up on the minimap
 		GameObject sonar = Make("SonarCamera");
@@ -123,18 +155,21 @@ static class Biomes {
 		beam.size = new Vector2(1, 120);
 		beam.offset = new Vector2(0, 60);
 		sweep.AddComponent<Rigidbody2D>().isKinematic = true;
-		Common.Make("RenderTexture", canvas).AddComponent<RawImage>();
+		GameObject minimap = Common.Make("RenderTexture", canvas);
+		minimap.AddComponent<RawImage>();
+		// the scroll wheel zooms the minimap
+		minimap.AddComponent<CameraZoomCanvas>().canvasItem = minimap;
 
-		// the boss of the bounty wakes 55-60 units away after 5 s (only the Crystal bosses are built)
-		if (biome == BiomeType.Crystal) {
+		// the boss of the bounty wakes 55-60 units away after 5 s (the Crystal and Desert bosses are built)
+		if (biome == BiomeType.Crystal || biome == BiomeType.Desert) {
 			GameObject bossSpawner = Make("BossSpawner");
 			bossSpawner.AddComponent<CircleCollider2D>().isTrigger = true;
 			bossSpawner.AddComponent<Rigidbody2D>().isKinematic = true;
-			string[] names = { "Krakhammer", "Glasslasher" };
+			string[] names = biome == BiomeType.Desert ? new[] { "Queen Verminess" } : new[] { "Krakhammer", "Glasslasher", "Leviathan" };
 			BossSpawner bosses = bossSpawner.AddComponent<BossSpawner>();
 			bosses.bosses = new GameObject[names.Length];
 			for (int i = 0; i < names.Length; i++) {
-				GameObject boss = (GameObject)Object.Instantiate(Fish.Get(names[i]));
+				GameObject boss = (GameObject)Object.Instantiate(get(names[i]));
 				boss.name = names[i];
 				boss.transform.SetParent(bossSpawner.transform, false);
 				boss.SetActive(false);
@@ -143,6 +178,29 @@ static class Biomes {
 		}
 
 		BuildScore(canvas);
+	}
+
+	// The background cameras under the main camera, the star field and the background rocks around the ship.
+	static void BuildBackground(Transform player) {
+		Transform camera = GameObject.Find("Main Camera").transform;
+		Make("BackgroundCamera", camera).AddComponent<Camera>().gameObject.AddComponent<BackgroundCameraController>();
+		Make("Blurry Camera", camera).AddComponent<Camera>().gameObject.AddComponent<CameraFollowForBlurryCamera>();
+		Starfield stars = Make("Starfield").AddComponent<Starfield>();
+		Ship.Set(stars, "star", star);
+		Ship.Set(stars, "numStars", 40);
+		Ship.Set(stars, "minRadius", 2f);
+		Ship.Set(stars, "starMinScale", 0.1f);
+		Ship.Set(stars, "starMaxScale", 0.5f);
+		stars.fieldRadius = 30;
+		stars.maxDistance = 35;
+		BiomeBackground rocks = Make("BiomeBackground").AddComponent<BiomeBackground>();
+		Ship.Set(rocks, "backgroundObj", backgroundRock);
+		Ship.Set(rocks, "numObj", 10);
+		Ship.Set(rocks, "minRadius", 10f);
+		Ship.Set(rocks, "objMinScale", 1f);
+		Ship.Set(rocks, "objMaxScale", 3f);
+		rocks.fieldRadius = 50;
+		rocks.maxDistance = 60;
 	}
 
 	// The end of the hunt on the GameCanvas: the fade (GUITexture), the score and the bounty board with its Continue button.

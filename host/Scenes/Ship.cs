@@ -45,11 +45,51 @@ static class Ship {
 
 		GameObject frost = Engine.NewPrefab("PlayerFrost");
 		frost.AddComponent<IceTrailDamage>();
-		Trigger(frost.AddComponent<CircleCollider2D>(), Vector2.zero);
+		Circle(frost, 0.5f);
 		Resources.Register("PlayerFrost", frost);
 		GameObject guardian = Effect("GuardianParticlesLoad");
 		guardian.AddComponent<GuardianParticles>();
 		Resources.Register("ParticleEffects/ShipRunes/GuardianParticlesLoad", guardian);
+
+		// the burst of a fire rune's spear, a bomb or a ship fireball: burns the fish it reaches
+		GameObject explosion = Engine.NewPrefab("FireExplosion");
+		Circle(explosion, 1);
+		FireRuneExplosion fire = explosion.AddComponent<FireRuneExplosion>();
+		fire.explosionPrefab = particles;
+		fire.damageText = Items.Get("Utility/DamageText");
+		Resources.Register("ExplosionPrefabs/FireExplosion", explosion);
+		// the fireball ship runes: a fireball circles out from the ship and bursts on the first fish it touches
+		GameObject fireballs = Engine.NewPrefab("FireballSpawnerPlayer");
+		FireEnchantedBehavior circling = fireballs.AddComponent<FireEnchantedBehavior>();
+		circling.isPlayer = true;
+		circling.fireball = Engine.NewPrefab("PlayerFireball");
+		circling.fireball.AddComponent<SpriteRenderer>();
+		GameObject burn = Prefab("FireballDamage", circling.fireball);
+		Circle(burn, 0.5f);
+		burn.AddComponent<ExplosionDamagePlayer>().damageText = fire.damageText;
+		burn.AddComponent<SpawnExplosionPlayer>();
+		Resources.Register("FireballSpawnerPlayer", fireballs);
+		// the flame-trail rune: the burning head that follows the spear and the flames it leaves behind
+		GameObject head = Engine.NewPrefab("FlameTrailHead");
+		head.AddComponent<ParticleSystem>();
+		head.AddComponent<FlameTrail>();
+		Resources.Register("ParticleEffects/SpearRunes/FlameTrailHeadLoad", head);
+		GameObject flame = Engine.NewPrefab("FlameTrail");
+		flame.AddComponent<ParticleSystem>();
+		flame.AddComponent<FlameTrail>();
+		flame.AddComponent<FlameTrailLife>();
+		Resources.Register("ParticleEffects/SpearRunes/FlameTrailLoad", flame);
+		// the heat-seeker rune's lock-on circle around the aim
+		GameObject lockOn = Engine.NewPrefab("HeatSeekerRadius");
+		Circle(lockOn, 5);
+		lockOn.AddComponent<Rigidbody2D>().isKinematic = true;
+		lockOn.AddComponent<HeatSeekerLockon>();
+		Resources.Register("HeatSeekerRadius", lockOn);
+		// Mjolnir's lightning: strikes every fish on the screen around the camera
+		GameObject lightning = Engine.NewPrefab("MjolnirEffect");
+		Trigger(lightning.AddComponent<BoxCollider2D>(), new Vector2(26, 14));
+		lightning.AddComponent<MjolnirBehavior>().damageText = fire.damageText;
+		Resources.Register("MjolnirEffect", lightning);
 	}
 
 	// A prefab child of parent.
@@ -74,6 +114,12 @@ static class Ship {
 		return c;
 	}
 
+	static void Circle(GameObject go, float radius) {
+		CircleCollider2D c = go.AddComponent<CircleCollider2D>();
+		c.isTrigger = true;
+		c.radius = radius;
+	}
+
 	static GameObject Child(string name, Transform parent, float x = 0, float y = 0) {
 		GameObject go = Common.Make(name, parent, false);
 		go.transform.localPosition = new Vector3(x, y, 0);
@@ -83,11 +129,12 @@ static class Ship {
 	// Builds the shared objects of a level scene; returns the GameCanvas.
 	public static Transform Build(bool isBiomeLevel) {
 		Transform background = Common.Make("BackgroundController", null, false).transform;
-		Common.Make("MapCentralPoint", null, false);
+		GameObject centre = Common.Make("MapCentralPoint", null, false);
 
 		GameObject camera = Common.MainCamera();
 		camera.transform.position = new Vector3(0, 0, -10);
 		camera.GetComponent<Camera>().orthographicSize = 7;
+		camera.AddTag("MainCamera");
 		camera.AddComponent<CameraFX>();
 		SmoothCameraFollow follow = camera.AddComponent<SmoothCameraFollow>();
 		follow.dampTime = 0.15f;
@@ -114,6 +161,30 @@ static class Ship {
 		enter.deceleration = 4;
 		enter.hyperdriveTime = 3;
 
+		// the way out: flying into the exit station docks the ship, which then jumps back to the Map
+		GameObject exitStation = Common.Make("ExitStation", background, false);
+		exitStation.transform.position = new Vector3(0, -30, 0);
+		GameObject exitDock = Child("HyperdriveStationExit", exitStation.transform);
+		Trigger(exitDock.AddComponent<BoxCollider2D>(), new Vector2(6, 6));
+		Child("DockTarget", exitDock.transform);
+		HyperdriveStationExit exit = exitDock.AddComponent<HyperdriveStationExit>();
+		exit.leftRocket = Rocket("LeftRocket", exitStation.transform, 1.5f);
+		exit.rightRocket = Rocket("RightRocket", exitStation.transform, -1.5f);
+		exit.dockTime = 1.5f;
+		exit.hyperdriveTime = 3;
+		exit.maxSpeed = 20;
+		exit.acceleration = 10;
+
+		// the arena's edge: past 95 units from the centre these walls push the ship back in
+		for (int i = 0; i < 4; i++) {
+			GameObject line = Child("BorderLine" + i, null, i < 2 ? (i == 0 ? 100 : -100) : 0, i < 2 ? 0 : (i == 2 ? 100 : -100));
+			line.AddTag("BorderLine");
+			Trigger(line.AddComponent<BoxCollider2D>(), i < 2 ? new Vector2(10, 210) : new Vector2(210, 10));
+			BorderlineController border = line.AddComponent<BorderlineController>();
+			border.centralPoint = centre;
+			border.forceAmount = -10;
+		}
+
 		GameObject charge = Common.Make("HarpoonCharge", null, false);
 		HarpoonChargeParticlesController hc = charge.AddComponent<HarpoonChargeParticlesController>();
 		hc.ChargingLowParticles = hc.ChargingMedParticles = hc.ChargingHighParticles = hc.Fire = new GameObject[0];
@@ -125,6 +196,8 @@ static class Ship {
 		runes.AddComponent<EmptyRune>();
 
 		Transform canvas = MapScene.InventoryCanvas("GameCanvas").transform;
+		// Mjolnir's damage numbers go onto a canvas named Canvas
+		Common.Canvas();
 		if (GameObject.Find("ControllerCursor") == null) {
 			GameObject cursor = Common.Make("ControllerCursor", canvas);
 			cursor.AddComponent<Image>();
@@ -147,6 +220,8 @@ static class Ship {
 		body.AddComponent<Animator>();
 		body.AddComponent<BoxCollider2D>();
 		body.AddComponent<ParticleSystem>();
+		// the exit's rockets close around the ship and start thrusting
+		body.GetComponent<Animator>().transitions["canClose"] = "Thrusting";
 		return rocket;
 	}
 
@@ -178,8 +253,7 @@ static class Ship {
 		Child("ForwardPoint", player.transform, 0, 2);
 		// pulls in credits, keys, runes and items near the ship
 		GameObject vacuum = Child("Vacuum", player.transform);
-		Trigger(vacuum.AddComponent<CircleCollider2D>(), Vector2.zero);
-		vacuum.GetComponent<CircleCollider2D>().radius = 6;
+		Circle(vacuum, 6);
 		Vacuum v = vacuum.AddComponent<Vacuum>();
 		v.targetTags = new string[] { "Credit", "WeaponRune", "BoatRune", "Consumables", "HealthIncrease" };
 		v.suctionPower = 300;
@@ -249,12 +323,22 @@ static class Ship {
 		enemySlider.AddComponent<Slider>();
 		Common.Text("EnemyName", enemySlider.transform, "");
 		GameObject controls = Common.Make("InGameControls", canvas);
-		controls.AddComponent<InGameControls>();
-		Common.Make("Controls", controls.transform).SetActive(false);
+		InGameControls overlay = controls.AddComponent<InGameControls>();
+		// pointing at the controls icon shows the overlay, leaving it hides it
+		controls.AddComponent<Image>();
+		UnityEngine.EventSystems.EventTrigger hover = controls.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+		string[] handlers = { "showControls", "hideControls" };
+		for (int i = 0; i < 2; i++) {
+			UnityEngine.EventSystems.EventTrigger.Entry entry = new UnityEngine.EventSystems.EventTrigger.Entry();
+			entry.eventID = (UnityEngine.EventSystems.EventTriggerType)i;
+			entry.callback.AddPersistentListener(overlay, handlers[i]);
+			hover.triggers.Add(entry);
+		}
+		Common.Text("Controls", controls.transform, "Vertical: thrust / mouse: aim / Shoot: spear / ShootHarpoon: harpoon / Boost: boost / q, e: belt items / Inventory: inventory / Escape: menu").gameObject.SetActive(false);
 		GameObject warning = Common.Make("WarningTooFar", canvas);
 		warning.AddComponent<Image>();
 		WarningTooFar w = warning.AddComponent<WarningTooFar>();
-		w.warningDistance = 150;
+		w.warningDistance = 120;
 		w.warningTimeSecs = 5;
 	}
 

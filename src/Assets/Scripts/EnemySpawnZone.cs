@@ -114,6 +114,7 @@ public class EnemySpawnZone : MonoBehaviour
                 }
             }
             isZoneCleared = true;
+            ScoreManager.AdjustZonesClearedBonus();
         }
     }
 

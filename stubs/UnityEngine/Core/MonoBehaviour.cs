@@ -14,6 +14,12 @@ namespace UnityEngine {
 				IEnumerator routine = (IEnumerator)Engine.Call(this, m, n == 0 ? null : new object[] { value });
 				return routine == null ? null : Engine.StartCoroutine(this, routine, methodName);
 			}
+			// as in Unity, a method of that name that is no coroutine is just called once
+			MethodInfo[] found = Engine.Methods(GetType(), methodName);
+			if (found.Length > 0) {
+				Engine.Call(this, found[0], found[0].GetParameters().Length == 0 ? null : new object[] { value });
+				return null;
+			}
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}

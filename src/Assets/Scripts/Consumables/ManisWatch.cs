@@ -19,7 +19,7 @@ public class ManisWatch : BaseConsumable {
 
 	public override void UpdateConsumable() {
 		base.UpdateConsumable();
-		if (!inventory.inventoryIsOpen && Time.timeScale != .5f) {
+		if (consumableDuration > 0 && !inventory.inventoryIsOpen && Time.timeScale != .5f) {
 			Time.timeScale = .5f;
 		}
 	}

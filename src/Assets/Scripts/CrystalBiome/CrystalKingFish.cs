@@ -143,6 +143,7 @@ public class CrystalKingFish : BasePathFindingAI {
 	{
 		yield return new WaitForSeconds (1f);
 		transform.position = new Vector3 (42f, 70f, 0f);
+		bossBeginBattle = true;
 		yield return 0;
 	}
 

@@ -899,8 +899,8 @@ public class PlayerController : MonoBehaviour {
             GameObject go;
             go = (GameObject)Instantiate(iceTrail, pointBehindPlayer, transform.rotation);
 
-            iceTrail.GetComponent<IceTrailDamage>().iceDamage = iceTrailDamage;
-            iceTrail.GetComponent<IceTrailDamage>().lifeTime = iceTrailLength;
+            go.GetComponent<IceTrailDamage>().iceDamage = iceTrailDamage;
+            go.GetComponent<IceTrailDamage>().lifeTime = iceTrailLength;
         }
     }
 }
