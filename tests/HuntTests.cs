@@ -5,18 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
-public class HuntTests : IDisposable {
-	// a restarted program aims with the mouse (an earlier test may have left the controller cursor in use)
-	public HuntTests() {
-		ControllerCursor.usingController = false;
-	}
-
-	// what a restart of the program clears and Play.Fresh does not: the level a bounty raised, slowed or stopped time
-	public void Dispose() {
-		Global.currentLevel = 1;
-		Time.timeScale = 1;
-	}
-
+public class HuntTests {
 	static PlayerController Ship { get { return GameObject.Find("Player").GetComponent<PlayerController>(); } }
 	static SpearManager Spear { get { return GameObject.Find("Player").GetComponent<SpearManager>(); } }
 

@@ -8,11 +8,7 @@ using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 // The hunt's level: its rock field, loot, chests, the end of the hunt, the HUD, the sonar, the camera and the sounds.
-public class LevelTests : IDisposable {
-	public void Dispose() {
-		Global.currentLevel = 1;
-	}
-
+public class LevelTests {
 	// A Crystal hunt after the arrival (the station has let go of the ship, the sonar sweeps).
 	static PlayerController Hunt(int seed) {
 		Random.seed = seed;

@@ -7,13 +7,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-public class MapTests : IDisposable {
-	// what a restart of the program clears and Play.Fresh does not: the level a bounty raised, the controller in use
-	public void Dispose() {
-		Global.currentLevel = 1;
-		ControllerCursor.usingController = false;
-	}
-
+public class MapTests {
 	// The program starts on scene with the save a hunt left.
 	static void Start(string scene, Global.GameData save) {
 		Play.Fresh();

@@ -15,6 +15,7 @@ public static class Play {
 		Global.instance = null;
 		Global.currentLevel = 1;
 		Global.customInput = null;
+		ControllerCursor.usingController = false;
 		if (scene != null)
 			Engine.LoadScene(scene);
 	}

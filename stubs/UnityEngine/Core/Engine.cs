@@ -88,6 +88,7 @@ namespace UnityEngine {
 			isLoading = false;
 			fixedTime = 0;
 			Time.Reset();
+			Physics2D.Reset();
 			Input.Reset();
 			Application.Reset();
 			Screen.SetResolution(1920, 1080, true);

@@ -11,6 +11,12 @@ namespace UnityEngine {
 		static readonly HashSet<Pair> ignoredPairs = new HashSet<Pair>();
 		static Dictionary<Pair, bool> touching = new Dictionary<Pair, bool>();
 
+		internal static void Reset() {
+			System.Array.Clear(layerIgnores, 0, layerIgnores.Length);
+			ignoredPairs.Clear();
+			touching.Clear();
+		}
+
 		// A world shape: a circle (r >= 0) or a box from centre c with half-side vectors u and v.
 		internal struct Shape {
 			public Vector2 c, u, v;
