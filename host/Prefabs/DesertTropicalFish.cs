@@ -12,10 +12,10 @@ static class DesertTropicalFish {
 		"JungleWormMedium", "JungleWormLarge", "JungleFrogSmall", "JungleWormSmall", "JungleFrogMedium" };
 
 	public static void Register() {
-		GameObject venom = Projectile<BaseProjectile>("DesertVenom", 4), spit = Projectile<BaseProjectile>("JungleSpit", 5);
+		GameObject venom = Fish.Projectile<BaseProjectile>("DesertVenom", 4), spit = Fish.Projectile<BaseProjectile>("JungleSpit", 5);
 		GameObject dust = Effect("SandDust"), explosion = Effect("BeetleExplosion");
 		// the web drifts, then spreads its WebCollider, which hurts and knocks the ship back
-		GameObject web = Projectile<SpiderWebProjectile>("SpiderWeb", 5);
+		GameObject web = Fish.Projectile<SpiderWebProjectile>("SpiderWeb", 5);
 		web.AddComponent<Animator>();
 		web.GetComponent<BaseProjectile>().knockBack = 200;
 		Trigger<SpiderWebDamage>("WebCollider", web, 0, 0, 2, 1);
@@ -33,23 +33,23 @@ static class DesertTropicalFish {
 		snake.attackTimer = 6;
 		snake.circleMoveSpeed = 9;
 		snake.circleAccelSpeed = 8;
-		snake.forwardPoint = Part("ForwardPoint", snake.gameObject, 0, 4).transform;
-		GameObject head = Part("Head", snake.gameObject, 0, 1.5f);
-		snake.headAnimator = head.AddComponent<Animator>();
-		WeakPoint<DesertSnakeWeakPoint>(snake, head, 30).isSnakeHead = true;
-		snake.mouth = Trigger<FishDamage>("Mouth", head, 0, 0.6f, 1, 1).GetComponent<BoxCollider2D>();
+		snake.forwardPoint = Fish.Part("ForwardPoint", snake.gameObject, 0, 4).transform;
+		DesertSnakeWeakPoint head = Fish.WeakPoint<DesertSnakeWeakPoint>(snake, "Head", 30, 0, 1.5f, snake.gameObject);
+		head.isSnakeHead = true;
+		snake.headAnimator = head.gameObject.AddComponent<Animator>();
+		snake.mouth = Trigger<FishDamage>("Mouth", head.gameObject, 0, 0.6f, 1, 1).GetComponent<BoxCollider2D>();
 		DesertSnake2 chawer = Make<DesertSnake2>("DesertSnake2", 50, 5);
 		chawer.fishDamage = 8;
-		chawer.forwardPoint = Part("ForwardPoint", chawer.gameObject, 0, 4).transform;
+		chawer.forwardPoint = Fish.Part("ForwardPoint", chawer.gameObject, 0, 4).transform;
 		Trigger<FishDamage>("Jaw", chawer.gameObject, 0, 1.2f, 1, 1);
 		Segments(chawer, 2, 20);
 		DesertCentipede centipede = Make<DesertCentipede>("DesertCentipede", 70, 4);
 		centipede.isAttacking = true;
 		centipede.fishDamage = 8;
-		centipede.forwardPoint = Part("ForwardPoint", centipede.gameObject, 0, 4).transform;
+		centipede.forwardPoint = Fish.Part("ForwardPoint", centipede.gameObject, 0, 4).transform;
 		Trigger<FishDamage>("Jaw", centipede.gameObject, 0, 1.2f, 1, 1);
 		for (int i = 0; i < 2; i++)
-			Part("Leg" + i, centipede.gameObject, i * 2 - 1, 0).AddComponent<Animator>();
+			Fish.Part("Leg" + i, centipede.gameObject, i * 2 - 1, 0).AddComponent<Animator>();
 		Segments(centipede, 3, 20);
 
 		DesertSpider spider = Make<DesertSpider>("DesertSpider", 60, 4);
@@ -58,42 +58,42 @@ static class DesertTropicalFish {
 		spider.projectile = web;
 		spider.dropRate = 0.6f;
 		spider.numberOfProjectiles = 3;
-		spider.headAnimator = Part("Head", spider.gameObject, 0, 1).AddComponent<Animator>();
-		spider.forwardLocation = Part("ForwardLocation", spider.gameObject, 0, 3).transform;
-		spider.dropTransform = Part("Spinneret", spider.gameObject, 0, -1.2f).transform;
-		spider.ass = Part("Abdomen", spider.gameObject, 0, -2).transform;
+		spider.headAnimator = Fish.Part("Head", spider.gameObject, 0, 1).AddComponent<Animator>();
+		spider.forwardLocation = Fish.Part("ForwardLocation", spider.gameObject, 0, 3).transform;
+		spider.dropTransform = Fish.Part("Spinneret", spider.gameObject, 0, -1.2f).transform;
+		spider.ass = Fish.Part("Abdomen", spider.gameObject, 0, -2).transform;
 		spider.fishDamagePoints = new[] { Trigger<FishDamage>("Fangs", spider.gameObject, 0, 1.3f, 1, 0.6f) };
-		Shooter(spider, venom);
+		Fish.Shooter(spider, venom);
 		DesertSpiderling spiderling = Make<DesertSpiderling>("DesertSpiderling", 25, 5);
 		spiderling.isAttacking = true;
-		spiderling.headAnimator = Part("Head", spiderling.gameObject, 0, 0.6f).AddComponent<Animator>();
-		spiderling.forwardLocation = Part("ForwardLocation", spiderling.gameObject, 0, 3).transform;
-		Shooter(spiderling, venom);
+		spiderling.headAnimator = Fish.Part("Head", spiderling.gameObject, 0, 0.6f).AddComponent<Animator>();
+		spiderling.forwardLocation = Fish.Part("ForwardLocation", spiderling.gameObject, 0, 3).transform;
+		Fish.Shooter(spiderling, venom);
 
 		DesertCatapillar cat = Make<DesertCatapillar>("DesertCatapillar", 80, 3);
 		cat.fishDamage = 8;
 		cat.leftHorn = Trigger<FishDamage>("LeftHorn", cat.gameObject, -0.5f, 1.4f, 0.5f, 0.8f);
 		cat.rightHorn = Trigger<FishDamage>("RightHorn", cat.gameObject, 0.5f, 1.4f, 0.5f, 0.8f);
-		cat.puffPositions = new[] { Part("PuffLeft", cat.gameObject, -0.9f, 0).transform, Part("PuffRight", cat.gameObject, 0.9f, 0).transform };
+		cat.puffPositions = new[] { Fish.Part("PuffLeft", cat.gameObject, -0.9f, 0).transform, Fish.Part("PuffRight", cat.gameObject, 0.9f, 0).transform };
 		cat.puff = puff;
 		cat.sandConeParticlesPrefab = dust;
 		DesertCatapillar2 cat2 = Make<DesertCatapillar2>("DesertCatapillar2", 80, 3);
 		cat2.fishDamage = 8;
 		cat2.leftHorn = Trigger<FishDamage>("LeftHorn", cat2.gameObject, -0.5f, 1.4f, 0.5f, 0.8f);
 		cat2.rightHorn = Trigger<FishDamage>("RightHorn", cat2.gameObject, 0.5f, 1.4f, 0.5f, 0.8f);
-		cat2.puffPositions = new[] { Part("PuffLeft", cat2.gameObject, -0.9f, 0).transform, Part("PuffRight", cat2.gameObject, 0.9f, 0).transform };
+		cat2.puffPositions = new[] { Fish.Part("PuffLeft", cat2.gameObject, -0.9f, 0).transform, Fish.Part("PuffRight", cat2.gameObject, 0.9f, 0).transform };
 		cat2.puff = puff;
 		cat2.sandConeParticlesPrefab = dust;
-		cat2.forwardPoint = Part("ForwardPoint", cat2.gameObject, 0, 4).transform;
+		cat2.forwardPoint = Fish.Part("ForwardPoint", cat2.gameObject, 0, 4).transform;
 
 		// the beetles chase, hatch Beetlelings and, when they die, burst in an explosion that stuns (DealStun)
 		BeetleKing king = Make<BeetleKing>("BeetleKing", 150, 6, 3);
 		king.isAttacking = king.usingPathfinding = true;
 		king.fishDamage = 12;
-		king.headAnimator = Part("Head", king.gameObject, 0, 1.5f).AddComponent<Animator>();
-		king.armsAnimator = Part("Arms", king.gameObject, 0, 0.5f).AddComponent<Animator>();
+		king.headAnimator = Fish.Part("Head", king.gameObject, 0, 1.5f).AddComponent<Animator>();
+		king.armsAnimator = Fish.Part("Arms", king.gameObject, 0, 0.5f).AddComponent<Animator>();
 		king.piranhaChildren = new[] { beetleling };
-		king.piranhaSpawnPoint = Part("SpawnPoint", king.gameObject, 0, 2).transform;
+		king.piranhaSpawnPoint = Fish.Part("SpawnPoint", king.gameObject, 0, 2).transform;
 		king.spawnBeetleParticles = dust;
 		king.explosionParticles = explosion;
 		// its front reaches back under its head, so a ship it sits on is in front
@@ -105,12 +105,12 @@ static class DesertTropicalFish {
 		BeetleQueen queen = Make<BeetleQueen>("BeetleQueen", 150, 6, 3);
 		queen.isAttacking = queen.usingPathfinding = true;
 		queen.fishDamage = 10;
-		queen.headAnimator = Part("Head", queen.gameObject, 0, 1.5f).AddComponent<Animator>();
+		queen.headAnimator = Fish.Part("Head", queen.gameObject, 0, 1.5f).AddComponent<Animator>();
 		queen.explosionParticles = explosion;
-		queen.gutSkin = Part("GutSkin", queen.gameObject, 0, -1);
+		queen.gutSkin = Fish.Part("GutSkin", queen.gameObject, 0, -1);
 		queen.gutSkin.AddComponent<SpriteRenderer>();
 		// the brood she carries shows (and comes out) when she dies
-		queen.gutParts = Part("GutParts", queen.gameObject, 0, -1);
+		queen.gutParts = Fish.Part("GutParts", queen.gameObject, 0, -1);
 		queen.piranhaChildren = new[] { Beetleling(queen.gutParts).gameObject, Beetleling(queen.gutParts).gameObject };
 		queen.gutParts.SetActive(false);
 		Trigger<FishDamage>("Mandibles", queen.gameObject, 0, 1.6f, 1, 0.6f);
@@ -121,19 +121,19 @@ static class DesertTropicalFish {
 		elder.isBoss = elder.isAttacking = elder.usingPathfinding = true;
 		elder.bossBounty = 3000;
 		elder.fishDamage = 15;
-		elder.leftArm = Part("LeftArm", elder.gameObject, -1.5f, 0.5f).AddComponent<Animator>();
-		elder.rightArm = Part("RightArm", elder.gameObject, 1.5f, 0.5f).AddComponent<Animator>();
-		elder.head = Part("Head", elder.gameObject, 0, 2).transform;
+		elder.leftArm = Fish.Part("LeftArm", elder.gameObject, -1.5f, 0.5f).AddComponent<Animator>();
+		elder.rightArm = Fish.Part("RightArm", elder.gameObject, 1.5f, 0.5f).AddComponent<Animator>();
+		elder.head = Fish.Part("Head", elder.gameObject, 0, 2).transform;
 		elder.headAnimator = elder.head.gameObject.AddComponent<Animator>();
 		Trigger<FishDamage>("Mandibles", elder.head.gameObject, 0, 0.6f, 1.2f, 0.6f);
 		elder.piranhaChildren = new[] { beetleling };
 		elder.spawnBeetleParticles = dust;
-		elder.piranhaSpawnPoint = Part("SpawnPoint", elder.gameObject, 0, 3).transform;
+		elder.piranhaSpawnPoint = Fish.Part("SpawnPoint", elder.gameObject, 0, 3).transform;
 		elder.pussSpawnPoints = new List<Transform>();
 		for (int i = 0; i < 3; i++)
-			elder.pussSpawnPoints.Add(Part("SpawnPoint", Part("Pustule" + i, elder.gameObject, i - 1, -1.5f), 0, -0.5f).transform);
-		elder.sack = Part("Sack", elder.gameObject, 0, -2).transform;
-		elder.sackParts = Part("SackParts", elder.gameObject, 0, -2).transform;
+			elder.pussSpawnPoints.Add(Fish.Part("SpawnPoint", Fish.Part("Pustule" + i, elder.gameObject, i - 1, -1.5f), 0, -0.5f).transform);
+		elder.sack = Fish.Part("Sack", elder.gameObject, 0, -2).transform;
+		elder.sackParts = Fish.Part("SackParts", elder.gameObject, 0, -2).transform;
 		elder.piranhaSpawnedAtDeath = new[] { Beetleling(elder.sack.gameObject).gameObject, Beetleling(elder.sack.gameObject).gameObject };
 		elder.sack.gameObject.SetActive(false);
 		elder.sackParts.gameObject.SetActive(false);
@@ -157,7 +157,7 @@ static class DesertTropicalFish {
 		frog2.fishDamage = 8;
 		Animator[] heads = new Animator[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject h = Part("Head" + i, frog2.gameObject, i - 1, 1);
+			GameObject h = Fish.Part("Head" + i, frog2.gameObject, i - 1, 1);
 			heads[i] = h.AddComponent<Animator>();
 			Trigger<FishDamage>("Tongue", h, 0, 0.8f, 0.4f, 1.2f);
 		}
@@ -170,21 +170,21 @@ static class DesertTropicalFish {
 
 		// the jungle worms spit at the ship from the end it is at (their front/back triggers tell them)
 		JungleWormSmall worm = Worm<JungleWormSmall>("JungleWormSmall", 30, spit);
-		worm.frontPoint = Part("FrontPoint", worm.gameObject, 0, 2).transform;
+		worm.frontPoint = Fish.Part("FrontPoint", worm.gameObject, 0, 2).transform;
 		for (int i = 0; i < 2; i++) {
 			JungleWormCheckFrontAndBack c = Trigger<JungleWormCheckFrontAndBack>(i == 0 ? "FrontCheck" : "BackCheck", worm.gameObject, 0, i == 0 ? 3 : -3, 3, 3);
 			c.jungleWormSmall = worm;
 			c.isFrontCollider = i == 0;
 		}
 		JungleWormMedium worm2 = Worm<JungleWormMedium>("JungleWormMedium", 50, spit);
-		worm2.frontPoint = Part("FrontPoint", worm2.gameObject, 0, 2).transform;
+		worm2.frontPoint = Fish.Part("FrontPoint", worm2.gameObject, 0, 2).transform;
 		for (int i = 0; i < 2; i++) {
 			JungleWormCheckFrontAndBack2 c = Trigger<JungleWormCheckFrontAndBack2>(i == 0 ? "FrontCheck" : "BackCheck", worm2.gameObject, 0, i == 0 ? 3 : -3, 3, 3);
 			c.jungleWormSmall = worm2;
 			c.isFrontCollider = i == 0;
 		}
 		JungleWormLarge worm3 = Worm<JungleWormLarge>("JungleWormLarge", 80, spit);
-		worm3.frontPoint = Part("FrontPoint", worm3.gameObject, 0, 2).transform;
+		worm3.frontPoint = Fish.Part("FrontPoint", worm3.gameObject, 0, 2).transform;
 		for (int i = 0; i < 2; i++) {
 			JungleWormCheckFrontAndBack3 c = Trigger<JungleWormCheckFrontAndBack3>(i == 0 ? "FrontCheck" : "BackCheck", worm3.gameObject, 0, i == 0 ? 3 : -3, 3, 3);
 			c.jungleWormLarge = worm3;
@@ -196,13 +196,13 @@ static class DesertTropicalFish {
 		worm3.shotSpawnLocations = new Transform[3];
 		worm3.shotDirection = new Transform[3];
 		for (int i = 0; i < 3; i++) {
-			worm3.originalBodyParts[i] = Part("Segment" + i, worm3.gameObject, 0, 1 - i);
+			worm3.originalBodyParts[i] = Fish.Part("Segment" + i, worm3.gameObject, 0, 1 - i);
 			worm3.originalBodyParts[i].AddComponent<SpriteRenderer>();
-			worm3.bodyParts[i] = Part("OpenSegment" + i, worm3.gameObject, 0, 1 - i);
+			worm3.bodyParts[i] = Fish.Part("OpenSegment" + i, worm3.gameObject, 0, 1 - i);
 			worm3.bodyParts[i].AddComponent<SpriteRenderer>();
 			worm3.bodyParts[i].SetActive(false);
-			worm3.shotSpawnLocations[i] = Part("ShotSpawn", worm3.originalBodyParts[i], 0, 0.5f).transform;
-			worm3.shotDirection[i] = Part("ShotDirection" + i, worm3.gameObject, i - 1, 4).transform;
+			worm3.shotSpawnLocations[i] = Fish.Part("ShotSpawn", worm3.originalBodyParts[i], 0, 0.5f).transform;
+			worm3.shotDirection[i] = Fish.Part("ShotDirection" + i, worm3.gameObject, i - 1, 4).transform;
 		}
 	}
 
@@ -210,16 +210,9 @@ static class DesertTropicalFish {
 		return prefabs[name];
 	}
 
-	static GameObject Part(string name, GameObject parent, float x, float y) {
-		GameObject go = Engine.NewPrefab(name);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
 	// A trigger box on the fish with the script that handles what touches it.
 	static T Trigger<T>(string name, GameObject parent, float x, float y, float width, float height) where T : Component {
-		GameObject go = Part(name, parent, x, y);
+		GameObject go = Fish.Part(name, parent, x, y);
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.isTrigger = true;
 		box.size = new Vector2(width, height);
@@ -232,31 +225,10 @@ static class DesertTropicalFish {
 		return go;
 	}
 
-	// A bullet: a trigger that flies and hurts the ship.
-	static GameObject Projectile<T>(string name, float damage) where T : BaseProjectile {
-		GameObject go = Engine.NewPrefab(name);
-		go.AddComponent<SpriteRenderer>();
-		go.AddComponent<Rigidbody2D>().gravityScale = 0;
-		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-		box.isTrigger = true;
-		box.size = new Vector2(0.4f, 0.4f);
-		T p = go.AddComponent<T>();
-		p.damage = damage;
-		p.speed = 10;
-		p.timeToDeath = 4;
-		p.deathFadeSpeed = 1;
-		return go;
-	}
-
-	static void Shooter(BasePathFindingAI fish, GameObject projectile) {
-		fish.projectiles = new GameObject[] { projectile };
-		fish.projectileSpawnLocations = new Transform[] { Part("Mouth", fish.gameObject, 0, 1).transform };
-	}
-
 	// The fish: body, collider, its AI class, animator and minimap icon; a prefab of its own, or a child of parent (a gut or
 	// sack it bursts from, without a body of its own until then).
 	static T Body<T>(string name, GameObject parent, float health, float speed) where T : BasePathFindingAI {
-		GameObject fish = parent != null ? Part(name, parent, 0, 0) : Engine.NewPrefab(name);
+		GameObject fish = parent != null ? Fish.Part(name, parent, 0, 0) : Engine.NewPrefab(name);
 		fish.AddTag("NormalFish");
 		fish.AddComponent<SpriteRenderer>();
 		if (parent == null) {
@@ -269,7 +241,7 @@ static class DesertTropicalFish {
 		ai.maxHealth = ai.currentHealth = health;
 		ai.maxSpeed = ai.nonPathfindingMaxSpeed = speed;
 		ai.animator = fish.AddComponent<Animator>();
-		GameObject icon = Part("MiniMapIcon", fish, 0, 0);
+		GameObject icon = Fish.Part("MiniMapIcon", fish, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		ai.miniMapIcon = icon.transform;
 		ai.fishEyes = new SpriteRenderer[0];
@@ -306,30 +278,15 @@ static class DesertTropicalFish {
 		worm.GetComponent<Rigidbody2D>().mass = 20 + health;
 		worm.usingPathfinding = true;
 		worm.projectileDamage = 4;
-		Shooter(worm, spit);
+		Fish.Shooter(worm, spit);
 		return worm;
-	}
-
-	static T WeakPoint<T>(BasePathFindingAI fish, GameObject go, float health) where T : WeakPoint {
-		go.AddTag("WeakPoint");
-		go.AddComponent<SpriteRenderer>();
-		CircleCollider2D c = go.AddComponent<CircleCollider2D>();
-		c.isTrigger = true;
-		c.radius = 0.5f;
-		T w = go.AddComponent<T>();
-		w.health = w.maxHealth = health;
-		w.baseAI = fish;
-		w.weakPointWeight = 0.8f;
-		w.damageText = Items.Get("Utility/DamageText");
-		w.childrenWeakPoints = new Transform[0];
-		return w;
 	}
 
 	// Body segments that share their health (ConnectedWeakPoint): a hit on one is a hit on each, and on the fish once.
 	static void Segments(BasePathFindingAI fish, int count, float health) {
 		ConnectedWeakPoint[] segments = new ConnectedWeakPoint[count];
 		for (int i = 0; i < count; i++)
-			segments[i] = WeakPoint<ConnectedWeakPoint>(fish, Part("Segment" + (i + 1), fish.gameObject, 0, -1.2f * (i + 1)), health);
+			segments[i] = Fish.WeakPoint<ConnectedWeakPoint>(fish, "Segment" + (i + 1), health, 0, -1.2f * (i + 1), fish.gameObject);
 		for (int i = 0; i < count; i++)
 			segments[i].listOfWeakPoints = System.Array.FindAll(segments, s => s != segments[i]);
 	}

@@ -410,13 +410,13 @@ static class Fish {
 	}
 
 	// A fish that fires projectile from its mouth.
-	static void Shooter(BasePathFindingAI fish, GameObject projectile) {
+	internal static void Shooter(BasePathFindingAI fish, GameObject projectile) {
 		fish.projectiles = new GameObject[] { projectile };
 		fish.projectileSpawnLocations = new Transform[] { Part("Mouth", fish.gameObject, 0, 1).transform };
 	}
 
 	// An enemy bullet: a trigger that flies and hurts the player.
-	static GameObject Projectile<T>(string name, float damage) where T : BaseProjectile {
+	internal static GameObject Projectile<T>(string name, float damage) where T : BaseProjectile {
 		GameObject go = Engine.NewPrefab(name);
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Rigidbody2D>().gravityScale = 0;
@@ -442,7 +442,7 @@ static class Fish {
 		return go;
 	}
 
-	static GameObject Part(string name, GameObject parent, float x, float y) {
+	internal static GameObject Part(string name, GameObject parent, float x, float y) {
 		GameObject go = Engine.NewPrefab(name);
 		go.transform.SetParent(parent.transform, false);
 		go.transform.localPosition = new Vector3(x, y, 0);
@@ -492,7 +492,7 @@ static class Fish {
 		return WeakPoint<WeakPoint>(fish, name, health, x, y, parent ?? fish.gameObject);
 	}
 
-	static T WeakPoint<T>(BasePathFindingAI fish, string name, float health, float x, float y, GameObject parent) where T : WeakPoint {
+	internal static T WeakPoint<T>(BasePathFindingAI fish, string name, float health, float x, float y, GameObject parent) where T : WeakPoint {
 		GameObject go = Part(name, parent, x, y);
 		go.AddTag("WeakPoint");
 		go.AddComponent<SpriteRenderer>();

@@ -37,22 +37,24 @@ public class CrystalKingFishFlap : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(0.5f);
 		if (projectile != null) {
-			//aims at the player with a little spread, as the fish's SingleFire does
-			Vector2 shootDir = player.position - transform.position;
-			float angle = (-1f + Random.value * 2f) * shotSpread;
-			shootDir = new Vector2(shootDir.x * Mathf.Cos(angle) - shootDir.y * Mathf.Sin(angle), shootDir.x * Mathf.Sin(angle) + shootDir.y * Mathf.Cos(angle));
-			GameObject probe = Instantiate(projectile, transform.position, Quaternion.identity) as GameObject;
-			Vector3 shootEuler = probe.transform.eulerAngles;
-			shootEuler.z = Mathf.Atan2(shootDir.y, shootDir.x) * Mathf.Rad2Deg - 90;
-			probe.transform.eulerAngles = shootEuler;
-			BaseProjectile baseProjectile = probe.GetComponent<BaseProjectile>();
-			baseProjectile.speed = projectileSpeed;
-			baseProjectile.direction = shootDir.normalized;
-			baseProjectile.damage = projectileDamage;
+			Fire(projectile, transform.position, player.position, shotSpread, projectileSpeed, projectileDamage);
 		}
 		yield return new WaitForSeconds(0.5f);
 		if (animator != null) {
 			animator.SetBool("Attack", false);
 		}
+	}
+
+	//aims a projectile at the target with a little spread, as the fish's SingleFire does
+	public static void Fire (GameObject projectile, Vector3 from, Vector3 target, float shotSpread, float speed, float damage) {
+		Vector2 shootDir = Mathg.RotateVector(target - from, (-1f + Random.value * 2f) * shotSpread);
+		GameObject probe = Instantiate(projectile, from, Quaternion.identity) as GameObject;
+		Vector3 shootEuler = probe.transform.eulerAngles;
+		shootEuler.z = Mathf.Atan2(shootDir.y, shootDir.x) * Mathf.Rad2Deg - 90;
+		probe.transform.eulerAngles = shootEuler;
+		BaseProjectile baseProjectile = probe.GetComponent<BaseProjectile>();
+		baseProjectile.speed = speed;
+		baseProjectile.direction = shootDir.normalized;
+		baseProjectile.damage = damage;
 	}
 }

@@ -37,17 +37,7 @@ public class CrystalKingFishMouthProjectiles : MonoBehaviour {
 
 	IEnumerator BurstFire () {
 		for (int i = 0; i < numberOfProjectiles && isFiring && projectile != null; i++) {
-			Vector2 shootDir = player.position - projectileSpawnLocation.position;
-			float angle = (-1f + Random.value * 2f) * shotSpread;
-			shootDir = new Vector2(shootDir.x * Mathf.Cos(angle) - shootDir.y * Mathf.Sin(angle), shootDir.x * Mathf.Sin(angle) + shootDir.y * Mathf.Cos(angle));
-			GameObject probe = Instantiate(projectile, projectileSpawnLocation.position, Quaternion.identity) as GameObject;
-			Vector3 shootEuler = probe.transform.eulerAngles;
-			shootEuler.z = Mathf.Atan2(shootDir.y, shootDir.x) * Mathf.Rad2Deg - 90;
-			probe.transform.eulerAngles = shootEuler;
-			BaseProjectile baseProjectile = probe.GetComponent<BaseProjectile>();
-			baseProjectile.speed = projectileSpeed;
-			baseProjectile.direction = shootDir.normalized;
-			baseProjectile.damage = projectileDamage;
+			CrystalKingFishFlap.Fire(projectile, projectileSpawnLocation.position, player.position, shotSpread, projectileSpeed, projectileDamage);
 			yield return new WaitForSeconds(burstCooldown);
 		}
 	}
