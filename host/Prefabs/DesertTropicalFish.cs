@@ -33,23 +33,23 @@ static class DesertTropicalFish {
 		snake.attackTimer = 6;
 		snake.circleMoveSpeed = 9;
 		snake.circleAccelSpeed = 8;
-		snake.forwardPoint = Fish.Part("ForwardPoint", snake.gameObject, 0, 4).transform;
+		snake.forwardPoint = Common.Part("ForwardPoint", snake.gameObject, 0, 4).transform;
 		DesertSnakeWeakPoint head = Fish.WeakPoint<DesertSnakeWeakPoint>(snake, "Head", 30, 0, 1.5f, snake.gameObject);
 		head.isSnakeHead = true;
 		snake.headAnimator = head.gameObject.AddComponent<Animator>();
 		snake.mouth = Trigger<FishDamage>("Mouth", head.gameObject, 0, 0.6f, 1, 1).GetComponent<BoxCollider2D>();
 		DesertSnake2 chawer = Make<DesertSnake2>("DesertSnake2", 50, 5);
 		chawer.fishDamage = 8;
-		chawer.forwardPoint = Fish.Part("ForwardPoint", chawer.gameObject, 0, 4).transform;
+		chawer.forwardPoint = Common.Part("ForwardPoint", chawer.gameObject, 0, 4).transform;
 		Trigger<FishDamage>("Jaw", chawer.gameObject, 0, 1.2f, 1, 1);
 		Segments(chawer, 2, 20);
 		DesertCentipede centipede = Make<DesertCentipede>("DesertCentipede", 70, 4);
 		centipede.isAttacking = true;
 		centipede.fishDamage = 8;
-		centipede.forwardPoint = Fish.Part("ForwardPoint", centipede.gameObject, 0, 4).transform;
+		centipede.forwardPoint = Common.Part("ForwardPoint", centipede.gameObject, 0, 4).transform;
 		Trigger<FishDamage>("Jaw", centipede.gameObject, 0, 1.2f, 1, 1);
 		for (int i = 0; i < 2; i++)
-			Fish.Part("Leg" + i, centipede.gameObject, i * 2 - 1, 0).AddComponent<Animator>();
+			Common.Part("Leg" + i, centipede.gameObject, i * 2 - 1, 0).AddComponent<Animator>();
 		Segments(centipede, 3, 20);
 
 		DesertSpider spider = Make<DesertSpider>("DesertSpider", 60, 4);
@@ -58,42 +58,42 @@ static class DesertTropicalFish {
 		spider.projectile = web;
 		spider.dropRate = 0.6f;
 		spider.numberOfProjectiles = 3;
-		spider.headAnimator = Fish.Part("Head", spider.gameObject, 0, 1).AddComponent<Animator>();
-		spider.forwardLocation = Fish.Part("ForwardLocation", spider.gameObject, 0, 3).transform;
-		spider.dropTransform = Fish.Part("Spinneret", spider.gameObject, 0, -1.2f).transform;
-		spider.ass = Fish.Part("Abdomen", spider.gameObject, 0, -2).transform;
+		spider.headAnimator = Common.Part("Head", spider.gameObject, 0, 1).AddComponent<Animator>();
+		spider.forwardLocation = Common.Part("ForwardLocation", spider.gameObject, 0, 3).transform;
+		spider.dropTransform = Common.Part("Spinneret", spider.gameObject, 0, -1.2f).transform;
+		spider.ass = Common.Part("Abdomen", spider.gameObject, 0, -2).transform;
 		spider.fishDamagePoints = new[] { Trigger<FishDamage>("Fangs", spider.gameObject, 0, 1.3f, 1, 0.6f) };
 		Fish.Shooter(spider, venom);
 		DesertSpiderling spiderling = Make<DesertSpiderling>("DesertSpiderling", 25, 5);
 		spiderling.isAttacking = true;
-		spiderling.headAnimator = Fish.Part("Head", spiderling.gameObject, 0, 0.6f).AddComponent<Animator>();
-		spiderling.forwardLocation = Fish.Part("ForwardLocation", spiderling.gameObject, 0, 3).transform;
+		spiderling.headAnimator = Common.Part("Head", spiderling.gameObject, 0, 0.6f).AddComponent<Animator>();
+		spiderling.forwardLocation = Common.Part("ForwardLocation", spiderling.gameObject, 0, 3).transform;
 		Fish.Shooter(spiderling, venom);
 
 		DesertCatapillar cat = Make<DesertCatapillar>("DesertCatapillar", 80, 3);
 		cat.fishDamage = 8;
 		cat.leftHorn = Trigger<FishDamage>("LeftHorn", cat.gameObject, -0.5f, 1.4f, 0.5f, 0.8f);
 		cat.rightHorn = Trigger<FishDamage>("RightHorn", cat.gameObject, 0.5f, 1.4f, 0.5f, 0.8f);
-		cat.puffPositions = new[] { Fish.Part("PuffLeft", cat.gameObject, -0.9f, 0).transform, Fish.Part("PuffRight", cat.gameObject, 0.9f, 0).transform };
+		cat.puffPositions = new[] { Common.Part("PuffLeft", cat.gameObject, -0.9f, 0).transform, Common.Part("PuffRight", cat.gameObject, 0.9f, 0).transform };
 		cat.puff = puff;
 		cat.sandConeParticlesPrefab = dust;
 		DesertCatapillar2 cat2 = Make<DesertCatapillar2>("DesertCatapillar2", 80, 3);
 		cat2.fishDamage = 8;
 		cat2.leftHorn = Trigger<FishDamage>("LeftHorn", cat2.gameObject, -0.5f, 1.4f, 0.5f, 0.8f);
 		cat2.rightHorn = Trigger<FishDamage>("RightHorn", cat2.gameObject, 0.5f, 1.4f, 0.5f, 0.8f);
-		cat2.puffPositions = new[] { Fish.Part("PuffLeft", cat2.gameObject, -0.9f, 0).transform, Fish.Part("PuffRight", cat2.gameObject, 0.9f, 0).transform };
+		cat2.puffPositions = new[] { Common.Part("PuffLeft", cat2.gameObject, -0.9f, 0).transform, Common.Part("PuffRight", cat2.gameObject, 0.9f, 0).transform };
 		cat2.puff = puff;
 		cat2.sandConeParticlesPrefab = dust;
-		cat2.forwardPoint = Fish.Part("ForwardPoint", cat2.gameObject, 0, 4).transform;
+		cat2.forwardPoint = Common.Part("ForwardPoint", cat2.gameObject, 0, 4).transform;
 
 		// the beetles chase, hatch Beetlelings and, when they die, burst in an explosion that stuns (DealStun)
 		BeetleKing king = Make<BeetleKing>("BeetleKing", 150, 6, 3);
 		king.isAttacking = king.usingPathfinding = true;
 		king.fishDamage = 12;
-		king.headAnimator = Fish.Part("Head", king.gameObject, 0, 1.5f).AddComponent<Animator>();
-		king.armsAnimator = Fish.Part("Arms", king.gameObject, 0, 0.5f).AddComponent<Animator>();
+		king.headAnimator = Common.Part("Head", king.gameObject, 0, 1.5f).AddComponent<Animator>();
+		king.armsAnimator = Common.Part("Arms", king.gameObject, 0, 0.5f).AddComponent<Animator>();
 		king.piranhaChildren = new[] { beetleling };
-		king.piranhaSpawnPoint = Fish.Part("SpawnPoint", king.gameObject, 0, 2).transform;
+		king.piranhaSpawnPoint = Common.Part("SpawnPoint", king.gameObject, 0, 2).transform;
 		king.spawnBeetleParticles = dust;
 		king.explosionParticles = explosion;
 		// its front reaches back under its head, so a ship it sits on is in front
@@ -105,12 +105,12 @@ static class DesertTropicalFish {
 		BeetleQueen queen = Make<BeetleQueen>("BeetleQueen", 150, 6, 3);
 		queen.isAttacking = queen.usingPathfinding = true;
 		queen.fishDamage = 10;
-		queen.headAnimator = Fish.Part("Head", queen.gameObject, 0, 1.5f).AddComponent<Animator>();
+		queen.headAnimator = Common.Part("Head", queen.gameObject, 0, 1.5f).AddComponent<Animator>();
 		queen.explosionParticles = explosion;
-		queen.gutSkin = Fish.Part("GutSkin", queen.gameObject, 0, -1);
+		queen.gutSkin = Common.Part("GutSkin", queen.gameObject, 0, -1);
 		queen.gutSkin.AddComponent<SpriteRenderer>();
 		// the brood she carries shows (and comes out) when she dies
-		queen.gutParts = Fish.Part("GutParts", queen.gameObject, 0, -1);
+		queen.gutParts = Common.Part("GutParts", queen.gameObject, 0, -1);
 		queen.piranhaChildren = new[] { Beetleling(queen.gutParts).gameObject, Beetleling(queen.gutParts).gameObject };
 		queen.gutParts.SetActive(false);
 		Trigger<FishDamage>("Mandibles", queen.gameObject, 0, 1.6f, 1, 0.6f);
@@ -121,19 +121,19 @@ static class DesertTropicalFish {
 		elder.isBoss = elder.isAttacking = elder.usingPathfinding = true;
 		elder.bossBounty = 3000;
 		elder.fishDamage = 15;
-		elder.leftArm = Fish.Part("LeftArm", elder.gameObject, -1.5f, 0.5f).AddComponent<Animator>();
-		elder.rightArm = Fish.Part("RightArm", elder.gameObject, 1.5f, 0.5f).AddComponent<Animator>();
-		elder.head = Fish.Part("Head", elder.gameObject, 0, 2).transform;
+		elder.leftArm = Common.Part("LeftArm", elder.gameObject, -1.5f, 0.5f).AddComponent<Animator>();
+		elder.rightArm = Common.Part("RightArm", elder.gameObject, 1.5f, 0.5f).AddComponent<Animator>();
+		elder.head = Common.Part("Head", elder.gameObject, 0, 2).transform;
 		elder.headAnimator = elder.head.gameObject.AddComponent<Animator>();
 		Trigger<FishDamage>("Mandibles", elder.head.gameObject, 0, 0.6f, 1.2f, 0.6f);
 		elder.piranhaChildren = new[] { beetleling };
 		elder.spawnBeetleParticles = dust;
-		elder.piranhaSpawnPoint = Fish.Part("SpawnPoint", elder.gameObject, 0, 3).transform;
+		elder.piranhaSpawnPoint = Common.Part("SpawnPoint", elder.gameObject, 0, 3).transform;
 		elder.pussSpawnPoints = new List<Transform>();
 		for (int i = 0; i < 3; i++)
-			elder.pussSpawnPoints.Add(Fish.Part("SpawnPoint", Fish.Part("Pustule" + i, elder.gameObject, i - 1, -1.5f), 0, -0.5f).transform);
-		elder.sack = Fish.Part("Sack", elder.gameObject, 0, -2).transform;
-		elder.sackParts = Fish.Part("SackParts", elder.gameObject, 0, -2).transform;
+			elder.pussSpawnPoints.Add(Common.Part("SpawnPoint", Common.Part("Pustule" + i, elder.gameObject, i - 1, -1.5f), 0, -0.5f).transform);
+		elder.sack = Common.Part("Sack", elder.gameObject, 0, -2).transform;
+		elder.sackParts = Common.Part("SackParts", elder.gameObject, 0, -2).transform;
 		elder.piranhaSpawnedAtDeath = new[] { Beetleling(elder.sack.gameObject).gameObject, Beetleling(elder.sack.gameObject).gameObject };
 		elder.sack.gameObject.SetActive(false);
 		elder.sackParts.gameObject.SetActive(false);
@@ -157,7 +157,7 @@ static class DesertTropicalFish {
 		frog2.fishDamage = 8;
 		Animator[] heads = new Animator[3];
 		for (int i = 0; i < 3; i++) {
-			GameObject h = Fish.Part("Head" + i, frog2.gameObject, i - 1, 1);
+			GameObject h = Common.Part("Head" + i, frog2.gameObject, i - 1, 1);
 			heads[i] = h.AddComponent<Animator>();
 			Trigger<FishDamage>("Tongue", h, 0, 0.8f, 0.4f, 1.2f);
 		}
@@ -170,21 +170,21 @@ static class DesertTropicalFish {
 
 		// the jungle worms spit at the ship from the end it is at (their front/back triggers tell them)
 		JungleWormSmall worm = Worm<JungleWormSmall>("JungleWormSmall", 30, spit);
-		worm.frontPoint = Fish.Part("FrontPoint", worm.gameObject, 0, 2).transform;
+		worm.frontPoint = Common.Part("FrontPoint", worm.gameObject, 0, 2).transform;
 		for (int i = 0; i < 2; i++) {
 			JungleWormCheckFrontAndBack c = Trigger<JungleWormCheckFrontAndBack>(i == 0 ? "FrontCheck" : "BackCheck", worm.gameObject, 0, i == 0 ? 3 : -3, 3, 3);
 			c.jungleWormSmall = worm;
 			c.isFrontCollider = i == 0;
 		}
 		JungleWormMedium worm2 = Worm<JungleWormMedium>("JungleWormMedium", 50, spit);
-		worm2.frontPoint = Fish.Part("FrontPoint", worm2.gameObject, 0, 2).transform;
+		worm2.frontPoint = Common.Part("FrontPoint", worm2.gameObject, 0, 2).transform;
 		for (int i = 0; i < 2; i++) {
 			JungleWormCheckFrontAndBack2 c = Trigger<JungleWormCheckFrontAndBack2>(i == 0 ? "FrontCheck" : "BackCheck", worm2.gameObject, 0, i == 0 ? 3 : -3, 3, 3);
 			c.jungleWormSmall = worm2;
 			c.isFrontCollider = i == 0;
 		}
 		JungleWormLarge worm3 = Worm<JungleWormLarge>("JungleWormLarge", 80, spit);
-		worm3.frontPoint = Fish.Part("FrontPoint", worm3.gameObject, 0, 2).transform;
+		worm3.frontPoint = Common.Part("FrontPoint", worm3.gameObject, 0, 2).transform;
 		for (int i = 0; i < 2; i++) {
 			JungleWormCheckFrontAndBack3 c = Trigger<JungleWormCheckFrontAndBack3>(i == 0 ? "FrontCheck" : "BackCheck", worm3.gameObject, 0, i == 0 ? 3 : -3, 3, 3);
 			c.jungleWormLarge = worm3;
@@ -196,13 +196,13 @@ static class DesertTropicalFish {
 		worm3.shotSpawnLocations = new Transform[3];
 		worm3.shotDirection = new Transform[3];
 		for (int i = 0; i < 3; i++) {
-			worm3.originalBodyParts[i] = Fish.Part("Segment" + i, worm3.gameObject, 0, 1 - i);
+			worm3.originalBodyParts[i] = Common.Part("Segment" + i, worm3.gameObject, 0, 1 - i);
 			worm3.originalBodyParts[i].AddComponent<SpriteRenderer>();
-			worm3.bodyParts[i] = Fish.Part("OpenSegment" + i, worm3.gameObject, 0, 1 - i);
+			worm3.bodyParts[i] = Common.Part("OpenSegment" + i, worm3.gameObject, 0, 1 - i);
 			worm3.bodyParts[i].AddComponent<SpriteRenderer>();
 			worm3.bodyParts[i].SetActive(false);
-			worm3.shotSpawnLocations[i] = Fish.Part("ShotSpawn", worm3.originalBodyParts[i], 0, 0.5f).transform;
-			worm3.shotDirection[i] = Fish.Part("ShotDirection" + i, worm3.gameObject, i - 1, 4).transform;
+			worm3.shotSpawnLocations[i] = Common.Part("ShotSpawn", worm3.originalBodyParts[i], 0, 0.5f).transform;
+			worm3.shotDirection[i] = Common.Part("ShotDirection" + i, worm3.gameObject, i - 1, 4).transform;
 		}
 	}
 
@@ -212,7 +212,7 @@ static class DesertTropicalFish {
 
 	// A trigger box on the fish with the script that handles what touches it.
 	static T Trigger<T>(string name, GameObject parent, float x, float y, float width, float height) where T : Component {
-		GameObject go = Fish.Part(name, parent, x, y);
+		GameObject go = Common.Part(name, parent, x, y);
 		BoxCollider2D box = go.AddComponent<BoxCollider2D>();
 		box.isTrigger = true;
 		box.size = new Vector2(width, height);
@@ -228,7 +228,7 @@ static class DesertTropicalFish {
 	// The fish: body, collider, its AI class, animator and minimap icon; a prefab of its own, or a child of parent (a gut or
 	// sack it bursts from, without a body of its own until then).
 	static T Body<T>(string name, GameObject parent, float health, float speed) where T : BasePathFindingAI {
-		GameObject fish = parent != null ? Fish.Part(name, parent, 0, 0) : Engine.NewPrefab(name);
+		GameObject fish = parent != null ? Common.Part(name, parent, 0, 0) : Engine.NewPrefab(name);
 		fish.AddTag("NormalFish");
 		fish.AddComponent<SpriteRenderer>();
 		if (parent == null) {
@@ -241,7 +241,7 @@ static class DesertTropicalFish {
 		ai.maxHealth = ai.currentHealth = health;
 		ai.maxSpeed = ai.nonPathfindingMaxSpeed = speed;
 		ai.animator = fish.AddComponent<Animator>();
-		GameObject icon = Fish.Part("MiniMapIcon", fish, 0, 0);
+		GameObject icon = Common.Part("MiniMapIcon", fish, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		ai.miniMapIcon = icon.transform;
 		ai.fishEyes = new SpriteRenderer[0];

@@ -35,7 +35,7 @@ static class Fish {
 		ice.fishDamage = 10;
 		ice.isAttacking = true;
 		ice.chargeCooldown = 3;
-		ice.forwardPoint = Part("ForwardPoint", ice.gameObject, 0, 4).transform;
+		ice.forwardPoint = Common.Part("ForwardPoint", ice.gameObject, 0, 4).transform;
 		// the weak points stick out of its back
 		for (int i = 0; i < 3; i++)
 			WeakPoint(ice, "WeakPoint" + (i + 1), 25, (i - 1) * 0.8f, i == 1 ? -1.5f : -1.3f);
@@ -76,9 +76,9 @@ static class Fish {
 		frost.isChasingAfterPlayer = true;
 		frost.distanceToAttack = 4;
 		frost.fishDamage = 8;
-		frost.puffPositions = new Transform[] { Part("PuffPosition", frost.gameObject, 0, 1).transform };
+		frost.puffPositions = new Transform[] { Common.Part("PuffPosition", frost.gameObject, 0, 1).transform };
 		frost.puffParticleEffect = Effect("FrostPuffParticles");
-		GameObject beam = Part("FrostBeam", frost.gameObject, 0, 2);
+		GameObject beam = Common.Part("FrostBeam", frost.gameObject, 0, 2);
 		beam.AddComponent<PolygonCollider2D>().isTrigger = true;
 		beam.AddComponent<FishDamage>().damage = 4;
 		frost.beamObject = beam;
@@ -86,12 +86,12 @@ static class Fish {
 		CrystalIcePoker poker = Make<CrystalIcePoker>("CrystalIcePoker", 60, 3, 4);
 		poker.isAttacking = true;
 		poker.chargeCooldown = 3;
-		poker.forwardPoint = Part("ForwardPoint", poker.gameObject, 0, 4).transform;
+		poker.forwardPoint = Common.Part("ForwardPoint", poker.gameObject, 0, 4).transform;
 		poker.hornDamage = Horn(poker.gameObject);
 		CrystalIceCrusher crusher = Make<CrystalIceCrusher>("CrystalIceCrusher", 100, 3, 6);
 		crusher.isAttacking = true;
 		crusher.chargeCooldown = 3;
-		crusher.forwardPoint = Part("ForwardPoint", crusher.gameObject, 0, 4).transform;
+		crusher.forwardPoint = Common.Part("ForwardPoint", crusher.gameObject, 0, 4).transform;
 		Horn(crusher.gameObject);
 		// the drake spits bursts like the spitter, then flies off
 		CrystalDrake drake = Make<CrystalDrake>("CrystalDrake", 70, 4, 4);
@@ -110,19 +110,19 @@ static class Fish {
 		elder.chargeLength = 5;
 		elder.damageNeededForTongue = 100;
 		elder.numberOfProjectiles = 4;
-		GameObject body = Part("ElderFishC1", elder.gameObject, 0, 0);
+		GameObject body = Common.Part("ElderFishC1", elder.gameObject, 0, 0);
 		Horn(body);
-		elder.forwardPoint = Part("ForwardPoint", elder.gameObject, 0, 6).transform;
+		elder.forwardPoint = Common.Part("ForwardPoint", elder.gameObject, 0, 6).transform;
 		elder.elderFishProjectile = spike;
-		elder.elderFishSpawnLocation = Part("SpawnLeft", elder.gameObject, -2, 0).transform;
-		elder.elderFishRightSpawnLocation = Part("SpawnRight", elder.gameObject, 2, 0).transform;
-		elder.elderFishLeftOutPosition = Part("OutLeft", elder.gameObject, -4, 0).transform;
-		elder.elderFishRightOutPosition = Part("OutRight", elder.gameObject, 4, 0).transform;
-		elder.unleashHellPosition = Part("UnleashHell", elder.gameObject, 0, 0).transform;
-		GameObject tongue = Part("Tongue", elder.gameObject, 0, 2);
+		elder.elderFishSpawnLocation = Common.Part("SpawnLeft", elder.gameObject, -2, 0).transform;
+		elder.elderFishRightSpawnLocation = Common.Part("SpawnRight", elder.gameObject, 2, 0).transform;
+		elder.elderFishLeftOutPosition = Common.Part("OutLeft", elder.gameObject, -4, 0).transform;
+		elder.elderFishRightOutPosition = Common.Part("OutRight", elder.gameObject, 4, 0).transform;
+		elder.unleashHellPosition = Common.Part("UnleashHell", elder.gameObject, 0, 0).transform;
+		GameObject tongue = Common.Part("Tongue", elder.gameObject, 0, 2);
 		elder.tongue = tongue.transform;
 		elder.tongueAnimator = tongue.AddComponent<Animator>();
-		elder.tongueInner = Part("TongueInner", tongue, 0, 0);
+		elder.tongueInner = Common.Part("TongueInner", tongue, 0, 0);
 		// the tongue comes out once the fish has taken enough damage: a weak point that stays on the harpoon
 		WeakPoint lick = WeakPoint(elder, "TongueOuter", 50, 0, 1, tongue);
 		lick.stayConnectedToHarpoon = true;
@@ -141,11 +141,11 @@ static class Fish {
 		dragon.distanceToAttack = 15;
 		dragon.runDistance = 25;
 		dragon.animator2 = dragon.animator;
-		dragon.forwardPoint = Part("ForwardPoint", dragon.gameObject, 0, 6).transform;
-		dragon.frostBeamParticlesTransform = Part("FrostBeamParticles", dragon.gameObject, 0, 3).transform;
+		dragon.forwardPoint = Common.Part("ForwardPoint", dragon.gameObject, 0, 6).transform;
+		dragon.frostBeamParticlesTransform = Common.Part("FrostBeamParticles", dragon.gameObject, 0, 3).transform;
 		for (int i = 0; i < 4; i++)
-			Part("Beam" + i, dragon.frostBeamParticlesTransform.gameObject, 0, i).AddComponent<ParticleSystem>();
-		GameObject beam2 = Part("FrostBeam", dragon.gameObject, 0, 4);
+			Common.Part("Beam" + i, dragon.frostBeamParticlesTransform.gameObject, 0, i).AddComponent<ParticleSystem>();
+		GameObject beam2 = Common.Part("FrostBeam", dragon.gameObject, 0, 4);
 		beam2.AddComponent<PolygonCollider2D>().isTrigger = true;
 		dragon.beamObject = beam2;
 		WeakPoint(dragon, "WeakPoint", 80, 0, -1.5f);
@@ -161,14 +161,14 @@ static class Fish {
 		king.usingPathfinding = true;
 		king.circleDistance = 30;
 		king.beamEndSize = new Vector2(1.4f, 30);
-		Part("PlayerPushToThisPoint", Part("CrystalKingFish1", king.gameObject, 0, 0), 0, -12);
-		king.eye = Part("Eye", king.gameObject, 0, 8).AddComponent<SpriteRenderer>();
+		Common.Part("PlayerPushToThisPoint", Common.Part("CrystalKingFish1", king.gameObject, 0, 0), 0, -12);
+		king.eye = Common.Part("Eye", king.gameObject, 0, 8).AddComponent<SpriteRenderer>();
 		king.eyeAnimator = king.eye.gameObject.AddComponent<Animator>();
-		king.eyeLids = new[] { Part("EyeLidTop", king.gameObject, 0, 8.5f).AddComponent<SpriteRenderer>(),
-			Part("EyeLidBottom", king.gameObject, 0, 7.5f).AddComponent<SpriteRenderer>() };
-		king.mouth = Part("Mouth", king.gameObject, 3, 10);
+		king.eyeLids = new[] { Common.Part("EyeLidTop", king.gameObject, 0, 8.5f).AddComponent<SpriteRenderer>(),
+			Common.Part("EyeLidBottom", king.gameObject, 0, 7.5f).AddComponent<SpriteRenderer>() };
+		king.mouth = Common.Part("Mouth", king.gameObject, 3, 10);
 		king.mouthAnimator = king.mouth.AddComponent<Animator>();
-		GameObject leftMouth = Part("LeftMouth", king.gameObject, -3, 10);
+		GameObject leftMouth = Common.Part("LeftMouth", king.gameObject, -3, 10);
 		king.leftMouthAnimator = leftMouth.AddComponent<Animator>();
 		king.mouthCollider = new Collider2D[] { Box(king.mouth, 3), Box(leftMouth, 3) };
 		king.rightMouthProjectileController = Mouth(king.mouth, spike);
@@ -177,27 +177,27 @@ static class Fish {
 		CrystalKingWeakPoint eyeBall = KingWeakPoint(king, "EyeBall", 150, 0, 8);
 		eyeBall.customWeakPointEffect = true;
 		king.eyeBall = eyeBall.gameObject;
-		king.eyeBallBeam = Part("EyeBallBeam", eyeBall.gameObject, 0, -2);
+		king.eyeBallBeam = Common.Part("EyeBallBeam", eyeBall.gameObject, 0, -2);
 		Box(king.eyeBallBeam, 1).gameObject.AddComponent<FishDamage>().damage = 20;
 		king.rightEyePositions = new Transform[3];
 		king.leftEyePositions = new Transform[3];
 		for (int i = 0; i < 3; i++) {
-			king.rightEyePositions[i] = Part("RightEyePosition" + i, king.gameObject, 4 + 2 * i, 6).transform;
-			king.leftEyePositions[i] = Part("LeftEyePosition" + i, king.gameObject, -4 - 2 * i, 6).transform;
+			king.rightEyePositions[i] = Common.Part("RightEyePosition" + i, king.gameObject, 4 + 2 * i, 6).transform;
+			king.leftEyePositions[i] = Common.Part("LeftEyePosition" + i, king.gameObject, -4 - 2 * i, 6).transform;
 		}
 		king.rightSideFlaps = new[] { Flap(king, "RightFlap", 6, 0, spike) };
 		king.leftSideFlaps = new[] { Flap(king, "LeftFlap", -6, 0, spike) };
 		king.rearSideFlaps = new[] { Flap(king, "RearFlap", 0, -8, spike) };
 		king.rightSideCannons = new[] { Cannon(king, "RightCannon", 6, 3) };
 		king.leftSideCannons = new[] { Cannon(king, "LeftCannon", -6, 3) };
-		Part("FrostShed", king.gameObject, 0, -9).AddComponent<KingFishFrostShed>();
+		Common.Part("FrostShed", king.gameObject, 0, -9).AddComponent<KingFishFrostShed>();
 		KingWeakPoint(king, "RightFlesh", 100, 4, -3).rightSideFleshPoint = true;
 		KingWeakPoint(king, "LeftFlesh", 100, -4, -3).leftSideFleshPoint = true;
 		// the blood beam's particles, which the fish finds by name (BloodBeam sits in LaserFire, as the fish's code expects)
 		string[] lasers = { "LaserCharge", "LaserWarning", "LaserSpurt", "LaserFire" };
 		for (int i = 0; i < lasers.Length; i++)
-			Part(lasers[i] + "Particles", Part(lasers[i], king.gameObject, 0, 8), 0, 0).AddComponent<ParticleSystem>();
-		Part("BloodBeam", king.transform.Find("LaserFire").gameObject, 0, 0).AddComponent<ParticleSystem>();
+			Common.Part(lasers[i] + "Particles", Common.Part(lasers[i], king.gameObject, 0, 8), 0, 0).AddComponent<ParticleSystem>();
+		Common.Part("BloodBeam", king.transform.Find("LaserFire").gameObject, 0, 0).AddComponent<ParticleSystem>();
 	}
 
 	static CrystalKingFishMouthProjectiles Mouth(GameObject mouth, GameObject spike) {
@@ -225,12 +225,12 @@ static class Fish {
 	// A frost cannon on the fish's side: a weak point with its mouth, beam collider and beam particles.
 	static CrystalKingFishCannon Cannon(CrystalKingFish king, string name, float x, float y) {
 		CrystalKingWeakPoint w = KingWeakPoint(king, name, 80, x, y);
-		Part("frostMouthCenter", w.gameObject, 0, 0).AddComponent<Animator>();
-		Box(Part("FiringCollider", w.gameObject, 0, 1), 1).gameObject.AddComponent<FishDamage>().damage = 10;
-		GameObject particles = Part("FrostBeamParticles", w.gameObject, 0, 0), charge = Part("FrostBeamChargeParticles", w.gameObject, 0, 0);
+		Common.Part("frostMouthCenter", w.gameObject, 0, 0).AddComponent<Animator>();
+		Box(Common.Part("FiringCollider", w.gameObject, 0, 1), 1).gameObject.AddComponent<FishDamage>().damage = 10;
+		GameObject particles = Common.Part("FrostBeamParticles", w.gameObject, 0, 0), charge = Common.Part("FrostBeamChargeParticles", w.gameObject, 0, 0);
 		for (int i = 0; i < 3; i++) {
-			Part("Beam" + i, particles, 0, i).AddComponent<ParticleSystem>();
-			Part("Charge" + i, charge, 0, 0).AddComponent<ParticleSystem>();
+			Common.Part("Beam" + i, particles, 0, i).AddComponent<ParticleSystem>();
+			Common.Part("Charge" + i, charge, 0, 0).AddComponent<ParticleSystem>();
 		}
 		return w.gameObject.AddComponent<CrystalKingFishCannon>();
 	}
@@ -252,7 +252,7 @@ static class Fish {
 		charger.radius = 6;
 		Ship.Set(charger, "hornDamage", 10f);
 		Ship.Set(charger, "hornKnockback", 600f);
-		Trigger<IcePiercerHornDamage>("HornCollider", Part("Head", charger.gameObject, 0, 1.2f), 0, 0.5f);
+		Trigger<IcePiercerHornDamage>("HornCollider", Common.Part("Head", charger.gameObject, 0, 1.2f), 0, 0.5f);
 		ShooterAI shooter = Old<ShooterAI>("ShooterAI");
 		shooter.chaseAccel = shooter.fleeAccel = 4;
 		shooter.chaseMaxSpeed = shooter.fleeMaxSpeed = 5;
@@ -287,7 +287,7 @@ static class Fish {
 		Ship.Set(puffer, "pufferBlowDamage", 8f);
 		puffer.anim.transitions["isAttacking"] = "Puff";
 		Trigger<PufferDamage>("PufferDamageCollider", puffer.gameObject, 0, 0);
-		Part("PufferBody", puffer.gameObject, 0, 0).AddComponent<CircleCollider2D>().radius = 0.8f;
+		Common.Part("PufferBody", puffer.gameObject, 0, 0).AddComponent<CircleCollider2D>().radius = 0.8f;
 
 		// a school of small fish swimming as boids under Enemies
 		SmallFishAI small = Old<SmallFishAI>("SmallFishAI");
@@ -329,14 +329,14 @@ static class Fish {
 		boss.projectiles = new[] { spike, spike, spike, spike };
 		boss.gameObject.AddComponent<AudioSource>();
 		boss.bossRoar = new AudioClip();
-		GameObject sprite = Part("BossSprite", boss.gameObject, 0, 0);
-		GameObject head = Part("HeadTemp", sprite, 0, 3);
-		Part("FleshBody", head, 0, 0).AddComponent<CircleCollider2D>().enabled = false;
+		GameObject sprite = Common.Part("BossSprite", boss.gameObject, 0, 0);
+		GameObject head = Common.Part("HeadTemp", sprite, 0, 3);
+		Common.Part("FleshBody", head, 0, 0).AddComponent<CircleCollider2D>().enabled = false;
 		for (int i = 1; i <= 4; i++)
-			Part("SpikeSpawnPoint" + i, sprite, i * 2 - 5, -2);
+			Common.Part("SpikeSpawnPoint" + i, sprite, i * 2 - 5, -2);
 		Trigger<CrystalBossOneCollider>("BodyCollider", sprite, 0, 0);
 		// its weak points count against a resting body of their own (a WeakPoint needs a BasePathFindingAI)
-		GameObject rest = Part("WeakPointBody", boss.gameObject, 0, 0);
+		GameObject rest = Common.Part("WeakPointBody", boss.gameObject, 0, 0);
 		BasePathFindingAI body = rest.AddComponent<BasePathFindingAI>();
 		body.enabled = false;
 		body.currentHealth = body.maxHealth = 1000;
@@ -344,12 +344,12 @@ static class Fish {
 		for (int i = 0; i < 4; i++) {
 			WeakPoint vein = WeakPoint(body, "Vein" + i, 20, i * 1.5f - 2.25f, -3, sprite);
 			boss.weakPoints[i] = vein.gameObject;
-			GameObject tube = Part("Artery" + i, sprite, i * 1.5f - 2.25f, -2);
+			GameObject tube = Common.Part("Artery" + i, sprite, i * 1.5f - 2.25f, -2);
 			tube.AddComponent<LineRenderer>();
-			CrystalBossOneArteries artery = Part("Tube", tube, 0, 0).AddComponent<CrystalBossOneArteries>();
+			CrystalBossOneArteries artery = Common.Part("Tube", tube, 0, 0).AddComponent<CrystalBossOneArteries>();
 			artery.gameObject.AddComponent<FollowTarget>();
 			artery.weakPoint = vein.gameObject;
-			CrystalBossFlesh flesh = Part("Flesh" + i, head, i - 1.5f, 0).AddComponent<CrystalBossFlesh>();
+			CrystalBossFlesh flesh = Common.Part("Flesh" + i, head, i - 1.5f, 0).AddComponent<CrystalBossFlesh>();
 			flesh.gameObject.AddComponent<SpriteRenderer>();
 			flesh.weakPoint = vein;
 		}
@@ -382,7 +382,7 @@ static class Fish {
 			big.proxim = 1;
 		}
 		ai.anim = fish.AddComponent<Animator>();
-		GameObject icon = Part("MiniMapIcon", fish, 0, 0);
+		GameObject icon = Common.Part("MiniMapIcon", fish, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		ai.miniMapIcon = icon.transform;
 		prefabs[name] = fish;
@@ -391,11 +391,11 @@ static class Fish {
 
 	// The fish's head with its Horn, which hurts on contact.
 	static FishDamage Horn(GameObject fish) {
-		return Trigger<IcePiercerHornDamage>("Horn", Part("IcecrusherHead", fish, 0, 1.2f), 0, 0.5f);
+		return Trigger<IcePiercerHornDamage>("Horn", Common.Part("IcecrusherHead", fish, 0, 1.2f), 0, 0.5f);
 	}
 
 	static T Trigger<T>(string name, GameObject parent, float x, float y) where T : Component {
-		GameObject go = Part(name, parent, x, y);
+		GameObject go = Common.Part(name, parent, x, y);
 		CircleCollider2D c = go.AddComponent<CircleCollider2D>();
 		c.isTrigger = true;
 		c.radius = 0.6f;
@@ -412,7 +412,7 @@ static class Fish {
 	// A fish that fires projectile from its mouth.
 	internal static void Shooter(BasePathFindingAI fish, GameObject projectile) {
 		fish.projectiles = new GameObject[] { projectile };
-		fish.projectileSpawnLocations = new Transform[] { Part("Mouth", fish.gameObject, 0, 1).transform };
+		fish.projectileSpawnLocations = new Transform[] { Common.Part("Mouth", fish.gameObject, 0, 1).transform };
 	}
 
 	// An enemy bullet: a trigger that flies and hurts the player.
@@ -442,18 +442,11 @@ static class Fish {
 		return go;
 	}
 
-	internal static GameObject Part(string name, GameObject parent, float x, float y) {
-		GameObject go = Engine.NewPrefab(name);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
 	// "<name>Spawner" with FishSpawner of that weight, holding the fish "<name>" (weight 0: a boss, with no spawner).
 	static T Make<T>(string name, float health, float speed, float weight = 1) where T : BasePathFindingAI {
 		bool boss = weight == 0;
 		GameObject spawner = boss ? null : Engine.NewPrefab(name + "Spawner");
-		GameObject fish = boss ? Engine.NewPrefab(name) : Part(name, spawner, 0, 0);
+		GameObject fish = boss ? Engine.NewPrefab(name) : Common.Part(name, spawner, 0, 0);
 		fish.AddTag("NormalFish");
 		fish.AddComponent<SpriteRenderer>();
 		Rigidbody2D body = fish.AddComponent<Rigidbody2D>();
@@ -468,7 +461,7 @@ static class Fish {
 		ai.maxSpeed = speed;
 		ai.nonPathfindingMaxSpeed = speed;
 		ai.animator = fish.AddComponent<Animator>();
-		GameObject icon = Part("MiniMapIcon", fish, 0, 0);
+		GameObject icon = Common.Part("MiniMapIcon", fish, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		ai.miniMapIcon = icon.transform;
 		ai.fishEyes = new SpriteRenderer[0];
@@ -493,7 +486,7 @@ static class Fish {
 	}
 
 	internal static T WeakPoint<T>(BasePathFindingAI fish, string name, float health, float x, float y, GameObject parent) where T : WeakPoint {
-		GameObject go = Part(name, parent, x, y);
+		GameObject go = Common.Part(name, parent, x, y);
 		go.AddTag("WeakPoint");
 		go.AddComponent<SpriteRenderer>();
 		CircleCollider2D c = go.AddComponent<CircleCollider2D>();

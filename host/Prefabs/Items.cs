@@ -189,12 +189,12 @@ static class Items {
 		BoxCollider2D box = chest.AddComponent<BoxCollider2D>();
 		box.isTrigger = true;
 		box.size = new Vector2(2, 2);
-		Child("Facial", chest, 0, 1);
-		GameObject face = Child("ChestFace", chest, 0, 0.5f);
+		Common.Part("Facial", chest, 0, 1);
+		GameObject face = Common.Part("ChestFace", chest, 0, 0.5f);
 		face.AddComponent<SpriteRenderer>();
 		face.AddComponent<Rigidbody2D>().gravityScale = 0;
 		face.AddComponent<BoxCollider2D>().isTrigger = true;
-		GameObject icon = Child("MiniMapIcon", chest, 0, 0);
+		GameObject icon = Common.Part("MiniMapIcon", chest, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		TreasureChestOpen open = chest.AddComponent<TreasureChestOpen>();
 		open.miniMapIcon = icon.transform;
@@ -246,13 +246,6 @@ static class Items {
 		GameObject go = Engine.NewPrefab(name);
 		if (ui)
 			go.AddComponent<RectTransform>();
-		return go;
-	}
-
-	static GameObject Child(string name, GameObject parent, float x, float y) {
-		GameObject go = Engine.NewPrefab(name);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
 		return go;
 	}
 

@@ -24,9 +24,9 @@ static class Biomes {
 		zone.isTrigger = true;
 		zone.radius = 15;
 		spawnZone.AddComponent<EnemySpawnZone>();
-		Part("CenterPoint", spawnZone, 0, 0);
+		Common.Part("CenterPoint", spawnZone, 0, 0);
 		for (int i = 1; i <= 4; i++)
-			Part("Fish" + i, spawnZone, 0, 0);
+			Common.Part("Fish" + i, spawnZone, 0, 0);
 
 		// a piece of the rock field, joined to the others at its Right/Left/Top/Bottom nodes
 		structure = Engine.NewPrefab("Structure");
@@ -41,16 +41,16 @@ static class Biomes {
 		rock.maxNumberOfLights = 0;
 		rock.lightLocations = new Transform[0];
 		rock.lightSprites = new GameObject[0];
-		GameObject solid = Part("Collider", structure, 0, 0);
+		GameObject solid = Common.Part("Collider", structure, 0, 0);
 		solid.AddTag("HardSurface");
 		rock.spriteCollider = Box(solid, 5, false);
-		GameObject icon = Part("MiniMapIcon", structure, 0, 0);
+		GameObject icon = Common.Part("MiniMapIcon", structure, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		rock.miniMapIcon = icon.transform;
 		// each node's right axis points out of the piece: a joined piece turns its node against the other's
 		string[] nodes = { "Right", "Top", "Left", "Bottom" };
 		for (int i = 0; i < 4; i++) {
-			GameObject node = Part(nodes[i], structure, i == 0 ? 3 : i == 2 ? -3 : 0, i == 1 ? 3 : i == 3 ? -3 : 0);
+			GameObject node = Common.Part(nodes[i], structure, i == 0 ? 3 : i == 2 ? -3 : 0, i == 1 ? 3 : i == 3 ? -3 : 0);
 			node.AddTag("NodePosition");
 			node.transform.localEulerAngles = new Vector3(0, 0, i * 90);
 		}
@@ -77,26 +77,13 @@ static class Biomes {
 		return box;
 	}
 
-	static GameObject Part(string name, GameObject parent, float x, float y) {
-		GameObject go = Engine.NewPrefab(name);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
-	static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0) {
-		GameObject go = Common.Make(name, parent, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
 	static void Build(BiomeType biome) {
 		Transform canvas = Ship.Build(true);
 		Transform player = GameObject.Find("Player").transform;
 		// the sonar turns it off once it starts sweeping
 		player.gameObject.AddComponent<CircleCollider2D>().radius = 1.2f;
 
-		GameObject controller = Make("BiomeController");
+		GameObject controller = Common.At("BiomeController", null);
 		controller.AddComponent<MusicController>();
 		ChestSpawnController chests = controller.AddComponent<ChestSpawnController>();
 		chests.chest = Items.Get("ItemPrefab/Chest");
@@ -104,13 +91,13 @@ static class Biomes {
 		for (int i = 0; i < 8; i++) {
 			float angle = i * Mathf.PI / 4;
 			float distance = 25 + 6 * i;
-			chests.chestSpawnLocations.Add(Make("ChestSpawnLocation" + i, null, Mathf.Sin(angle) * distance, Mathf.Cos(angle) * distance).transform);
+			chests.chestSpawnLocations.Add(Common.At("ChestSpawnLocation" + i, null, Mathf.Sin(angle) * distance, Mathf.Cos(angle) * distance).transform);
 		}
-		Make("MusicBox").AddComponent<AudioSource>();
-		Make("BossMusicBox").AddComponent<AudioSource>();
-		Make("Enemies");
+		Common.At("MusicBox", null).AddComponent<AudioSource>();
+		Common.At("BossMusicBox", null).AddComponent<AudioSource>();
+		Common.At("Enemies", null);
 
-		EnemySpawnController spawner = Make("EnemySpawnController").AddComponent<EnemySpawnController>();
+		EnemySpawnController spawner = Common.At("EnemySpawnController", null).AddComponent<EnemySpawnController>();
 		bool desertOrTropical = biome == BiomeType.Desert || biome == BiomeType.Tropical;
 		System.Func<string, GameObject> get = desertOrTropical ? DesertTropicalFish.Get : Fish.Get;
 		string[] types = desertOrTropical ? (biome == BiomeType.Desert ? DesertTropicalFish.desert : DesertTropicalFish.tropical)
@@ -124,16 +111,16 @@ static class Biomes {
 		// the rock field: a few generators around the arena
 		for (int i = 0; i < 4; i++) {
 			float angle = Mathf.PI / 4 + i * Mathf.PI / 2;
-			ProceduralLevelGeneration generator = Make("LevelGenerator" + i, null, Mathf.Sin(angle) * 45, Mathf.Cos(angle) * 45).AddComponent<ProceduralLevelGeneration>();
+			ProceduralLevelGeneration generator = Common.At("LevelGenerator" + i, null, Mathf.Sin(angle) * 45, Mathf.Cos(angle) * 45).AddComponent<ProceduralLevelGeneration>();
 			Ship.Set(generator, "structures", new GameObject[] { structure });
 			generator.structureSize = 3;
 			generator.playerTransform = player;
 			generator.chanceForSpacing = 0;
 			// beyond it the field's edge: its waves show and, the first time, more rocks are made there when the ship comes near
-			GameObject edge = Make("FieldEdge" + i, null, Mathf.Sin(angle) * 70, Mathf.Cos(angle) * 70);
+			GameObject edge = Common.At("FieldEdge" + i, null, Mathf.Sin(angle) * 70, Mathf.Cos(angle) * 70);
 			edge.AddComponent<SpriteRenderer>();
-			Make("Black", edge.transform).AddComponent<SpriteRenderer>();
-			GameObject waves = Make("Waves", edge.transform);
+			Common.At("Black", edge.transform).AddComponent<SpriteRenderer>();
+			GameObject waves = Common.At("Waves", edge.transform);
 			Box(waves, 12, true);
 			CheckToGenerate check = waves.AddComponent<CheckToGenerate>();
 			check.spawnPoint = generatorPrefab;
@@ -144,12 +131,12 @@ static class Biomes {
 		BuildBackground(player);
 
 		// the sonar: a camera over the ship whose sweep lights fish, chests and rocks up on the minimap
-		GameObject sonar = Make("SonarCamera");
+		GameObject sonar = Common.At("SonarCamera", null);
 		sonar.AddComponent<Camera>();
 		SonarFollow follow = sonar.AddComponent<SonarFollow>();
 		follow.cameraSize = 60;
 		follow.sweepSpeed = 180;
-		GameObject sweep = Make("SonarSweep", sonar.transform);
+		GameObject sweep = Common.At("SonarSweep", sonar.transform);
 		sweep.AddTag("SonarSweep");
 		BoxCollider2D beam = Box(sweep, 1, true);
 		beam.size = new Vector2(1, 120);
@@ -162,7 +149,7 @@ static class Biomes {
 
 		// the boss of the bounty wakes 55-60 units away after 5 s (the Crystal and Desert bosses are built)
 		if (biome == BiomeType.Crystal || biome == BiomeType.Desert) {
-			GameObject bossSpawner = Make("BossSpawner");
+			GameObject bossSpawner = Common.At("BossSpawner", null);
 			bossSpawner.AddComponent<CircleCollider2D>().isTrigger = true;
 			bossSpawner.AddComponent<Rigidbody2D>().isKinematic = true;
 			string[] names = biome == BiomeType.Desert ? new[] { "Queen Verminess" } : new[] { "Krakhammer", "Glasslasher", "Leviathan" };
@@ -183,9 +170,9 @@ static class Biomes {
 	// The background cameras under the main camera, the star field and the background rocks around the ship.
 	static void BuildBackground(Transform player) {
 		Transform camera = GameObject.Find("Main Camera").transform;
-		Make("BackgroundCamera", camera).AddComponent<Camera>().gameObject.AddComponent<BackgroundCameraController>();
-		Make("Blurry Camera", camera).AddComponent<Camera>().gameObject.AddComponent<CameraFollowForBlurryCamera>();
-		Starfield stars = Make("Starfield").AddComponent<Starfield>();
+		Common.At("BackgroundCamera", camera).AddComponent<Camera>().gameObject.AddComponent<BackgroundCameraController>();
+		Common.At("Blurry Camera", camera).AddComponent<Camera>().gameObject.AddComponent<CameraFollowForBlurryCamera>();
+		Starfield stars = Common.At("Starfield", null).AddComponent<Starfield>();
 		Ship.Set(stars, "star", star);
 		Ship.Set(stars, "numStars", 40);
 		Ship.Set(stars, "minRadius", 2f);
@@ -193,7 +180,7 @@ static class Biomes {
 		Ship.Set(stars, "starMaxScale", 0.5f);
 		stars.fieldRadius = 30;
 		stars.maxDistance = 35;
-		BiomeBackground rocks = Make("BiomeBackground").AddComponent<BiomeBackground>();
+		BiomeBackground rocks = Common.At("BiomeBackground", null).AddComponent<BiomeBackground>();
 		Ship.Set(rocks, "backgroundObj", backgroundRock);
 		Ship.Set(rocks, "numObj", 10);
 		Ship.Set(rocks, "minRadius", 10f);

@@ -14,6 +14,21 @@ static class Common {
 		return go;
 	}
 
+	// A scene object under parent (null: a root object) at a local position.
+	public static GameObject At(string name, Transform parent, float x = 0, float y = 0) {
+		GameObject go = Make(name, parent, false);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
+	// A part of a prefab: an asset child of parent at a local position.
+	public static GameObject Part(string name, GameObject parent, float x, float y) {
+		GameObject go = Engine.NewPrefab(name);
+		go.transform.SetParent(parent.transform, false);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
 	// The root every scene's UI hangs under.
 	public static Transform Canvas(string name = "Canvas") {
 		GameObject go = Make(name, null);

@@ -120,12 +120,6 @@ static class Ship {
 		c.radius = radius;
 	}
 
-	static GameObject Child(string name, Transform parent, float x = 0, float y = 0) {
-		GameObject go = Common.Make(name, parent, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
 	// Builds the shared objects of a level scene; returns the GameCanvas.
 	public static Transform Build(bool isBiomeLevel) {
 		Transform background = Common.Make("BackgroundController", null, false).transform;
@@ -144,16 +138,16 @@ static class Ship {
 		GameObject player = BuildPlayer();
 		Common.Make("MiniMapSystem", null, false);
 		// the points around the ship the fish swim to
-		Child("FrontLocation1", player.transform, 0, 8);
-		Child("FrontLocation2", player.transform, 8, 0);
-		Child("FrontLocation3", player.transform, 0, -8);
-		Child("FrontLocation4", player.transform, -8, 0);
+		Common.At("FrontLocation1", player.transform, 0, 8);
+		Common.At("FrontLocation2", player.transform, 8, 0);
+		Common.At("FrontLocation3", player.transform, 0, -8);
+		Common.At("FrontLocation4", player.transform, -8, 0);
 
 		// the arrival: the station flies the docked ship in, slows down and lets go of it
 		GameObject station = Common.Make("HyperdriveStation", background, false);
 		station.transform.position = new Vector3(-20, 0, 0);
-		Child("DockTarget", station.transform);
-		HyperdriveStationEnter enter = Child("HyperdriveStationEnter", station.transform).AddComponent<HyperdriveStationEnter>();
+		Common.At("DockTarget", station.transform);
+		HyperdriveStationEnter enter = Common.At("HyperdriveStationEnter", station.transform).AddComponent<HyperdriveStationEnter>();
 		enter.leftRocket = Rocket("LeftRocket", station.transform, 1.5f);
 		enter.rightRocket = Rocket("RightRocket", station.transform, -1.5f);
 		enter.maxSpeed = 10;
@@ -164,9 +158,9 @@ static class Ship {
 		// the way out: flying into the exit station docks the ship, which then jumps back to the Map
 		GameObject exitStation = Common.Make("ExitStation", background, false);
 		exitStation.transform.position = new Vector3(0, -30, 0);
-		GameObject exitDock = Child("HyperdriveStationExit", exitStation.transform);
+		GameObject exitDock = Common.At("HyperdriveStationExit", exitStation.transform);
 		Trigger(exitDock.AddComponent<BoxCollider2D>(), new Vector2(6, 6));
-		Child("DockTarget", exitDock.transform);
+		Common.At("DockTarget", exitDock.transform);
 		HyperdriveStationExit exit = exitDock.AddComponent<HyperdriveStationExit>();
 		exit.leftRocket = Rocket("LeftRocket", exitStation.transform, 1.5f);
 		exit.rightRocket = Rocket("RightRocket", exitStation.transform, -1.5f);
@@ -177,7 +171,7 @@ static class Ship {
 
 		// the arena's edge: past 95 units from the centre these walls push the ship back in
 		for (int i = 0; i < 4; i++) {
-			GameObject line = Child("BorderLine" + i, null, i < 2 ? (i == 0 ? 100 : -100) : 0, i < 2 ? 0 : (i == 2 ? 100 : -100));
+			GameObject line = Common.At("BorderLine" + i, null, i < 2 ? (i == 0 ? 100 : -100) : 0, i < 2 ? 0 : (i == 2 ? 100 : -100));
 			line.AddTag("BorderLine");
 			Trigger(line.AddComponent<BoxCollider2D>(), i < 2 ? new Vector2(10, 210) : new Vector2(210, 10));
 			BorderlineController border = line.AddComponent<BorderlineController>();
@@ -188,8 +182,8 @@ static class Ship {
 		GameObject charge = Common.Make("HarpoonCharge", null, false);
 		HarpoonChargeParticlesController hc = charge.AddComponent<HarpoonChargeParticlesController>();
 		hc.ChargingLowParticles = hc.ChargingMedParticles = hc.ChargingHighParticles = hc.Fire = new GameObject[0];
-		Child("InnerSmoke", charge.transform).AddComponent<ParticleEmitter>();
-		Child("OuterSmoke", charge.transform).AddComponent<ParticleEmitter>();
+		Common.At("InnerSmoke", charge.transform).AddComponent<ParticleEmitter>();
+		Common.At("OuterSmoke", charge.transform).AddComponent<ParticleEmitter>();
 
 		GameObject runes = Common.Make("Runes", null, false);
 		runes.AddTag("RuneManager");
@@ -215,8 +209,8 @@ static class Ship {
 	}
 
 	static GameObject Rocket(string name, Transform station, float y) {
-		GameObject rocket = Child(name, station, 0, y);
-		GameObject body = Child("Body", rocket.transform);
+		GameObject rocket = Common.At(name, station, 0, y);
+		GameObject body = Common.At("Body", rocket.transform);
 		body.AddComponent<Animator>();
 		body.AddComponent<BoxCollider2D>();
 		body.AddComponent<ParticleSystem>();
@@ -237,27 +231,27 @@ static class Ship {
 		player.AddComponent<SpriteRenderer>();
 		player.AddComponent<PlayerAlphaChangeDamage>();
 
-		Transform torso = Child("Torso", player.transform).transform;
+		Transform torso = Common.At("Torso", player.transform).transform;
 		torso.gameObject.AddComponent<SpriteRenderer>();
 		Animator animator = torso.gameObject.AddComponent<Animator>();
 		animator.Play("New State");
-		Transform arm = Child("ArmRight2", Child("ArmRight1", Child("Body", torso).transform, 0.5f, 0).transform, 0, 0.5f).transform;
-		Child("SpearThrowPoint", arm, 0, 0.5f);
-		Child("ForwardAimPoint", torso, 0, 3);
-		Child("PlayerForwardAimPoint", torso, 0, 6);
-		GameObject thrusters = Child("Thrusters", player.transform, 0, -1);
+		Transform arm = Common.At("ArmRight2", Common.At("ArmRight1", Common.At("Body", torso).transform, 0.5f, 0).transform, 0, 0.5f).transform;
+		Common.At("SpearThrowPoint", arm, 0, 0.5f);
+		Common.At("ForwardAimPoint", torso, 0, 3);
+		Common.At("PlayerForwardAimPoint", torso, 0, 6);
+		GameObject thrusters = Common.At("Thrusters", player.transform, 0, -1);
 		ThrusterParticlesController tp = thrusters.AddComponent<ThrusterParticlesController>();
 		tp.NormalThrusterParticles = tp.BoostLowParticles = tp.BoostMedParticles = tp.BoostHighParticles = new GameObject[0];
-		Child("Blood", player.transform).AddComponent<BloodParticlesController>();
-		Trigger(Child("BoostColliderSprite", player.transform, 0, 1).AddComponent<BoxCollider2D>(), new Vector2(1.5f, 1.5f));
-		Child("ForwardPoint", player.transform, 0, 2);
+		Common.At("Blood", player.transform).AddComponent<BloodParticlesController>();
+		Trigger(Common.At("BoostColliderSprite", player.transform, 0, 1).AddComponent<BoxCollider2D>(), new Vector2(1.5f, 1.5f));
+		Common.At("ForwardPoint", player.transform, 0, 2);
 		// pulls in credits, keys, runes and items near the ship
-		GameObject vacuum = Child("Vacuum", player.transform);
+		GameObject vacuum = Common.At("Vacuum", player.transform);
 		Circle(vacuum, 6);
 		Vacuum v = vacuum.AddComponent<Vacuum>();
 		v.targetTags = new string[] { "Credit", "WeaponRune", "BoatRune", "Consumables", "HealthIncrease" };
 		v.suctionPower = 300;
-		GameObject rope = Child("RopeLauncher", player.transform, 0, 0.5f);
+		GameObject rope = Common.At("RopeLauncher", player.transform, 0, 0.5f);
 		rope.AddComponent<FollowTarget>();
 		rope.AddComponent<LineRenderer>().enabled = false;
 

@@ -29,11 +29,11 @@ static class TutorialScene {
 		box.isTrigger = true;
 		box.size = new Vector2(2, 2);
 		chest.AddComponent<SpriteRenderer>();
-		Part("Facial", chest, 0, 1);
-		GameObject face = Part("ChestFace", chest, 0, 0.5f);
+		Common.Part("Facial", chest, 0, 1);
+		GameObject face = Common.Part("ChestFace", chest, 0, 0.5f);
 		face.AddComponent<Rigidbody2D>().gravityScale = 0;
 		face.AddComponent<BoxCollider2D>().isTrigger = true;
-		GameObject icon = Part("MiniMapIcon", chest, 0, 0);
+		GameObject icon = Common.Part("MiniMapIcon", chest, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		TreasureChestOpen open = chest.AddComponent<TreasureChestOpen>();
 		open.miniMapIcon = icon.transform;
@@ -41,13 +41,6 @@ static class TutorialScene {
 		for (int i = 0; i < items.Length; i++)
 			open.overrideItems[i] = Items.Get(items[i]);
 		return chest;
-	}
-
-	static GameObject Part(string name, GameObject parent, float x, float y) {
-		GameObject go = Engine.NewPrefab(name);
-		go.transform.SetParent(parent.transform, false);
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
 	}
 
 	static void Build() {
