@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 // The start: loads the splash scene, runs frames and turns lines of standard input into player input.
 public static class Program {
-	public const float FrameTime = 1f / 30f;
+	public const float FrameTime = 1f / 60f;
 	static GameObject hovered;
 
 	public static int Main(string[] args) {

@@ -116,8 +116,9 @@ public class HuntTests {
 		Play.Input("press ShootHarpoon", "wait 1.5");
 		// fully charged into an Ice Piercer swimming away: its weak point breaks, and reeling in rips it off
 		Input.Hold("ShootHarpoon", true);
-		Play.Input("wait 4.6");
+		Play.Input("wait 4.4");
 		BasePathFindingAI fish = Fish("CrystalIcePiercer", 5, -90);
+		Play.Input("wait 0.2");
 		Input.Hold("ShootHarpoon", false);
 		Play.Input("wait 0.4");
 		harpoon = Spear.harpoonThrown.GetComponent<HarpoonProjectile>();
@@ -188,6 +189,19 @@ public class HuntTests {
 		Assert.Null(inventory.beltOne[0]);
 		Play.Input("wait 10.5");
 		Assert.Equal(new[] { 0f, 0 }, new[] { ship.damageReduction, Spear.flatDamageBonus });
+	}
+
+	[Fact]
+	public void ABombFromTheBeltBurstsOnAFishAndShowsItsDamage() {
+		Land();
+		PickUp("Consumables/Bombs1");
+		Play.Input("press q", "wait 1.9");
+		// a fish where a bomb is about to burst, at the end of its two seconds
+		BasePathFindingAI fish = Fish("CrystalIcePiercer", 0);
+		fish.transform.position = Object.FindObjectOfType<BombBehavior>().transform.position;
+		Play.Input("wait 0.2");
+		Assert.True(fish.currentHealth < fish.maxHealth);
+		Assert.NotNull(GameObject.Find("DamageText(Clone)"));
 	}
 
 	[Fact]

@@ -69,7 +69,7 @@ public class LevelTests {
 
 	[Fact]
 	public void KilledFishDropCreditsThatTheVacuumPullsIn() {
-		PlayerController ship = Hunt(1);
+		PlayerController ship = Hunt(2);
 		Kill(Meet(new Vector3(2, 0, 0)));
 		Play.Input("wait 3");
 		Assert.True(ship.credits > 0);
@@ -88,10 +88,14 @@ public class LevelTests {
 		Assert.IsType<DamageRune1>(inventory.inventoryArray[0].transform.GetChild(0).GetComponent<BasePickup>());
 		Drop("ItemPrefab/ShipRunes/SpeedRune1");
 		Assert.IsType<SpeedRune1>(ship.shipRunes[3]);
-		Drop("ItemPrefab/Consumables/Bombs1");
-		Drop("ItemPrefab/Consumables/Bombs1");
+		// each pickup is taken once, whichever physics step of a frame takes it
+		for (int i = 0; i < 2; i++) {
+			Object.Instantiate(Items.Get("ItemPrefab/Consumables/Bombs1"), ship.transform.position, Quaternion.identity);
+			Play.Input("wait 0.1");
+		}
 		Assert.IsType<Bombs1>(inventory.beltOne[0].GetComponent<BaseConsumable>());
 		Assert.IsType<Bombs1>(inventory.beltTwo[0].GetComponent<BaseConsumable>());
+		Assert.Null(inventory.beltOne[1]);
 
 		Drop("Credit");
 		Drop("Credit");
@@ -126,7 +130,7 @@ public class LevelTests {
 
 	[Fact]
 	public void BossDeathTalliesTheBountyAndContinueSavesAndGoesToTheMap() {
-		Hunt(4);
+		Hunt(5);
 		BasePathFindingAI fish = Meet(new Vector3(2, 0, 0));
 		Kill(fish);
 		BasePathFindingAI boss = Object.FindObjectsOfType<BasePathFindingAI>().First(f => f.isBoss);

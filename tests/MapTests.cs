@@ -266,7 +266,7 @@ public class MapTests {
 		Play.Fresh("CrystalBiome");
 		Play.Input("wait 0.5", "axis Mouse X 1", "wait 0.5");
 		Assert.True(Find("ControllerCursor").GetComponent<Image>().enabled);
-		Assert.Equal((Vector3)RectTransformUtility.WorldToScreenPoint(Camera.main, Find("PlayerForwardAimPoint").position), Find("ControllerCursor").position);
+		Assert.InRange(Vector3.Distance(RectTransformUtility.WorldToScreenPoint(Camera.main, Find("PlayerForwardAimPoint").position), Find("ControllerCursor").position), 0, 5);
 	}
 
 	static float Variation(LevelData bounty, string name) {

@@ -31,6 +31,12 @@ static class Items {
 				world[f, q] = new List<GameObject>();
 				gui[f, q] = new List<GameObject>();
 			}
+		// before the items: the bombs' explosions show their damage with it
+		GameObject damageText = Prefab("DamageText", true);
+		damageText.AddComponent<Text>().fontSize = 25;
+		damageText.AddComponent<DestroyOnTime>();
+		damageText.AddComponent<TextDamagePopup>();
+		Register("Utility/DamageText", damageText);
 		foreach (string name in Enum.GetNames(typeof(SpearRuneType)))
 			Item(0, name, "WeaponRune");
 		foreach (string name in Enum.GetNames(typeof(ShipRuneType)))
@@ -65,11 +71,6 @@ static class Items {
 		GameObject bounce = Prefab("StructureBounce");
 		bounce.AddComponent<CircleCollider2D>().radius = 0.3f;
 		Register("Utility/StructureBounce", bounce);
-		GameObject damageText = Prefab("DamageText", true);
-		damageText.AddComponent<Text>().fontSize = 25;
-		damageText.AddComponent<DestroyOnTime>();
-		damageText.AddComponent<TextDamagePopup>();
-		Register("Utility/DamageText", damageText);
 		GameObject fireTrail = Prefab("FireTrailDamage");
 		Trigger(fireTrail, 0.5f);
 		fireTrail.AddComponent<FireDamage>();
