@@ -132,11 +132,14 @@ public class MenuTests {
 		Play.Input("wait 2.5");
 		float best = Global.playerStatsData.GetStat("bestScore");
 		Play.Input("press q", "press q");
+		// Steam hands back on each start what it stored, and the score goes on from there
+		Restart("Start");
+		Play.Input("wait 0.1", "press q");
 
 		Restart("Start");
 		Play.Input("wait 2.5", "click PlayerStatsButton", "wait 1");
 		Text stats = GameObject.Find("StatsDisplay").GetComponent<Text>();
-		Assert.StartsWith("best Score: " + (best + 2) + "\navg Score: 0\nplays: 0\n", stats.text);
+		Assert.StartsWith("best Score: " + (best + 3) + "\navg Score: 0\nplays: 0\n", stats.text);
 		Assert.Equal(15, stats.text.Split('\n').Length - 1);
 		Assert.EndsWith("total Items Obtained: 0\n", stats.text);
 

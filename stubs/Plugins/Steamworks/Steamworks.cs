@@ -1,6 +1,8 @@
-// Stand-in for Steamworks.NET (Steam API): no Steam client runs; the user's stats and achievements are kept in memory and callbacks arrive the next frame.
+// Stand-in for Steamworks.NET (Steam API): no Steam client runs; the user's stats and achievements are kept in memory, what StoreStats stores outlives a restart in a file of the save folder, and callbacks arrive the next frame.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 namespace Steamworks {
@@ -80,6 +82,7 @@ namespace Steamworks {
 		public static bool Init() {
 			running = true;
 			pending.Clear();
+			SteamUserStats.Load();
 			return true;
 		}
 
@@ -152,7 +155,43 @@ namespace Steamworks {
 				SteamAPI.Queue(new UserAchievementStored_t { m_nGameID = GameID, m_rgchAchievementName = name });
 			}
 			unlockedSinceStore.Clear();
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, int> stat in intStats) {
+				lines.Add("int " + stat.Key + " " + stat.Value.ToString(CultureInfo.InvariantCulture));
+			}
+			foreach (KeyValuePair<string, float> stat in floatStats) {
+				lines.Add("float " + stat.Key + " " + stat.Value.ToString("R", CultureInfo.InvariantCulture));
+			}
+			foreach (KeyValuePair<string, bool> achievement in achievements) {
+				lines.Add("achievement " + achievement.Key);
+			}
+			File.WriteAllLines(StoreFile, lines);
 			return true;
+		}
+
+		static string StoreFile {
+			get { return Path.Combine(Application.persistentDataPath, "steamUserStats.txt"); }
+		}
+
+		// a new start of the client: the user's stats and achievements are the ones last stored
+		internal static void Load() {
+			intStats.Clear();
+			floatStats.Clear();
+			achievements.Clear();
+			unlockedSinceStore.Clear();
+			if (!File.Exists(StoreFile)) {
+				return;
+			}
+			foreach (string line in File.ReadAllLines(StoreFile)) {
+				string[] words = line.Split(' ');
+				if (words[0] == "int") {
+					intStats[words[1]] = int.Parse(words[2], CultureInfo.InvariantCulture);
+				} else if (words[0] == "float") {
+					floatStats[words[1]] = float.Parse(words[2], CultureInfo.InvariantCulture);
+				} else {
+					achievements[words[1]] = true;
+				}
+			}
 		}
 
 		public static bool GetStat(string pchName, out int pData) {

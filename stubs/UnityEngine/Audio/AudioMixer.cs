@@ -11,10 +11,6 @@ namespace UnityEngine.Audio {
 			return true;
 		}
 
-		public bool GetFloat(string name, out float value) {
-			return parameters.TryGetValue(name, out value);
-		}
-
 		// The group whose path matches: one group of that name, the same one each time.
 		public AudioMixerGroup[] FindMatchingGroups(string subPath) {
 			AudioMixerGroup group;

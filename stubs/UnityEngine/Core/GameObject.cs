@@ -44,8 +44,6 @@ namespace UnityEngine {
 			Engine.RefreshTree(this);
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		// Adding a RectTransform replaces the Transform, keeping parent and children.
@@ -176,8 +174,6 @@ namespace UnityEngine {
 			GameObject[] found = FindGameObjectsWithTag(tag);
 			return found.Length > 0 ? found[0] : null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			List<GameObject> list = new List<GameObject>();

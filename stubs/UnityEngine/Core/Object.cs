@@ -47,8 +47,6 @@ namespace UnityEngine {
 
 		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
 			if (go != null) go.transform.root.gameObject.dontDestroy = true;

@@ -37,10 +37,6 @@ namespace UnityEngine.Events {
 			Calls().Add(call);
 		}
 
-		public int GetPersistentEventCount() {
-			return Calls().Count;
-		}
-
 		List<PersistentCall> Calls() {
 			if (m_PersistentCalls == null) {
 				m_PersistentCalls = new List<PersistentCall>();

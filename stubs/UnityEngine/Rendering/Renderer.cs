@@ -70,10 +70,6 @@ namespace UnityEngine {
 		public void SetPosition(int index, Vector3 position) {
 			m_Positions[index] = position;
 		}
-
-		public Vector3 GetPosition(int index) {
-			return m_Positions[index];
-		}
 	}
 
 	public class MeshRenderer : Renderer {
