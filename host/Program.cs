@@ -71,6 +71,12 @@ public static class Program {
 				ExecuteEvents.Execute(over, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
 			Engine.Step(FrameTime);
 			break;
+		case "slide":
+			GameObject handle = Target(arg.Substring(0, arg.LastIndexOf(' ')));
+			if (handle != null)
+				handle.GetComponent<Slider>().value = Number(arg.Substring(arg.LastIndexOf(' ') + 1));
+			Engine.Step(FrameTime);
+			break;
 		case "look":
 			Console.Write(Look());
 			break;
@@ -99,11 +105,36 @@ public static class Program {
 		return sb.ToString();
 	}
 
+	// The object a pointer command reaches: NAME, or NAME#N for the Nth active object of that name in hierarchy order
+	// (a list's entries from the top); nothing while an active Block (the bay doors', the rebind's) covers the screen.
 	static GameObject Target(string name) {
 		GameObject go = GameObject.Find(name);
-		if (go == null)
+		int hash = name.LastIndexOf('#'), n;
+		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) {
+			List<GameObject> found = new List<GameObject>();
+			foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+				if (t.parent == null)
+					Named(t, name.Substring(0, hash), found);
+			go = n >= 1 && n <= found.Count ? found[n - 1] : null;
+		}
+		if (go == null) {
 			Console.WriteLine("no active object named " + name);
+			return null;
+		}
+		GameObject block = GameObject.Find("Block");
+		if (block != null) {
+			Console.WriteLine(name + " lies under " + block.transform.parent.name + "/Block");
+			return null;
+		}
 		return go;
+	}
+
+	static void Named(Transform t, string name, List<GameObject> found) {
+		if (t.name == name)
+			found.Add(t.gameObject);
+		for (int i = 0; i < t.childCount; i++)
+			if (t.GetChild(i).gameObject.activeSelf)
+				Named(t.GetChild(i), name, found);
 	}
 
 	static float Number(string s) {

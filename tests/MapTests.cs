@@ -63,8 +63,9 @@ public class MapTests {
 		Play.Fresh("Map");
 		Play.Input("wait 2.5");  // the doors are open
 		BountyNode[] nodes = Nodes();
-		Play.Input("click BountyNode(Clone)");
+		Play.Input("click BountyNode(Clone)#2");
 		BountyNode taken = nodes.Single(n => n.levelData.conquererName == "Old Man");
+		Assert.Same(nodes[1], taken);
 		Assert.True(taken.levelData.hasBeenConquered);
 		Assert.Same(taken.levelData, Global.currentLevelData);
 		Assert.Equal(2, Global.currentLevel);
@@ -88,7 +89,7 @@ public class MapTests {
 	[Fact]
 	public void BountyButtonSlidesTheBoardWithTheOpenBountiesInAndOut() {
 		Play.Fresh("Map");
-		Play.Input("wait 1");
+		Play.Input("wait 2.5");
 		BountyBoard board = Find("BountyBoard").GetComponent<BountyBoard>();
 		Vector3 shut = board.transform.localPosition;
 		int open = Find("Map").GetComponent<MapController>().bountyQueue.Count;
@@ -110,11 +111,11 @@ public class MapTests {
 	public void RivalsAreRankedByScoreAndPointingAtOneShowsItsBountyHistory() {
 		UnityEngine.Random.seed = 2;
 		Play.Fresh("Map");
-		Play.Input("wait 1", "click BountyNode(Clone)");
+		Play.Input("wait 2.5", "click BountyNode(Clone)");
 		// the hunt ends with a score of 30000 (ScoreManager) and the ship is back on the Map
 		Contestant.SetPlayerScore(30000);
 		Engine.LoadScene("Map");
-		Play.Input("wait 1");
+		Play.Input("wait 2.5");
 		Assert.Equal("Old Man", Contestant.list[0].name);
 		for (int i = 0; i < 4; i++) {
 			Contestant rival = Contestant.list[i];
@@ -148,7 +149,7 @@ public class MapTests {
 		// the same stock again, with credits for the two cheapest items
 		UnityEngine.Random.seed = 4;
 		Start("Map", new Global.GameData { playerCredits = cheapCost + nextCost });
-		Play.Input("wait 1", "click ShopButton", "wait 1");
+		Play.Input("wait 2.5", "click ShopButton", "wait 1");
 		Inventory inventory = Find("MapCanvas").GetComponent<Inventory>();
 		Assert.True(inventory.shopIsOpen);
 		for (int i = 0; i < 6; i++) {
@@ -329,7 +330,7 @@ public class MapTests {
 	public void InventoryPutsItemsOnTheWrongSlotBackAndSwapsOnAFullOne() {
 		// on the Map, where the inventory slides in with the shop
 		Start("Map", Items());
-		Play.Input("wait 1", "click ShopButton", "wait 1");
+		Play.Input("wait 2.5", "click ShopButton", "wait 1");
 		SpearManager spear = Find("Player").GetComponent<SpearManager>();
 
 		// a ship rune doesn't go on the spear, nor a spear rune on the ship or a belt: each goes back to its bag slot

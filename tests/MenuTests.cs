@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -93,14 +92,10 @@ public class MenuTests {
 	[Fact]
 	public void OptionsApplyAndSaveResolutionVolumesBrightnessFullscreenAndRebindingAcrossARestart() {
 		Play.Fresh("Start");
-		Play.Input("wait 2.5", "click OptionsButton", "wait 1", "click ResolutionButton");
-		GameObject entry = Array.Find(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "1366x768 (~16:9)").transform.parent.gameObject;
-		ExecuteEvents.Execute(entry, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+		Play.Input("wait 2.5", "click OptionsButton", "wait 1", "click ResolutionButton", "click Entry(Clone)#7");
 		Assert.Null(GameObject.Find("ResolutionsPanel"));
 		Assert.Equal(1366, Screen.width);
-		GameObject.Find("MusicSlider").GetComponent<Slider>().value = -20;
-		GameObject.Find("SfxSlider").GetComponent<Slider>().value = -10;
-		GameObject.Find("BrightnessSlider").GetComponent<Slider>().value = 1.5f;
+		Play.Input("slide MusicSlider -20", "slide SfxSlider -10", "slide BrightnessSlider 1.5");
 		Play.Input("click FullscreenToggle", "click BoostButton", "click InventoryButton");
 		Assert.Equal("Press a button..", GameObject.Find("BoostButton/Text").GetComponent<Text>().text);
 		Assert.Equal("", GameObject.Find("InventoryButton/Text").GetComponent<Text>().text);
@@ -226,7 +221,7 @@ public class MenuTests {
 		Assert.Equal("Start", Application.loadedLevelName);
 
 		Play.Fresh("Map");
-		Play.Input("wait 1", "click WebsiteButton", "click FacebookButton", "click TwitterButton", "click PreOrderButton");
+		Play.Input("wait 2.5", "click WebsiteButton", "click FacebookButton", "click TwitterButton", "click PreOrderButton");
 		Assert.Equal(new[] { "http://www.examplegame.example", "http://www.facebook.com/examplegame", "http://www.twitter.com/examplegame",
 			"https://www.kickstarter.com/projects/examplestudio/examplegame?token=TOKEN_PLACEHOLDER" }, Application.openedUrls);
 		Play.Input("click PlayDemoAgainButton");
@@ -234,14 +229,14 @@ public class MenuTests {
 		Assert.False(Application.quitRequested);
 
 		Play.Fresh("DemoOver");
-		Play.Input("wait 0.1", "click ExitButton");
+		Play.Input("wait 2.5", "click ExitButton");
 		Assert.True(Application.quitRequested);
 	}
 
 	[Fact]
 	public void EscapeTogglesTheQuitPanelCloseHidesItAndQuitEnds() {
 		Play.Fresh("Map");
-		Play.Input("wait 1");
+		Play.Input("wait 2.5");
 		Assert.Null(GameObject.Find("QuitGame"));
 		Play.Input("press Escape");
 		Assert.NotNull(GameObject.Find("QuitGame"));
