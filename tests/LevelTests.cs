@@ -43,8 +43,8 @@ public class LevelTests {
 
 	// Each piece hangs under the piece it is joined to, a piece's width (6) away, and no two overlap (5.8 wide);
 	// returns the number of fields (their first pieces).
-	static int Fields(ResetProceduralStructure[] pieces) {
-		foreach (ResetProceduralStructure p in pieces) {
+	static int Fields(Component[] pieces) {
+		foreach (Component p in pieces) {
 			if (p.transform.parent != null)
 				Assert.Equal(6f, Vector2.Distance(p.transform.parent.position, p.transform.position), 2);
 			Assert.All(pieces.Where(q => q != p), q => Assert.True(Vector2.Distance(p.transform.position, q.transform.position) >= 5.8f));
@@ -65,6 +65,22 @@ public class LevelTests {
 		ResetProceduralStructure[] grown = Object.FindObjectsOfType<ResetProceduralStructure>();
 		Assert.True(grown.Length > field.Length);
 		Assert.Equal(5, Fields(grown));
+	}
+
+	[Fact]
+	public void BackgroundPiecesGrowBeyondTheEdgeTheShipNearsJoinedWithoutOverlapsAndStopColliding() {
+		Random.seed = 1;
+		Play.Fresh("CrystalBiome");
+		Play.Input("wait 3");
+		Assert.Empty(Object.FindObjectsOfType<ResetProceduralStructureInBackground>());
+		Fly(GameObject.Find("FieldEdge0").transform.position * 0.8f);
+		Play.Input("wait 4");
+		ResetProceduralStructureInBackground[] pieces = Object.FindObjectsOfType<ResetProceduralStructureInBackground>();
+		Assert.Equal(1, Fields(pieces));
+		Assert.True(pieces.Length > 1);
+		Assert.All(pieces, p => Assert.True(p.gameObject.HasTag("BackgroundStructure") && p.GetComponent<Collider2D>().enabled));
+		Play.Input("wait 8");
+		Assert.All(pieces, p => Assert.False(p.GetComponent<Collider2D>().enabled));
 	}
 
 	[Fact]

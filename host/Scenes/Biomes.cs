@@ -3,9 +3,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The hunting scenes CrystalBiome, TropicalBiome, DesertBiome and NetherBiome: the ship (Ship.Build), the BiomeController
-// with music and chests, the enemy spawn zones, the rock field, the minimap sonar, the boss spawner and the score screen.
+// with music and chests, the enemy spawn zones, the rock field and its background layer, the minimap sonar, the boss
+// spawner and the score screen.
 static class Biomes {
-	static GameObject spawnZone, structure, generatorPrefab, star, backgroundRock;
+	static GameObject spawnZone, structure, generatorPrefab, backgroundStructure, backgroundGeneratorPrefab, star, backgroundRock;
 	static readonly Dictionary<BiomeType, string[]> enemies = new Dictionary<BiomeType, string[]> {
 		{ BiomeType.Crystal, new[] { "CrystalPiranha", "CrystalMinnow", "CrystalPuffling", "CrystalSpitter", "CrystalPuffer",
 			"CrystalFrostDaddyPuffer", "CrystalIcePiercer", "CrystalIcePoker", "CrystalIceCrusher" } }
@@ -47,16 +48,23 @@ static class Biomes {
 		GameObject icon = Common.Part("MiniMapIcon", structure, 0, 0);
 		icon.AddComponent<SpriteRenderer>();
 		rock.miniMapIcon = icon.transform;
-		// each node's right axis points out of the piece: a joined piece turns its node against the other's
-		string[] nodes = { "Right", "Top", "Left", "Bottom" };
-		for (int i = 0; i < 4; i++) {
-			GameObject node = Common.Part(nodes[i], structure, i == 0 ? 3 : i == 2 ? -3 : 0, i == 1 ? 3 : i == 3 ? -3 : 0);
-			node.AddTag("NodePosition");
-			node.transform.localEulerAngles = new Vector3(0, 0, i * 90);
-		}
+		Nodes(structure);
 		// what an empty stretch at the field's edge starts when the ship comes near
 		generatorPrefab = Engine.NewPrefab("LevelGenerator");
 		Ship.Set(generatorPrefab.AddComponent<ProceduralLevelGeneration>(), "structures", new GameObject[] { structure });
+
+		// a piece of the background layer, joined as the field's are; the pieces see only each other, and the field's rocks
+		// keep it away from them
+		backgroundStructure = Engine.NewPrefab("BackgroundStructure");
+		backgroundStructure.AddTag("BackgroundStructure");
+		backgroundStructure.AddComponent<Rigidbody2D>().isKinematic = true;
+		Box(backgroundStructure, 5.8f, true);
+		backgroundStructure.AddComponent<ResetProceduralStructureInBackground>();
+		Nodes(backgroundStructure);
+		backgroundGeneratorPrefab = Engine.NewPrefab("BackgroundLevelGenerator");
+		ProceduralLevelGeneration background = backgroundGeneratorPrefab.AddComponent<ProceduralLevelGeneration>();
+		Ship.Set(background, "structures", new GameObject[] { backgroundStructure });
+		background.isBackground = true;
 
 		// the star field and the rocks drifting in the background
 		star = Engine.NewPrefab("Star");
@@ -68,6 +76,17 @@ static class Biomes {
 		drift.gravityScale = 0;
 		drift.drag = 1;
 		backgroundRock.AddComponent<Rigidbody2DParallax>().parallaxSpeed = 1;
+	}
+
+	// The Right/Top/Left/Bottom nodes a piece is joined at; each node's right axis points out of the piece: a joined piece
+	// turns its node against the other's.
+	static void Nodes(GameObject piece) {
+		string[] nodes = { "Right", "Top", "Left", "Bottom" };
+		for (int i = 0; i < 4; i++) {
+			GameObject node = Common.Part(nodes[i], piece, i == 0 ? 3 : i == 2 ? -3 : 0, i == 1 ? 3 : i == 3 ? -3 : 0);
+			node.AddTag("NodePosition");
+			node.transform.localEulerAngles = new Vector3(0, 0, i * 90);
+		}
 	}
 
 	static BoxCollider2D Box(GameObject go, float size, bool trigger) {
@@ -125,6 +144,12 @@ static class Biomes {
 			CheckToGenerate check = waves.AddComponent<CheckToGenerate>();
 			check.spawnPoint = generatorPrefab;
 			check.playerTransform = player;
+			// and further out the background layer's rocks start, unless the field's rocks are there
+			GameObject behind = Common.At("BackgroundEdge", waves.transform, Mathf.Sin(angle) * 25, Mathf.Cos(angle) * 25);
+			Box(behind, 12, true);
+			CheckToGenerateBackground backgroundCheck = behind.AddComponent<CheckToGenerateBackground>();
+			backgroundCheck.spawnPoint = backgroundGeneratorPrefab;
+			backgroundCheck.playerTransform = player;
 			waves.SetActive(false);
 			edge.AddComponent<DisableAtDistance>();
 		}
