@@ -224,6 +224,16 @@ public class LevelTests {
 		Assert.Null(GameObject.Find("InGameControls/Controls"));
 	}
 
+	[Fact]
+	public void StatsShowTheShipsHealthMaxSpeedAndBoostCooldownAfterASpeedRuneAndDamage() {
+		PlayerController ship = Hunt(1);
+		Assert.Contains("  Stats: Ship Health: 100 / Ship Speed: 8 / Boost Cooldown: 5\n", Program.Look());
+		Drop("ItemPrefab/ShipRunes/SpeedRune1");
+		ship.TakeDamage(35);
+		Play.Input("wait 0.1");
+		Assert.Contains("  Stats: Ship Health: 65 / Ship Speed: 9 / Boost Cooldown: 5\n", Program.Look());
+	}
+
 	// The brightest a minimap icon gets over a turn of the sonar (2 s).
 	static float Lit(Transform icon) {
 		float lit = 0;

@@ -311,6 +311,7 @@ static class Ship {
 
 		Common.Text("HUDCredits", canvas, "0").gameObject.AddComponent<HUDCreditsText>();
 		Common.Text("HUDKeys", canvas, "0").gameObject.AddComponent<HUDKeys>();
+		Common.Text("Stats", canvas, "").gameObject.AddComponent<Stats>();
 		GameObject enemy = Common.Make("HUDEnemyHealth", canvas);
 		enemy.AddComponent<HUDEnemyHealth>();
 		GameObject enemySlider = Common.Make("EnemyHealthSlider", enemy.transform);
