@@ -152,7 +152,10 @@ static class DesertTropicalFish {
 		// the jungle frogs hop around the ship and lash their tongue(s) at it
 		JungleFrogSmall frog = Make<JungleFrogSmall>("JungleFrogSmall", 30, 4);
 		frog.fishDamage = 6;
-		Trigger<FishDamage>("Tongue", frog.gameObject, 0, 1.5f, 0.5f, 1.5f);
+		// the tongue's own clip (JungleFrogSmall.attackAnimation, a legacy Animation) is stopped: the Animator's Attacking lashes it
+		GameObject tongue = Trigger<FishDamage>("Tongue", frog.gameObject, 0, 1.5f, 0.5f, 1.5f).gameObject;
+		tongue.AddComponent<Animation>();
+		tongue.AddComponent<StopAnimating>();
 		JungleFrogMedium frog2 = Make<JungleFrogMedium>("JungleFrogMedium", 50, 4);
 		frog2.fishDamage = 8;
 		Animator[] heads = new Animator[3];

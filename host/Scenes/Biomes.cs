@@ -70,6 +70,10 @@ static class Biomes {
 		star = Engine.NewPrefab("Star");
 		star.AddComponent<SpriteRenderer>();
 		star.AddComponent<BackgroundParallax>();
+		// a star notes for a moment what runs into it (the ship, a fish), not the other stars
+		star.AddTag("Star");
+		star.AddComponent<CircleCollider2D>();
+		Ship.Set(star.AddComponent<Star>(), "colliderUpTime", 0.5f);
 		backgroundRock = Engine.NewPrefab("BackgroundRock");
 		backgroundRock.AddComponent<SpriteRenderer>();
 		Rigidbody2D drift = backgroundRock.AddComponent<Rigidbody2D>();

@@ -55,6 +55,10 @@ static class Menus {
 
 		GUIButton title = Common.GUIButton("Title", canvas, ButtonName.StartScreen_Start, "Press Start");
 		title.isStartScreen = true;
+		// it floats up and down
+		UIFXHover hover = title.gameObject.AddComponent<UIFXHover>();
+		hover.dist = 10;
+		hover.time = 1;
 
 		Transform menu = Common.Make("MainMenuController", canvas).transform;
 		menu.gameObject.AddComponent<MainMenuController>().lerpTime = 0.5f;
