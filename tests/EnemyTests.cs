@@ -243,6 +243,27 @@ public class EnemyTests {
 	}
 
 	[Fact]
+	public void SpearHitsNudgeKrakhammerAboutTheArenaTillTheyKillIt() {
+		Transform player = Hunt(3);
+		Play.Input("wait 5.1");
+		CrystalElderFish krakhammer = Object.FindObjectOfType<CrystalElderFish>();
+		krakhammer.transform.position = player.position + new Vector3(0, 10, 0);
+		// the spear held down and aimed at the boss, which wakes at the first hit and fights on
+		Input.Hold("Shoot", true);
+		float farthest = 0;
+		for (float t = 0; t < 60 && krakhammer.currentHealth > 0; t += Program.FrameTime) {
+			Input.mousePosition = Camera.main.WorldToScreenPoint(krakhammer.transform.position);
+			Engine.Step(Program.FrameTime);
+			farthest = Mathf.Max(farthest, Vector3.Distance(krakhammer.transform.position, player.position));
+		}
+		Input.Hold("Shoot", false);
+		Assert.InRange(farthest, 0, 30);
+		Play.Input("wait 10");
+		Assert.True(ScoreManager.hasWon);
+		Assert.Equal(" 3000", GameObject.Find("BossBounty").GetComponent<Text>().text);
+	}
+
+	[Fact]
 	public void LeviathanPullsTheShipInTurnsItsEyeOnWhoHurtsItsFleshAndOpensItsMouthsWhenWeak() {
 		Transform player = Hunt(8, BossName.Leviathan);
 		Play.Input("wait 6.5");

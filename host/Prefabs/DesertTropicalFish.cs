@@ -120,6 +120,8 @@ static class DesertTropicalFish {
 		elder.gameObject.AddTag("Boss");
 		elder.isBoss = elder.isAttacking = elder.usingPathfinding = true;
 		elder.bossBounty = 3000;
+		// as heavy as the Crystal bosses: a spear's knock-back nudges her
+		elder.GetComponent<Rigidbody2D>().mass = 50;
 		elder.fishDamage = 15;
 		elder.leftArm = Common.Part("LeftArm", elder.gameObject, -1.5f, 0.5f).AddComponent<Animator>();
 		elder.rightArm = Common.Part("RightArm", elder.gameObject, 1.5f, 0.5f).AddComponent<Animator>();

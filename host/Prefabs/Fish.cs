@@ -35,6 +35,8 @@ static class Fish {
 		ice.fishDamage = 10;
 		ice.isAttacking = true;
 		ice.chargeCooldown = 3;
+		// the horned chargers are heavy too: after a charge they swim without drag (as Krakhammer does), so a push would last
+		ice.GetComponent<Rigidbody2D>().mass = 10;
 		ice.forwardPoint = Common.Part("ForwardPoint", ice.gameObject, 0, 4).transform;
 		// the weak points stick out of its back
 		for (int i = 0; i < 3; i++)
@@ -86,11 +88,13 @@ static class Fish {
 		CrystalIcePoker poker = Make<CrystalIcePoker>("CrystalIcePoker", 60, 3, 4);
 		poker.isAttacking = true;
 		poker.chargeCooldown = 3;
+		poker.GetComponent<Rigidbody2D>().mass = 10;
 		poker.forwardPoint = Common.Part("ForwardPoint", poker.gameObject, 0, 4).transform;
 		poker.hornDamage = Horn(poker.gameObject);
 		CrystalIceCrusher crusher = Make<CrystalIceCrusher>("CrystalIceCrusher", 100, 3, 6);
 		crusher.isAttacking = true;
 		crusher.chargeCooldown = 3;
+		crusher.GetComponent<Rigidbody2D>().mass = 10;
 		crusher.forwardPoint = Common.Part("ForwardPoint", crusher.gameObject, 0, 4).transform;
 		Horn(crusher.gameObject);
 		// the drake spits bursts like the spitter, then flies off
@@ -158,6 +162,8 @@ static class Fish {
 	static void KingFish(GameObject spike) {
 		CrystalKingFish king = Make<CrystalKingFish>("Leviathan", 1200, 2, 0);
 		king.GetComponent<CircleCollider2D>().radius = 6;
+		// a body 7.5 times as wide as the other bosses', ten times their mass
+		king.GetComponent<Rigidbody2D>().mass = 500;
 		king.usingPathfinding = true;
 		king.circleDistance = 30;
 		king.beamEndSize = new Vector2(1.4f, 30);
@@ -470,6 +476,8 @@ static class Fish {
 		if (boss) {
 			fish.AddTag("Boss");
 			ai.isBoss = true;
+			// as heavy as its size, so a spear's knock-back (300) nudges it instead of launching it
+			body.mass = 50;
 			ai.bossBounty = 3000;
 			prefabs[name] = fish;
 			return ai;
