@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,6 +18,20 @@ public class EnemyTests {
 	static T Loose<T>(string prefab, Transform player, float x, float y) where T : Component {
 		GameObject go = (GameObject)Object.Instantiate(Fish.Get(prefab), player.position + new Vector3(x, y, 0), Quaternion.identity);
 		return go.GetComponentInChildren<T>();
+	}
+
+	// The ship held at x, y in the fish's own frame for seconds, as a player keeps a place beside it; the hits it takes meanwhile.
+	static List<float> Beside(Transform player, Transform fish, float x, float y, float seconds) {
+		PlayerController ship = player.GetComponent<PlayerController>();
+		List<float> hits = new List<float>();
+		for (float t = 0; t < seconds; t += Program.FrameTime) {
+			player.position = fish.TransformPoint(new Vector3(x, y, 0));
+			float health = ship.health;
+			Engine.Step(Program.FrameTime);
+			if (ship.health < health)
+				hits.Add(health - ship.health);
+		}
+		return hits;
 	}
 
 	static BasePathFindingAI AI(Transform spawner) {
@@ -286,5 +301,25 @@ public class EnemyTests {
 		leviathan.RecieveDamage(1000, leviathan.gameObject, null);
 		Play.Input("wait 0.5");
 		Assert.True(ScoreManager.hasWon);
+	}
+
+	[Fact]
+	public void LeviathanAttacksTheShipWithTheSideRearOrMouthItIsAt() {
+		Transform player = Hunt(8, BossName.Leviathan);
+		Play.Input("wait 16");
+		CrystalKingFish leviathan = Object.FindObjectOfType<CrystalKingFish>();
+		leviathan.RecieveDamage(450, leviathan.gameObject, null);
+		// on its right side, by the flap and across the cannon: the flap shoots spikes (3) at the ship, the cannon its beam (10)
+		List<float> hits = Beside(player, leviathan.transform, 7.5f, 2, 20);
+		Assert.True(leviathan.rightSideFlaps[0].isFiring && leviathan.rightSideCannons[0].firingBeam && !leviathan.leftSideFlaps[0].isFiring);
+		Assert.Contains(3f, hits);
+		Assert.Contains(hits, hit => hit >= 8);
+		// before its right mouth, open in the second phase: the mouth opens on the ship and the side stops
+		Beside(player, leviathan.transform, 3.5f, 13, 0.5f);
+		Assert.True(leviathan.mouthAnimator.GetBool("MouthOpenIdle") && !leviathan.rightSideFlaps[0].isFiring);
+		// behind it: the rear flap fires and the frost shed leaves frost
+		Beside(player, leviathan.transform, 0, -13, 1.5f);
+		Assert.True(leviathan.rearSideFlaps[0].isFiring && !leviathan.rightSideCannons[0].firingBeam);
+		Assert.NotEmpty(Object.FindObjectsOfType<FrostEnchantedBehavior>());
 	}
 }

@@ -165,6 +165,8 @@ static class Fish {
 		// a body 7.5 times as wide as the other bosses', ten times their mass
 		king.GetComponent<Rigidbody2D>().mass = 500;
 		king.usingPathfinding = true;
+		// the fish gives each of its FishDamage spots (the cannons' and the eye's beams) this damage
+		king.fishDamage = 10;
 		king.circleDistance = 30;
 		king.beamEndSize = new Vector2(1.4f, 30);
 		Common.Part("PlayerPushToThisPoint", Common.Part("CrystalKingFish1", king.gameObject, 0, 0), 0, -12);
@@ -197,6 +199,12 @@ static class Fish {
 		king.rightSideCannons = new[] { Cannon(king, "RightCannon", 6, 3) };
 		king.leftSideCannons = new[] { Cannon(king, "LeftCannon", -6, 3) };
 		Common.Part("FrostShed", king.gameObject, 0, -9).AddComponent<KingFishFrostShed>();
+		// where the ship is: beside the flaps and cannons of a side, behind the rear flap and frost shed, before a mouth
+		Zone(king, "RightSideCollider", 10, 1, 8, 14).isRightSideCollider = true;
+		Zone(king, "LeftSideCollider", -10, 1, 8, 14).isLeftSideCollider = true;
+		Zone(king, "BackCollider", 0, -13, 12, 8).isBackCollider = true;
+		Zone(king, "RightMouthCollider", 3.5f, 13, 7, 6).isRightMouthCollider = true;
+		Zone(king, "LeftMouthCollider", -3.5f, 13, 7, 6).isLeftMouthCollider = true;
 		KingWeakPoint(king, "RightFlesh", 100, 4, -3).rightSideFleshPoint = true;
 		KingWeakPoint(king, "LeftFlesh", 100, -4, -3).leftSideFleshPoint = true;
 		// the blood beam's particles, which the fish finds by name (BloodBeam sits in LaserFire, as the fish's code expects)
@@ -221,6 +229,15 @@ static class Fish {
 		return w;
 	}
 
+	// A trigger round the fish, width by height, that tells it when the ship is in it.
+	static CrystalKingFishColliderNotifier Zone(CrystalKingFish king, string name, float x, float y, float width, float height) {
+		GameObject go = Common.Part(name, king.gameObject, x, y);
+		Box(go, 1).size = new Vector2(width, height);
+		CrystalKingFishColliderNotifier zone = go.AddComponent<CrystalKingFishColliderNotifier>();
+		zone.kingFish = king;
+		return zone;
+	}
+
 	static CrystalKingFishFlap Flap(CrystalKingFish king, string name, float x, float y, GameObject spike) {
 		CrystalKingFishFlap flap = KingWeakPoint(king, name, 60, x, y).gameObject.AddComponent<CrystalKingFishFlap>();
 		flap.projectile = spike;
@@ -228,9 +245,10 @@ static class Fish {
 		return flap;
 	}
 
-	// A frost cannon on the fish's side: a weak point with its mouth, beam collider and beam particles.
+	// A frost cannon on the fish's side, facing out: a weak point with its mouth, beam collider and beam particles.
 	static CrystalKingFishCannon Cannon(CrystalKingFish king, string name, float x, float y) {
 		CrystalKingWeakPoint w = KingWeakPoint(king, name, 80, x, y);
+		w.transform.localEulerAngles = new Vector3(0, 0, x > 0 ? -90 : 90);
 		Common.Part("frostMouthCenter", w.gameObject, 0, 0).AddComponent<Animator>();
 		Box(Common.Part("FiringCollider", w.gameObject, 0, 1), 1).gameObject.AddComponent<FishDamage>().damage = 10;
 		GameObject particles = Common.Part("FrostBeamParticles", w.gameObject, 0, 0), charge = Common.Part("FrostBeamChargeParticles", w.gameObject, 0, 0);
