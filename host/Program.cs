@@ -108,7 +108,7 @@ public static class Program {
 	// The object a pointer command reaches: NAME, or NAME#N for the Nth active object of that name in hierarchy order
 	// (a list's entries from the top); nothing while an active Block (the bay doors', the rebind's) covers the screen.
 	static GameObject Target(string name) {
-		GameObject go = GameObject.Find(name);
+		GameObject go;
 		int hash = name.LastIndexOf('#'), n;
 		if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) {
 			List<GameObject> found = new List<GameObject>();
@@ -116,7 +116,8 @@ public static class Program {
 				if (t.parent == null)
 					Named(t, name.Substring(0, hash), found);
 			go = n >= 1 && n <= found.Count ? found[n - 1] : null;
-		}
+		} else
+			go = GameObject.Find(name);
 		if (go == null) {
 			Console.WriteLine("no active object named " + name);
 			return null;
