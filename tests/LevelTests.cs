@@ -157,9 +157,9 @@ public class LevelTests {
 		Assert.True(ScoreManager.hasWon);
 		Assert.Equal(" " + (int)(150 * fish.spawnWeight), score.enemiesKilled.text);
 		Assert.Equal(" " + (int)boss.bossBounty, score.bossBounty.text);
-		// 10 a second left of the 30 minutes, which count down twice a second
+		// 10 a second left of the 30 minutes, which count down once a second until the hunt ends (13 s in: 10 s, then 3 s after the boss)
 		int speed = int.Parse(score.speedRunBonus.text);
-		Assert.InRange(speed, 17000, 18000);
+		Assert.InRange(speed, 18000 - 10 * 15, 18000 - 10 * 13);
 		Assert.Equal(" " + (int)(150 * fish.spawnWeight + boss.bossBounty + speed), score.totalBounty.text);
 		Assert.Equal((int)score.totalScore, Global.currentLevelData.totalBountyPointsAwarded);
 		Play.Input("click ContinueButton", "wait 3");

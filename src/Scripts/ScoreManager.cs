@@ -73,7 +73,6 @@ public class ScoreManager : MonoBehaviour {
 		scoreScreen = transform.Find("ScoreScreen");
 		mainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
 		scoreText = GameObject.Find("Score").GetComponent<Text>();
-		StartCoroutine("SpeedRun");
 		playerController = GameObject.Find("Player").GetComponent<PlayerController>();
 		hasWon = false;
 
