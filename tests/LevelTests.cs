@@ -287,7 +287,15 @@ public class LevelTests {
 		main.GetComponent<CameraFX>().Slomo();
 		Play.Input("wait 0.5");
 		Assert.InRange(Time.timeScale, 0.5f, 0.99f);
-		Play.Input("wait 5");
+		// down to half speed, then it eases back up
+		float slowest = 1f;
+		bool eased = false;
+		for (int i = 0; i < 300; i++) {
+			Play.Input("wait 0.0167");
+			slowest = Mathf.Min(slowest, Time.timeScale);
+			eased |= slowest == 0.5f && Time.timeScale > 0.5f && Time.timeScale < 1f;
+		}
+		Assert.True(eased);
 		Assert.Equal(1f, Time.timeScale);
 
 		Fly(ship.transform.position + new Vector3(100, 0, 0));

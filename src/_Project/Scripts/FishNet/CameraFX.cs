@@ -49,7 +49,7 @@ public class CameraFX : MonoBehaviour {
 		}
 		else if(slomoDur < slomoCnt && isSlowing == false)
 		{
-			float shouldbeslow = (slomoDur*slomoDur)/(slomoCnt*slomoCnt);
+			float shouldbeslow = Mathf.Max((slomoDur*slomoDur)/(slomoCnt*slomoCnt), slomoMinLim);
 			Time.timeScale = shouldbeslow;
 			slomoDur += (Time.deltaTime / shouldbeslow);
 			if(slomoDur >= slomoCnt){
