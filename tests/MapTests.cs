@@ -270,6 +270,25 @@ public class MapTests {
 		Assert.InRange(Vector3.Distance(RectTransformUtility.WorldToScreenPoint(Camera.main, Find("PlayerForwardAimPoint").position), Find("ControllerCursor").position), 0, 5);
 	}
 
+	[Fact]
+	public void GamepadLeavesTheShipSlotsRightToTheBagsFourthRowAndLeftToItsEnd() {
+		Start("Map", new Global.GameData { playerCredits = 150 });
+		Play.Input("wait 1", "press StartButton", "wait 1");
+		Inventory inventory = Find("MapCanvas").GetComponent<Inventory>();
+		Transform cursor = Find("ControllerCursor");
+		Vector3 offset = new Vector3(15, -20, 0);
+		// down three rows to slot 30, left into the ship slots, right back to 30; left again and left once more to 39
+		for (int i = 0; i < 3; i++)
+			Pad("DPadVertical", -1);
+		Pad("DPadHorizontal", -1);
+		Assert.Equal(inventory.shipArray[0].transform.position + offset, cursor.position);
+		Pad("DPadHorizontal", 1);
+		Assert.Equal(inventory.inventoryArray[30].transform.position + offset, cursor.position);
+		Pad("DPadHorizontal", -1);
+		Pad("DPadHorizontal", -1);
+		Assert.Equal(inventory.inventoryArray[39].transform.position + offset, cursor.position);
+	}
+
 	static float Variation(LevelData bounty, string name) {
 		return (float)typeof(LevelData).GetField(name + "Variation").GetValue(bounty);
 	}

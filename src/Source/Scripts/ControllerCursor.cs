@@ -335,7 +335,7 @@ public class ControllerCursor : MonoBehaviour {
                 dpadTimer = 2;
             }
 
-            if (CustomControls.GetAxis("DPadHorizontal") > 0f) {
+            if (CustomControls.GetAxis("DPadHorizontal") > 0f && inWeaponInventory) {
                 currentPosition = 0;
                 inMainInventory = true;
                 inBoatInventory = false;
@@ -350,7 +350,7 @@ public class ControllerCursor : MonoBehaviour {
                 inShopInventory = false;
                 dpadTimer = 2;
             }
-            if (CustomControls.GetAxis("DPadHorizontal") < 0f) {
+            if (CustomControls.GetAxis("DPadHorizontal") < 0f && inWeaponInventory) {
                 currentPosition = 9;
                 inMainInventory = true;
                 inBoatInventory = false;
