@@ -253,6 +253,8 @@ public class HuntTests {
 		Assert.Equal(new[] { 88, 0.5f }, new[] { ship.health, ship.slowAmount });
 		Play.Input("wait 2.1");
 		Assert.Equal(1, ship.slowAmount);
+		// the frost's blue tint goes with it
+		Assert.All(ship.GetComponentsInChildren<SpriteRenderer>(), r => Assert.Equal(Color.white, r.color));
 		ship.startPoison(3, 4);
 		Assert.Equal(87, ship.health);
 		// a killing blow: the angel revives the ship (70 %) and stops time for five seconds

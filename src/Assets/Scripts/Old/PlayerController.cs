@@ -638,6 +638,11 @@ public class PlayerController : MonoBehaviour {
 
             Destroy(frostObject, 2);
 
+            foreach (SpriteRenderer renderer in thisSpriteRenderers)
+            {
+                renderer.color = Color.white;
+            }
+
             slowAmount = 1;
             isSlowed = false;
         }
