@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -187,5 +188,21 @@ public class TutorialTests {
 		Assert.Equal(new List<string> { "One last big catch, then I'll rest.|Old Man|3", "[PAUSE]|0.5", "You say that every year.|Rade Lawson|3" },
 			Tree("TheStoryOfTheOldMan").run());
 		Assert.Null(Tree("TheStoryOfTheOldMan").run("3"));
+	}
+
+	[Fact]
+	public void DialogDurationsReadTheSameOnAMachineWithCommaDecimals() {
+		Play.Fresh();
+		Global.Init();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try {
+			Assert.Equal("[PAUSE]|" + 0.5f, Tree("StartingInteractions").run("0")[1]);
+			XmlDocument xml = new XmlDocument();
+			xml.LoadXml("<?xml version=\"1.0\"?><dialog name=\"Test\"><text_group type=\"sequencer\"><text actor=\"Old Man\" dur=\"2.5\">Hm.</text></text_group></dialog>");
+			Assert.Equal("Hm.|Old Man|" + 2.5f, new DialogTreeTextGroup(xml).run()[0]);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 public class DialogTreePause : DialogTreeNode {
 	public DialogTreePause(System.Xml.XmlAttributeCollection attributes) {
 		if(attributes["dur"] != null) {
-			duration = float.Parse(attributes["dur"].Value);
+			duration = float.Parse(attributes["dur"].Value, System.Globalization.CultureInfo.InvariantCulture);
 		} else {
 			UnityEngine.Debug.LogError("Parameter \"dur\" (duration) must be specified.");
 		}

@@ -17,7 +17,7 @@ public class DialogTreeText : DialogTreeNode {
 			actor = attributes["actor"].Value;
 		}
 		if(attributes["dur"] != null) {
-			duration = float.Parse(attributes["dur"].Value);
+			duration = float.Parse(attributes["dur"].Value, System.Globalization.CultureInfo.InvariantCulture);
 		} else {
 			duration = 0.0f;
 		}
