@@ -148,7 +148,9 @@ public class DialogTreeTextGroup : DialogTreeNode {
 	private List<string> merge(params List<string>[] lists) {
 		List<string> mergeList = new List<string>();
 		for(int i = 0, len = lists.Length; i < len; i++) {
-			mergeList.AddRange(lists[i]);
+			if(lists[i] != null) {
+				mergeList.AddRange(lists[i]);
+			}
 		}
 		return mergeList;
 	}
