@@ -30,6 +30,7 @@ public class Star : MonoBehaviour {
         if (timer <= 0)
         {
             isColliding = false;
+            StartCoroutine(ResetCollider());
         }
 	}
 

@@ -45,14 +45,14 @@ public class WrapAround : MonoBehaviour
 					}
 					if (o.GetComponent<Collider2D> () != null)
 						o.GetComponent<Collider2D> ().enabled = false;
-				} else if (Vector3.Distance (o.transform.position, player.transform.position) > 20 && o.GetComponent<Collider2D> ().enabled) {
+				} else if (Vector3.Distance (o.transform.position, player.transform.position) > 20 && o.GetComponent<Collider2D> () != null && o.GetComponent<Collider2D> ().enabled) {
 					Collider2D[] childColliders = o.transform.GetComponentsInChildren<Collider2D> ();
 					if (o.GetComponent<Collider2D> () != null)
 						o.GetComponent<Collider2D> ().enabled = false;
 					foreach (Collider2D c in childColliders) {
 						c.enabled = false;
 					}
-				} else if (Vector3.Distance (o.transform.position, player.transform.position) < 20 && !o.GetComponent<Collider2D> ().enabled) {
+				} else if (Vector3.Distance (o.transform.position, player.transform.position) < 20 && o.GetComponent<Collider2D> () != null && !o.GetComponent<Collider2D> ().enabled) {
 					Collider2D[] childColliders = o.transform.GetComponentsInChildren<Collider2D> ();
 					if (o.GetComponent<Collider2D> () != null)
 						o.GetComponent<Collider2D> ().enabled = true;
