@@ -201,6 +201,53 @@ public class EnemyTests {
 	}
 
 	[Fact]
+	public void AMinnowSwimsAwayFromTheShipNotTowardsTheWorldsMiddle() {
+		Transform player = Hunt(5, BossName.Krakhammer, new LevelData { enemyEliteEncountersVariation = -100 });
+		Play.Input("wait 6");
+		player.position = new Vector3(20, 0, 0);
+		CrystalMinnow minnow = Loose<CrystalMinnow>("CrystalMinnow", player, 5, 0);
+		Play.Input("wait 2");
+		Assert.True(minnow.transform.position.x > 26);
+	}
+
+	[Fact]
+	public void ALegacyFishsMinimapIconStaysLitUnderTheSweepsAndItWandersOnOneTurnPattern() {
+		Transform player = Hunt(6);
+		Play.Input("wait 6");
+		ShooterAI fish = Loose<ShooterAI>("ShooterAI", player, 0, 30);
+		// the sonar sweeps by every 2 seconds; the icon's fade takes longer, so once lit it never goes out
+		Renderer icon = fish.miniMapIcon.GetComponent<Renderer>();
+		Play.Input("wait 0.1");
+		for (int i = 0; i < 600 && icon.material.color.a < 0.5f; i++)
+			Engine.Step(Program.FrameTime);
+		float lowest = 1;
+		for (float t = 0; t < 6; t += Program.FrameTime) {
+			Engine.Step(Program.FrameTime);
+			lowest = Mathf.Min(lowest, icon.material.color.a);
+		}
+		Assert.True(lowest > 0.005f);
+
+		// the ship swings in and out of its aggro range a few times, then keeps away
+		Vector3 away = player.position;
+		for (int i = 0; i < 8; i++) {
+			player.position = fish.transform.position + new Vector3(10, 0, 0);
+			Play.Input("wait 0.1");
+			player.position = away;
+			Play.Input("wait 0.1");
+		}
+		System.Reflection.FieldInfo dir = typeof(BigFishAI).GetField("wanderDir", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+		int turns = 0, last = (int)dir.GetValue(fish);
+		for (float t = 0; t < 6; t += Program.FrameTime) {
+			Engine.Step(Program.FrameTime);
+			if ((int)dir.GetValue(fish) != last)
+				turns++;
+			last = (int)dir.GetValue(fish);
+		}
+		// one turn each 1 to 2 seconds
+		Assert.InRange(turns, 3, 6);
+	}
+
+	[Fact]
 	public void LegacyFishMoveAndAttackAndTheFirstCrystalBossDiesIntoGameOver() {
 		Transform player = Hunt(6);
 		Play.Input("wait 6");

@@ -95,6 +95,7 @@ public class BaseAI : MonoBehaviour {
 			miniMapIcon.GetComponent<Renderer>().material.color = c;
 			miniMapIcon.position = transform.position;
 			miniMapIcon.rotation = transform.rotation;
+			StopCoroutine("FadeMiniMapIcon");
 			StartCoroutine("FadeMiniMapIcon");
 		}
 	}

@@ -47,6 +47,7 @@ public class BigFishAI : BaseAI {
 		} else {
 			if (!isWandering) {
 				isWandering = true;
+				StopCoroutine("WanderPattern");
 				StartCoroutine("WanderPattern");
 			}
 			Wander();

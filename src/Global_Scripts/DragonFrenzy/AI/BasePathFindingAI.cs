@@ -661,7 +661,7 @@ public class BasePathFindingAI : PolyNavAgent {
 		playerDistance = Vector2.Distance(transform.position, player.transform.position);
 		if(playerDistance < runDistance){
 			seekPoint = PhysicsSeek(player.position);
-			SetDestination(-seekPoint);	
+			SetDestination(transform.position - seekPoint);	
 		}
 	}
 	//This is used if target is not set to player
@@ -1271,7 +1271,6 @@ public class BasePathFindingAI : PolyNavAgent {
 			StartCoroutine("FadeMiniMapIcon");
 			if(multipleMiniMapIconsIsTrue){
 				for (int i = 0; i <miniMapIcons.Count; i++){
-						Color color1 = miniMapIcons[i].GetComponent<Renderer>().material.color;
 					color.a = 1;
 						breakMiniMapLoop = true;
 					if (miniMapIcons[i] != null){
@@ -1280,12 +1279,17 @@ public class BasePathFindingAI : PolyNavAgent {
 						} else {
 							miniMapIcons.Remove(miniMapIcons[i]);
 							miniMapIconParents.Remove(miniMapIconParents[i]);
+							i--;
+							continue;
 						}
 						if (miniMapIcons[i].GetComponent<Renderer>() != null){
+						Color color1 = miniMapIcons[i].GetComponent<Renderer>().material.color;
 						miniMapIcons[i].GetComponent<Renderer>().material.color = color1;
 					} else {
 						miniMapIcons.Remove(miniMapIcons[i]);
 						miniMapIconParents.Remove(miniMapIconParents[i]);
+						i--;
+						continue;
 					}
 						
 						if (miniMapIcons[i] != null){
@@ -1305,6 +1309,7 @@ public class BasePathFindingAI : PolyNavAgent {
 					} else {
 						miniMapIcons.Remove(miniMapIcons[i]);
 						miniMapIconParents.Remove(miniMapIconParents[i]);
+						i--;
 					}
 				}
 			}
