@@ -111,7 +111,7 @@ public class JungleWormLarge : BasePathFindingAI
 					
 					randomDirection = (-1 + Random.value * 2) * shotSpread;
 					
-					Vector2 randomDir = transform.forward * 3.0f - transform.position;
+					Vector2 randomDir = shotDirection[randomShotLocation].position - transform.position;
 					
 					randomDir = RotateVector(randomDir, randomDirection);
 					

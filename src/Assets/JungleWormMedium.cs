@@ -83,7 +83,7 @@ public class JungleWormMedium : BasePathFindingAI
 			
 			randomDirection = (-1 + Random.value * 2) * shotSpread;
 			
-			Vector2 randomDir = transform.forward * 3.0f - transform.position;
+			Vector2 randomDir = frontPoint.position - transform.position;
 			
 			randomDir = RotateVector(randomDir, randomDirection);
 			

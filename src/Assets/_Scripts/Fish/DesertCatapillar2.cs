@@ -119,7 +119,7 @@ public class DesertCatapillar2 : BasePathFindingAI
         }
         else
         {
-            lookDir = (-player.position - transform.position).normalized;
+            lookDir = (transform.position - player.position).normalized;
         }
         euler = transform.eulerAngles;
         euler.z = Mathf.LerpAngle(euler.z, (Mathf.Atan2(lookDir.y, lookDir.x)) * 57.29578f - 90, lookAtHeadingSpeed * Time.deltaTime);

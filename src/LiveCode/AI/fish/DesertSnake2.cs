@@ -164,7 +164,7 @@ public class DesertSnake2 : BasePathFindingAI {
 		if(!reverseLookDirection)
 			lookDir = (player.position - transform.position).normalized;
 		else 
-			lookDir = (-player.position - transform.position).normalized;
+			lookDir = (transform.position - player.position).normalized;
 		euler = transform.eulerAngles;
 		euler.z = Mathf.LerpAngle (euler.z, Mathf.Atan2 (lookDir.y, lookDir.x) * Mathf.Rad2Deg - 90, lookAtHeadingSpeed * Time.deltaTime);
 		transform.eulerAngles = euler;

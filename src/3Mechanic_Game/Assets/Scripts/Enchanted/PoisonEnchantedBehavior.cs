@@ -29,7 +29,8 @@ public class PoisonEnchantedBehavior : MonoBehaviour
         
         if (deathTimer > 6)
         {
-            Destroy((spawnedPoisonball.gameObject));
+            if(spawnedPoisonball)
+                Destroy((spawnedPoisonball.gameObject));
             Destroy(gameObject);
         }
     }
