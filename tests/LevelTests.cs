@@ -334,4 +334,34 @@ public class LevelTests {
 		AudioManager.Play(new GameObject("Silent"), "UI/Click/ClickSelect");
 		Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => AudioManager.Play(player, "UI/Click/ClickSelect"));
 	}
+
+	[Fact]
+	public void ChestsSpillConsumablesOfEveryQuality() {
+		var spilled = new System.Collections.Generic.List<ItemQuality>();
+		for (int seed = 1; seed <= 2; seed++) {
+			Hunt(seed);
+			foreach (TreasureChestOpen chest in Object.FindObjectsOfType<TreasureChestOpen>()) {
+				Fly(chest.transform.position + new Vector3(10, 0, 0));
+				Drop("ItemPrefab/Chest Key");
+				Fly(chest.transform.position);
+				Play.Input("wait 2");
+				Assert.True(chest.isOpen);
+			}
+			// leaving out the repair kits, which a chest also spills as health drops
+			spilled.AddRange(Object.FindObjectsOfType<BaseConsumable>().Where(c => !c.consumableType.ToString().StartsWith("RepairShip")).Select(c => c.itemQuality));
+		}
+		Assert.NotEmpty(spilled);
+		Assert.Contains(spilled, q => q != ItemQuality.Common);
+	}
+
+	[Fact]
+	public void ChestOddsTakeTheLevelsTuningOnceAndTheBountysLegendaryVariation() {
+		Hunt(3);
+		Global.currentLevel = 4;
+		Global.currentLevelData.legendaryRuneDropsVariation = 50;
+		GameObject chest = (GameObject)Object.Instantiate(Items.Get("ItemPrefab/Chest"), new Vector3(30, 30, 0), Quaternion.identity);
+		Play.Input("wait 0.1");
+		TreasureChestOpen odds = chest.GetComponent<TreasureChestOpen>();
+		Assert.Equal(new[] { 350, 260, 155, 30, 12 }, new[] { odds.chanceOfCommonRune, odds.chanceOfUncommonRune, odds.chanceOfRareRune, odds.chanceOfEpicRune, odds.chanceOfLegendaryRune });
+	}
 }

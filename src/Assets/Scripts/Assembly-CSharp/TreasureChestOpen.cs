@@ -99,7 +99,7 @@ public class TreasureChestOpen : MonoBehaviour {
 
 		miniMapIcon.gameObject.SetActive (false);
 
-		chanceOfLegendaryRune = chanceOfLegendaryRune * (1 + ((int)Global.currentLevelData.legendaryRuneDropsVariation / 100));
+		chanceOfLegendaryRune = (int)(chanceOfLegendaryRune * (1 + Global.currentLevelData.legendaryRuneDropsVariation / 100));
 
 		if (Global.currentLevel == 2) {
 			chanceOfCommonRune -= 50;
@@ -116,7 +116,7 @@ public class TreasureChestOpen : MonoBehaviour {
 			chanceOfRareRune += 5;
 		}
 
-		if (Global.currentLevel == 4) {
+		else if (Global.currentLevel == 4) {
 			chanceOfCommonRune -= 200;
 			chanceOfUncommonRune -= 60;
 			chanceOfRareRune += 10;
@@ -286,7 +286,7 @@ public class TreasureChestOpen : MonoBehaviour {
 			}
 
 		} else {
-			float numberOfItemsDropped = Random.Range (3, maxNumberOfItemsDropped);
+			float numberOfItemsDropped = Random.Range (3, maxNumberOfItemsDropped + 1);
 
 			numberOfItemsDropped = numberOfItemsDropped * (1f + Global.currentLevelData.NumberOfItemsVariation / 100f);
 
@@ -405,17 +405,17 @@ public class TreasureChestOpen : MonoBehaviour {
 							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
 							newRune = Instantiate (commonConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						} else if (randomRuneQuality > chanceOfCommonRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune - magicFindAjustment) {
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
-							newRune = Instantiate (commonConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							int newCommonConsumable = Random.Range (0, uncommonConsumables.Length);
+							newRune = Instantiate (uncommonConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						} else if (randomRuneQuality - magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune) {
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
-							newRune = Instantiate (commonConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							int newCommonConsumable = Random.Range (0, rareConsumables.Length);
+							newRune = Instantiate (rareConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						} else if (randomRuneQuality - magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune) {
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
-							newRune = Instantiate (commonConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							int newCommonConsumable = Random.Range (0, epicConsumables.Length);
+							newRune = Instantiate (epicConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						} else if (randomRuneQuality > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune + chanceOfLegendaryRune) {
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
-							newRune = Instantiate (commonConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							int newCommonConsumable = Random.Range (0, legendaryConsumables.Length);
+							newRune = Instantiate (legendaryConsumables [newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						} 
 					} else if (randomRuneType > chanceOfConsumableRuneType && randomRuneType <= chanceOfConsumableRuneType + chanceOfBoatRuneType) {
 						//Boat Runes

@@ -86,7 +86,7 @@ public class FishDrops : MonoBehaviour {
 		PopulateItems ();
 
 		//Scale the legendary chance by the level's legendary drop variation
-		chanceOfLegendaryRune *= 1 + (int)Global.currentLevelData.legendaryRuneDropsVariation / 100;
+		chanceOfLegendaryRune = (int)(chanceOfLegendaryRune * (1 + Global.currentLevelData.legendaryRuneDropsVariation / 100));
 
 		//Low Level Areas are unlikely to have rare items
 		if(Global.currentLevel == 2)
@@ -107,7 +107,7 @@ public class FishDrops : MonoBehaviour {
 			chanceOfRareRune += 5;
 		}
 		
-		if(Global.currentLevel == 4)
+		else if(Global.currentLevel == 4)
 		{
 			chanceOfCommonRune-=200;
 			chanceOfUncommonRune-=60;
@@ -309,30 +309,30 @@ public class FishDrops : MonoBehaviour {
 						
 						else if (randomRuneQuality > chanceOfCommonRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune-magicFindAjustment)
 						{
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
+							int newCommonConsumable = Random.Range (0, uncommonConsumables.Length);
 							
-							newRune = Instantiate (commonConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (uncommonConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 						else if (randomRuneQuality-magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune)
 						{						
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
+							int newCommonConsumable = Random.Range (0, rareConsumables.Length);
 							
-							newRune = Instantiate (commonConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (rareConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 						else if (randomRuneQuality-magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune)
 						{						
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
+							int newCommonConsumable = Random.Range (0, epicConsumables.Length);
 							
-							newRune = Instantiate (commonConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (epicConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 						else if (randomRuneQuality > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune + chanceOfLegendaryRune)
 						{						
-							int newCommonConsumable = Random.Range (0, commonConsumables.Length);
+							int newCommonConsumable = Random.Range (0, legendaryConsumables.Length);
 							
-							newRune = Instantiate (commonConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (legendaryConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 					}else if (randomRuneType > chanceOfConsumableRuneType && randomRuneType <= chanceOfConsumableRuneType + chanceOfBoatRuneType)
