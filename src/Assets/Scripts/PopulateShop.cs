@@ -70,11 +70,11 @@ public class PopulateShop : MonoBehaviour {
 		for(int i = 0; i < numberOfItemsDropped; i++) {
 			GameObject itemInSlot = null;
 
-			//this randomizes the rune type between consumables, boat runes and weapon runes
-			int randomRuneType = Random.Range(0, 3);
-
 			//this randomizes the rune type between consumable runes, boat runes and weapon runes
 			int randomRuneTypeChance = Random.Range(0, chanceOfBoatRuneType + chanceOfWeaponRuneType + chanceOfConsumableRuneType);
+
+			//this picks the rune type by its weight: consumables (0), boat runes (1) or weapon runes (2)
+			int randomRuneType = randomRuneTypeChance < chanceOfConsumableRuneType ? 0 : (randomRuneTypeChance < chanceOfConsumableRuneType + chanceOfBoatRuneType ? 1 : 2);
 
 			//this randomizes the quality of the card that will be dropped in that slot wither common through to legendary
 			int randomRuneValue = Random.Range(0, chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune + chanceOfLegendaryRune);
@@ -95,37 +95,37 @@ public class PopulateShop : MonoBehaviour {
 				} else if(randomRuneValue > chanceOfCommonRune && randomRuneValue <= chanceOfCommonRune + chanceOfUncommonRune - magicFindAjustment) {
 
 					//this randomizes the actual rune that will be selected
-					int consumableRuneSelector = Random.Range(0, commonConsumables.Length);
+					int consumableRuneSelector = Random.Range(0, uncommonConsumables.Length);
 
 					//this creates the actual object
-					itemInSlot = Instantiate(commonConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
+					itemInSlot = Instantiate(uncommonConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
 
 				//if the random number chance drops it between the rare rune chance values
 				} else if(randomRuneValue - magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune && randomRuneValue <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune) {
 
 					//this randomizes the actual rune that will be selected
-					int consumableRuneSelector = Random.Range(0, commonConsumables.Length);
+					int consumableRuneSelector = Random.Range(0, rareConsumables.Length);
 
 					//this creates the actual object
-					itemInSlot = Instantiate(commonConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
+					itemInSlot = Instantiate(rareConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
 
 				//if the random number chance drops it between the epic rune chance values
 				} else if(randomRuneValue - magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune && randomRuneValue <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune) {
 
 					//this randomizes the actual rune that will be selected
-					int consumableRuneSelector = Random.Range(0, commonConsumables.Length);
+					int consumableRuneSelector = Random.Range(0, epicConsumables.Length);
 
 					//this creates the actual object
-					itemInSlot = Instantiate(commonConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
+					itemInSlot = Instantiate(epicConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
 
 				//if the random number chance drops it between the legendary rune chance values
 				} else if(randomRuneValue > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune && randomRuneValue <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune + chanceOfLegendaryRune) {
 
 					//this randomizes the actual rune that will be selected
-					int consumableRuneSelector = Random.Range(0, commonConsumables.Length);
+					int consumableRuneSelector = Random.Range(0, legendaryConsumables.Length);
 
 					//this creates the actual object
-					itemInSlot = Instantiate(commonConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
+					itemInSlot = Instantiate(legendaryConsumables[consumableRuneSelector], slotPositions[i].position, this.transform.rotation) as GameObject;
 
 				}
 				
