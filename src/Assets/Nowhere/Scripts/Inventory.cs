@@ -952,7 +952,7 @@ public class Inventory : MonoBehaviour {
                 else if (MultiTagsHelperMethods.HasTag(button, "ShopItem") && !MultiTagsHelperMethods.HasTag(selectedItem, "ShopItem"))
                 {
                     BuyAndSell();
-                    
+                    Destroy(previouslySelectedItem.gameObject);
                     return;
                 }
                 else if (MultiTagsHelperMethods.HasTag(button, "ShopItem") && MultiTagsHelperMethods.HasTag(selectedItem, "ShopItem"))
@@ -1174,25 +1174,25 @@ public class Inventory : MonoBehaviour {
         {
             if (parentName == "RuneSlot1")
             {
-                currentlySelectedRune = previouslySelectedItem.GetComponent<BaseRune>();
+                currentlySelectedRune = selectedItem.GetComponent<BaseRune>();
                 spearManager.rune[0] = currentlySelectedRune;
                 spearManager.rune[0].OnEquip();
             }
             else if (parentName == "RuneSlot2")
             {
-                currentlySelectedRune = previouslySelectedItem.GetComponent<BaseRune>();
+                currentlySelectedRune = selectedItem.GetComponent<BaseRune>();
                 spearManager.rune[1] = currentlySelectedRune;
                 spearManager.rune[1].OnEquip();
             }
             else if (parentName == "RuneSlot3")
             {
-                currentlySelectedRune = previouslySelectedItem.GetComponent<BaseRune>();
+                currentlySelectedRune = selectedItem.GetComponent<BaseRune>();
                 spearManager.rune[2] = currentlySelectedRune;
                 spearManager.rune[2].OnEquip();
             }
             else if (parentName == "RuneSlot4")
             {
-                currentlySelectedRune = previouslySelectedItem.GetComponent<BaseRune>();
+                currentlySelectedRune = selectedItem.GetComponent<BaseRune>();
                 spearManager.rune[3] = currentlySelectedRune;
                 spearManager.rune[3].OnEquip();
             }
@@ -1202,25 +1202,25 @@ public class Inventory : MonoBehaviour {
         {
             if (parentName == "BoatRuneSlot1")
             {
-                currentlySelectedShipRune = previouslySelectedItem.GetComponent<BaseShipRune>();
+                currentlySelectedShipRune = selectedItem.GetComponent<BaseShipRune>();
                 playerController.shipRunes[0] = currentlySelectedShipRune;
                 playerController.shipRunes[0].OnEquip();
             }
             else if (parentName == "BoatRuneSlot2")
             {
-                currentlySelectedShipRune = previouslySelectedItem.GetComponent<BaseShipRune>();
+                currentlySelectedShipRune = selectedItem.GetComponent<BaseShipRune>();
                 playerController.shipRunes[1] = currentlySelectedShipRune;
                 playerController.shipRunes[1].OnEquip();
             }
             else if (parentName == "BoatRuneSlot3")
             {
-                currentlySelectedShipRune = previouslySelectedItem.GetComponent<BaseShipRune>();
+                currentlySelectedShipRune = selectedItem.GetComponent<BaseShipRune>();
                 playerController.shipRunes[2] = currentlySelectedShipRune;
                 playerController.shipRunes[2].OnEquip();
             }
             else if (parentName == "BoatRuneSlot4")
             {
-                currentlySelectedShipRune = previouslySelectedItem.GetComponent<BaseShipRune>();
+                currentlySelectedShipRune = selectedItem.GetComponent<BaseShipRune>();
                 playerController.shipRunes[3] = currentlySelectedShipRune;
                 playerController.shipRunes[3].OnEquip();
             }
@@ -1646,13 +1646,13 @@ public class Inventory : MonoBehaviour {
                         var weaponSubString = parentNames.Substring(parentNames.IndexOf("Slot") + 4);
 
                         item.transform.SetParent(weaponArray[(int.Parse(weaponSubString) - 1)].transform);
-                        spearManager.rune[(int.Parse(weaponSubString) - 1)] = item.GetComponent<BaseRune>();
 
                         if (MultiTagsHelperMethods.HasTag(item.transform.parent.gameObject, "Full"))
                         {
                             Destroy(item);
                             return;
                         }
+                        spearManager.rune[(int.Parse(weaponSubString) - 1)] = item.GetComponent<BaseRune>();
 
                     if (Application.loadedLevelName.Contains("Biome"))
                     {
