@@ -347,4 +347,46 @@ public class MapTests {
 		Assert.Equal(10f, spear.flatDamageBonus);
 		Assert.Same(Find("InventorySlots/2"), spearRune.parent);
 	}
+
+	[Fact]
+	public void ARuneTakenOffItsSlotAndPutOnOneThatRefusesItIsEquippedAgain() {
+		Start("CrystalBiome", Items());
+		Play.Input("wait 9", "press Inventory", "wait 1");
+		PlayerController ship = Find("Player").GetComponent<PlayerController>();
+		SpearManager spear = ship.GetComponent<SpearManager>();
+		Transform spearRune = Find("InventorySlots/0").GetChild(0), shipRune = Find("InventorySlots/1").GetChild(0);
+		Play.Input("click InventorySlots/0", "click Slots/RuneSlot2", "click InventorySlots/1", "click Slots/BoatRuneSlot3");
+		Play.Input("click Slots/RuneSlot2", "click Slots/BoatRuneSlot1", "click Slots/BoatRuneSlot3", "click Slots/RuneSlot1", "wait 0.1");
+		Assert.Same(spearRune.GetComponent<BaseRune>(), spear.rune[1]);
+		Assert.Same(shipRune.GetComponent<BaseShipRune>(), ship.shipRunes[2]);
+		Assert.Equal(new[] { Find("Slots/RuneSlot2"), Find("Slots/BoatRuneSlot3") }, new[] { spearRune.parent, shipRune.parent });
+		Assert.Equal(5f, spear.flatDamageBonus);
+	}
+
+	[Fact]
+	public void SellingAnItemOnAnEmptiedShopSlotLeavesItsBagSlotEmpty() {
+		UnityEngine.Random.seed = 4;
+		Global.GameData save = Items();
+		save.playerCredits = 150;
+		Start("Map", save);
+		Play.Input("wait 2.5", "click ShopButton", "wait 1", "click ShopSlots/0", "click InventorySlots/0", "click ShopSlots/0", "wait 0.1");
+		Assert.Equal(0, Find("InventorySlots/0").childCount);
+		Assert.True(GameObject.Find("InventorySlots/0").HasTag("Empty"));
+	}
+
+	[Fact]
+	public void ShopStockFollowsTheTypeWeightsAndHoldsConsumablesOfEveryQuality() {
+		var consumables = new System.Collections.Generic.List<ItemQuality>();
+		for (int seed = 1; seed <= 6; seed++) {
+			UnityEngine.Random.seed = seed;
+			Play.Fresh("Map");
+			Play.Input("wait 1");
+			for (int i = 0; i < 6; i++)
+				if (ShopItem(i).gameObject.HasTag("Consumables"))
+					consumables.Add(ShopItem(i).itemQuality);
+		}
+		// consumables weigh 6 of 10: about 22 of 36 slots, where a pick of one type in three gives about 12
+		Assert.InRange(consumables.Count, 17, 30);
+		Assert.Contains(consumables, q => q != ItemQuality.Common);
+	}
 }
