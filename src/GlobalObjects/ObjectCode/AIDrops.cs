@@ -51,7 +51,7 @@ public class AIDrops : MonoBehaviour {
 	}
 
 	void OnOpen () {
-		int itemsDrop = Random.Range (1, maxNumberOfItemsDropped);
+		int itemsDrop = Random.Range (1, maxNumberOfItemsDropped + 1);
 
 		for (int i = 0; i < itemsDrop; i++) {
 			int percentDrop = Random.Range (0, chanceOfCredits + chanceOfRunes + chanceOfKeys + chanceOfNothing);

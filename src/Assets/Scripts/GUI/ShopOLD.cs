@@ -56,7 +56,11 @@ public class ShopOLD : MonoBehaviour {
 					curTime = 0;
 					movePlayer = false;
 					thrusters.SetThrusterMode(ThrusterMode.None);
-					shop.SetActive(true);
+					if(shop) {
+						shop.SetActive(true);
+					} else {
+						playerController.canMove = true;
+					}
 				}
 			}
 		}
