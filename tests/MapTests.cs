@@ -389,4 +389,22 @@ public class MapTests {
 		Assert.InRange(consumables.Count, 17, 30);
 		Assert.Contains(consumables, q => q != ItemQuality.Common);
 	}
+
+	[Fact]
+	public void ARightClickOnAShopItemTheShipCantAffordLeavesItInItsSlot() {
+		UnityEngine.Random.seed = 4;
+		Start("Map", Items());
+		Play.Input("wait 2.5", "click ShopButton", "wait 1");
+		Inventory inventory = Find("MapCanvas").GetComponent<Inventory>();
+		BasePickup item = ShopItem(0);
+		Transform rune = Find("InventorySlots/0").GetChild(0);
+		UnityEngine.Input.Hold("mouse1", true);
+		Play.Input("click ShopSlots/0");
+		UnityEngine.Input.Hold("mouse1", false);
+		// the slot still holds the item, so a rune of the player's put there goes back to the bag unsold
+		Play.Input("click InventorySlots/0", "click ShopSlots/0", "wait 0.1");
+		Assert.Same(Find("ShopSlots/0"), item.transform.parent);
+		Assert.Same(Find("InventorySlots/0"), rune.parent);
+		Assert.Equal(0f, inventory.playerCredits);
+	}
 }

@@ -395,9 +395,11 @@ public class Inventory : MonoBehaviour {
             {
                 // secret right click on shop items
                 selectedItem = button.transform.GetChild(1).gameObject;
-                MultiTagsHelperMethods.RemoveTag(button, "Full");
-                MultiTagsHelperMethods.AddTag(button, "Empty");
-                BuyAndSell();
+                if (!BuyAndSell())
+                {
+                    MultiTagsHelperMethods.RemoveTag(button, "Full");
+                    MultiTagsHelperMethods.AddTag(button, "Empty");
+                }
             }
             else if (!MultiTagsHelperMethods.HasTag(button, "ShopItem"))
             {
