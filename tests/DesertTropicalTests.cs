@@ -22,8 +22,9 @@ public class DesertTropicalTests {
 		return go.GetComponentInChildren<T>();
 	}
 
+	// the live ones: a fish still carried in a sack has its AI switched off
 	static int Count<T>() where T : Object {
-		return Object.FindObjectsOfType<T>().Length;
+		return Object.FindObjectsOfType<T>().Count(o => !(o is Behaviour b) || b.enabled);
 	}
 
 	static void Kill(BasePathFindingAI fish) {
@@ -172,6 +173,38 @@ public class DesertTropicalTests {
 		Assert.True(king.playerIsInBack && !king.playerIsInFront);
 		ends[1].gameObject.SendMessage("OnTriggerExit2D", hull);
 		Assert.False(king.playerIsInFront || king.playerIsInBack);
+	}
+
+	[Fact]
+	public void QueenVerminessKeepsTheShipInTheTriggerItMovedIntoWhenItLeavesTheOneBeside() {
+		PlayerController ship = Hunt(BiomeType.Desert, 1);
+		Play.Input("wait 5.5");
+		Collider2D hull = ship.GetComponent<Collider2D>();
+		DesertElderFish1 queen = Object.FindObjectOfType<DesertElderFish1>();
+		DesertElderCollider1[] sides = queen.GetComponentsInChildren<DesertElderCollider1>();
+		// from her right side round to her front: the front's enter comes while the ship still touches the right side
+		sides[3].gameObject.SendMessage("OnTriggerEnter2D", hull);
+		sides[0].gameObject.SendMessage("OnTriggerEnter2D", hull);
+		sides[3].gameObject.SendMessage("OnTriggerExit2D", hull);
+		Assert.True(queen.playerIsInFront && !queen.playerIsInRight);
+		// and from her back to her left side
+		sides[1].gameObject.SendMessage("OnTriggerEnter2D", hull);
+		sides[2].gameObject.SendMessage("OnTriggerEnter2D", hull);
+		sides[1].gameObject.SendMessage("OnTriggerExit2D", hull);
+		Assert.True(queen.playerIsInLeft && !queen.playerIsInBack && !queen.playerIsInFront);
+	}
+
+	[Fact]
+	public void BeetlesLetLooseTurnToTheirHeadingAtTheirSwagsPace() {
+		PlayerController ship = Hunt(BiomeType.Desert, 1);
+		Play.Input("wait 5");
+		BeetleKing king = Loose<BeetleKing>("BeetleKing", ship, 30, 0);
+		BeetleQueen queen = Loose<BeetleQueen>("BeetleQueen", ship, -30, 0);
+		Play.Input("wait 0.3");
+		// one swag eases the turn from 0.5 towards 2.1 (the king, at 1 a second) or 2.5 (the queen, at 2 a second)
+		float kingTurn = 2.1f - 1.6f * System.MathF.Exp(-0.3f), queenTurn = 2.5f - 2 * System.MathF.Exp(-0.6f);
+		Assert.InRange(king.lookAtHeadingSpeed, kingTurn - 0.05f, kingTurn + 0.05f);
+		Assert.InRange(queen.lookAtHeadingSpeed, queenTurn - 0.05f, queenTurn + 0.05f);
 	}
 
 	[Fact]

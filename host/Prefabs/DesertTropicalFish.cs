@@ -137,7 +137,11 @@ static class DesertTropicalFish {
 		elder.sack = Common.Part("Sack", elder.gameObject, 0, -2).transform;
 		elder.sackParts = Common.Part("SackParts", elder.gameObject, 0, -2).transform;
 		elder.piranhaSpawnedAtDeath = new[] { Beetleling(elder.sack.gameObject).gameObject, Beetleling(elder.sack.gameObject).gameObject };
-		elder.sack.gameObject.SetActive(false);
+		// carried in the sack, still, until her death bursts it and wakes them
+		foreach (GameObject brood in elder.piranhaSpawnedAtDeath) {
+			brood.GetComponent<Collider2D>().enabled = false;
+			brood.GetComponent<BasePathFindingAI>().enabled = false;
+		}
 		elder.sackParts.gameObject.SetActive(false);
 		// the front reaches back under her head, so a ship she sits on is in front
 		string[] sides = { "Front", "Back", "Left", "Right" };

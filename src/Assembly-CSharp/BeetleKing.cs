@@ -70,6 +70,7 @@ public class BeetleKing : BasePathFindingAI
         if (isAttacking && !hasSwitched)
         {
             isLookingAtHeading = true;
+            StopCoroutine("BettleSwag");
             StartCoroutine("BettleSwag");
             StartCoroutine("BeetleMovement");
             hasSwitched = true;

@@ -53,6 +53,7 @@ public class BeetleQueen : BasePathFindingAI
         if (isAttacking && !hasSwitched)
         {
             isLookingAtHeading = true;
+            StopCoroutine("BettleSwag");
             StartCoroutine("BettleSwag");
             StartCoroutine("BeetleMovement");
             hasSwitched = true;

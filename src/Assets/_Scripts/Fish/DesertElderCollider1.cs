@@ -23,6 +23,7 @@ public class DesertElderCollider1 : MonoBehaviour
             boxCollider.enabled = true;
             yield return new WaitForSeconds(0.5f);
             boxCollider.enabled = false;
+            yield return new WaitForFixedUpdate();
         }
     }
  
@@ -68,30 +69,18 @@ public class DesertElderCollider1 : MonoBehaviour
             if (isFrontCollider)
             {
                 beetleKing.playerIsInFront = false;
-                beetleKing.playerIsInBack = false;
-                beetleKing.playerIsInLeft = false;
-                beetleKing.playerIsInRight = false;
             }
-            else
+            else if (isBackCollider)
             {
                 beetleKing.playerIsInBack = false;
-                beetleKing.playerIsInFront = false;
-                beetleKing.playerIsInLeft = false;
-                beetleKing.playerIsInRight = false;
             }
             if (isLeftCollider)
             {
                 beetleKing.playerIsInLeft = false;
-                beetleKing.playerIsInRight = false;
-                beetleKing.playerIsInFront = false;
-                beetleKing.playerIsInBack = false;
             }
-            else
+            else if (isRightCollider)
             {
-                beetleKing.playerIsInLeft = false;
                 beetleKing.playerIsInRight = false;
-                beetleKing.playerIsInFront = false;
-                beetleKing.playerIsInBack = false;
             }
         }
     }

@@ -394,7 +394,7 @@ public class DesertElderFish1 : BasePathFindingAI
     {
         if (currentHealth <= 0)
         {
-            if (!sack.gameObject.activeSelf)
+            if (sack.gameObject.activeSelf)
             {
                 for (int i = 0; i < piranhaSpawnedAtDeath.Length; i++)
                 {
