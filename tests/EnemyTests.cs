@@ -304,6 +304,40 @@ public class EnemyTests {
 	}
 
 	[Fact]
+	public void LeviathansLeftEyeGoesBackIntoItsSocketWhenTheShipLeavesItsLeft() {
+		Transform player = Hunt(8, BossName.Leviathan);
+		Play.Input("wait 16");
+		CrystalKingFish leviathan = Object.FindObjectOfType<CrystalKingFish>();
+		// its left flesh hurt with the ship off its flanks: the eye comes out on the left and fires
+		leviathan.transform.Find("LeftFlesh").GetComponent<WeakPoint>().health -= 20;
+		Beside(player, leviathan.transform, 0, -30, 12);
+		Transform eyeBall = leviathan.eyeBall.transform, left = leviathan.leftEyePositions[0];
+		Assert.True(leviathan.leftEyeActivated);
+		Assert.InRange(Vector2.Distance(eyeBall.localPosition, left.localPosition), 0, 0.3f);
+		// the ship moves round to its right side: the left eye goes back into its socket
+		Beside(player, leviathan.transform, 7.5f, 2, 10);
+		Assert.False(leviathan.leftEyeActivated);
+		Assert.InRange(Vector2.Distance(eyeBall.localPosition, left.localPosition), 3, 100);
+	}
+
+	[Fact]
+	public void PullingOnLeviathansEyeDrawsItFurtherOutWithoutItsEyeFightingThePull() {
+		Transform player = Hunt(8, BossName.Leviathan);
+		Play.Input("wait 16");
+		CrystalKingFish leviathan = Object.FindObjectOfType<CrystalKingFish>();
+		// the ship at its right side, its right flesh hurt: the eye comes out on the right
+		Beside(player, leviathan.transform, 7.5f, 2, 0.5f);
+		leviathan.transform.Find("RightFlesh").GetComponent<WeakPoint>().health -= 20;
+		Beside(player, leviathan.transform, 7.5f, 2, 2);
+		Assert.True(leviathan.rightEyeActivated);
+		// the harpoon in the eye pulls it: it is drawn out to the next place and stays there till the pull is done
+		leviathan.eyeBall.GetComponent<WeakPoint>().CustomWeakPointEffect();
+		Beside(player, leviathan.transform, 7.5f, 2, 5.5f);
+		Assert.True(leviathan.eyePosition2);
+		Assert.InRange(Vector2.Distance(leviathan.eyeBall.transform.localPosition, leviathan.rightEyePositions[1].localPosition), 0, 0.3f);
+	}
+
+	[Fact]
 	public void LeviathanAttacksTheShipWithTheSideRearOrMouthItIsAt() {
 		Transform player = Hunt(8, BossName.Leviathan);
 		Play.Input("wait 16");

@@ -277,7 +277,7 @@ public class CrystalKingFish : BasePathFindingAI {
 			particlesInKingFish [i].gameObject.layer = 5;
 			particlesInKingFish [i].gameObject.AddComponent<AdjustParticleSystemLayer>();
 			particlesInKingFish [i].gameObject.GetComponent<AdjustParticleSystemLayer> ().particleSystemLayer 
-			= transform.parent.parent.GetComponent<SpriteRenderer>().sortingOrder - 1;
+			= particlesInKingFish [i].transform.parent.parent.GetComponent<SpriteRenderer>().sortingOrder - 1;
 		}
 
 		StartCoroutine (LayerWeakPoints ());
@@ -497,11 +497,11 @@ public class CrystalKingFish : BasePathFindingAI {
 	}
 
 	public void ActivateRightEye () {
-		StartCoroutine (RightEyeBehavior ());
+		StartCoroutine ("RightEyeBehavior");
 	}
 
 	public void ActivateLeftEye () {
-		StartCoroutine (LeftEyeBehavior ());
+		StartCoroutine ("LeftEyeBehavior");
 	}
 
 	IEnumerator RightEyeBehavior () {
@@ -766,6 +766,7 @@ public class CrystalKingFish : BasePathFindingAI {
 			StartCoroutine (FireLaserEye ());
 			yield return new WaitForSeconds (8f);
 			if (leftEyeActivated == false) {
+				StartCoroutine (ReturnEyeBall ());
 				yield break;
 			}
 			StartCoroutine (ReturnEyeBall ());
