@@ -202,7 +202,7 @@ public class CrystalBossOne : BigFishAI {
 								currentWeakPoint--;
 								StartCoroutine("Swim");
 								StopCoroutine("FireProjectiles");
-								break;
+								yield break;
 						}
 
 						// Tail wag
