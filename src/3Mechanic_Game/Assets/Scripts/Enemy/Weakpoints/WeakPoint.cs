@@ -154,6 +154,7 @@ public class WeakPoint : MonoBehaviour
         if (baseAI == null)
         {
             Debug.Log(gameObject.name);
+            return;
         }
 
         if (baseAI.currentHealth <= 0 && hasSwitched == false)
