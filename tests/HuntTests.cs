@@ -280,4 +280,32 @@ public class HuntTests {
 		Play.Input("mouse 1400 300", "press e");
 		Assert.InRange(Vector2.Distance(target, ship.transform.position), 0, 0.5f);
 	}
+
+	[Fact]
+	public void BigSpearShrinksBackGrievousWoundsAddsOnceSplitsStepEvenlyAndTheFlameTrailBurnsOut() {
+		PlayerController ship = Land();
+		PickUp("SpearRunes/BigSpearRune");
+		Assert.Equal(1.5f, Spear.spearHeld.transform.localScale.x);
+		Unequip(0, "RuneSlot1");
+		Assert.Equal(Vector3.one, Spear.spearHeld.transform.localScale);
+		// grievous wounds: (health / max health) / 1.5 once, however long the spear flies
+		PickUp("SpearRunes/GrievousWounds1");
+		Play.Input("mouse 1160 540", "wait 1", "press Shoot", "wait 0.6");
+		Assert.Equal(10 + 1 / 1.5f, Spear.spearThrown.GetComponent<SpearProjectile>().damage, 3);
+		// four splits, each a step (3 degrees) further out than the last on alternate sides: -3, +6, -9, +12
+		Unequip(1, "RuneSlot1");
+		PickUp("SpearRunes/SplitShotRune3");
+		Play.Input("press Shoot", "wait 0.6");
+		float[] angles = Array.ConvertAll(Array.FindAll(Object.FindObjectsOfType<SpearProjectile>(), s => s.GetComponent<SplitShotRune3>() != null), s => Mathf.Atan2(s.direction.y, s.direction.x) * Mathf.Rad2Deg);
+		Array.Sort(angles);
+		Assert.Equal(new[] { 6f, 9, 6 }, new[] { Mathf.Round(angles[1] - angles[0]), Mathf.Round(angles[2] - angles[1]), Mathf.Round(angles[3] - angles[2]) });
+		// the flame trail's burning head goes a few seconds after the spear
+		Unequip(2, "RuneSlot1");
+		PickUp("SpearRunes/FlameTrailRune");
+		Play.Input("press Shoot", "wait 0.6");
+		Assert.NotNull(GameObject.Find("FlameTrailHead(Clone)"));
+		Play.Input("wait 9");
+		Assert.Null(GameObject.Find("FlameTrailHead(Clone)"));
+	}
+
 }

@@ -60,7 +60,7 @@ public class SplitShotRune3 : BaseRune
 		}
 
 		Vector2 dir = spearProjectile.direction;
-		spearProjectile.splitShotCounter += splitShotCounter;
+		spearProjectile.splitShotCounter++;
 		if (splitShotCounter % 2 == 0)
 		{
 			dir = RotateVector (dir, degreeGap * spearProjectile.splitShotCounter * Mathf.Deg2Rad);

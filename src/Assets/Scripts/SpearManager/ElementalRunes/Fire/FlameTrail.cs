@@ -28,6 +28,6 @@ public class FlameTrail : MonoBehaviour {
             temp[i].enableEmission = false;
         }
 
-        Destroy(this, 5f); 
+        Destroy(gameObject, 5f); 
     }
 }

@@ -40,7 +40,7 @@ public class SplitShotRune1 : BaseRune {
         }
 
         Vector2 newDirection = spearProjectile.direction;
-        spearProjectile.splitShotCounter += splitShotCounter;
+        spearProjectile.splitShotCounter++;
         if (splitShotCounter % 2 == 0) {
             newDirection = RotateVector(newDirection, rotationModifier * spearProjectile.splitShotCounter * Mathf.Deg2Rad);
         }

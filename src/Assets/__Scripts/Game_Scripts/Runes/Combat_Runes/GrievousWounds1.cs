@@ -9,9 +9,9 @@ public class GrievousWounds1 : BaseRune
         runeParticlesTemp = Resources.Load("ParticleEffects/SpearRunes/GrievousShotLoad") as GameObject;
     }
 
-    public override void SpecialEffectWhileReleased()
+    public override void OnRelease()
     {
-        base.SpecialEffectWhileReleased();
+        base.OnRelease();
         spearProjectile.damage += (playerController.health / playerController.maxHealth) / 1.5f;
     }
 
