@@ -308,4 +308,38 @@ public class HuntTests {
 		Assert.Null(GameObject.Find("FlameTrailHead(Clone)"));
 	}
 
+	[Fact]
+	public void BombAndMjolnirHitEachFishForTheirOwnDamageAndTheShipInTheBlastHurtsNoFish() {
+		PlayerController ship = Land();
+		PickUp("Consumables/Bombs1", "Consumables/Mjolnir");
+		Play.Input("press q", "wait 1.9");
+		// two fish where a bomb bursts, the first at its last point of health, the second with health to spare
+		Vector3 burst = Object.FindObjectOfType<BombBehavior>().transform.position;
+		BasePathFindingAI weak = Fish("CrystalIcePiercer", 0), strong = Fish("CrystalIcePiercer", 0);
+		weak.transform.position = strong.transform.position = burst;
+		Engine.Step(Program.FrameTime);
+		weak.currentHealth = 1;
+		strong.currentHealth = 1000;
+		while (Object.FindObjectOfType<FireRuneExplosion>() == null)
+			Engine.Step(Program.FrameTime);
+		Engine.Step(Program.FrameTime);
+		float health = strong.currentHealth;
+		Assert.True(weak.currentHealth <= 0 && health < 1000);
+		// the ship flying into the blast hurts nothing that was hit before, nor shows damage
+		int texts = Object.FindObjectsOfType<DestroyOnTime>().Length;
+		ship.transform.position = burst;
+		Play.Input("wait 0.05");
+		Assert.Equal(new[] { health, texts }, new[] { strong.currentHealth, Object.FindObjectsOfType<DestroyOnTime>().Length });
+		// Mjolnir strikes the fish on screen: the second takes its own 50 (+-20 %) after the first one dies; the prefab stays put
+		Vector3 view = Camera.main.transform.position;
+		weak = Fish("CrystalPuffer", 0);
+		strong = Fish("CrystalPuffer", 0);
+		weak.transform.position = strong.transform.position = new Vector3(view.x, view.y, 0);
+		Engine.Step(Program.FrameTime);
+		weak.currentHealth = 1;
+		Play.Input("press e", "wait 0.1");
+		Assert.True(weak.currentHealth <= 0);
+		Assert.InRange(strong.maxHealth - strong.currentHealth, 40, 60);
+		Assert.Equal(Vector3.zero, ((GameObject)Resources.Load("MjolnirEffect")).transform.position);
+	}
 }

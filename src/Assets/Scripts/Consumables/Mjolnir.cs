@@ -23,12 +23,12 @@ public class Mjolnir : BaseConsumable {
 		// Sets mjolnir particle effect on screen
 		mjolnirEffect = Resources.Load("MjolnirEffect") as GameObject;
 		mjolnirTrigger = Instantiate(mjolnirEffect, MultiTags.FindWithMultiTag("MainCamera").transform.position, Quaternion.identity);
-		MjolnirRange = mjolnirEffect.GetComponent<BoxCollider2D>();
+		MjolnirRange = mjolnirTrigger.GetComponent<BoxCollider2D>();
 		// Also sets the initial damage
 		mjolnirBehavior = mjolnirTrigger.GetComponent<MjolnirBehavior>();
 		mjolnirBehavior.damage = mjolnirDamage;
 
-		mjolnirEffect.transform.position = MultiTags.FindWithMultiTag("MainCamera").transform.position;
+		mjolnirTrigger.transform.position = MultiTags.FindWithMultiTag("MainCamera").transform.position;
 		MjolnirRange.enabled = true;
 		consumableDuration = .1f;
 	}

@@ -17,6 +17,7 @@ public class MjolnirBehavior : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D(Collider2D other) {
+		victim = null;
 		// If the thing coming in is a normal it can be hit
 		if (MultiTagsHelperMethods.HasTag(other.gameObject, "NormalFish")) {
 			victim = other.gameObject;
@@ -32,12 +33,12 @@ public class MjolnirBehavior : MonoBehaviour {
 		if (victim != null && victim.GetComponent<BasePathFindingAI>().mjolnirCanBeHit) {
 			// Randomize damage a little
 			float randomAdd = Random.Range(.8f, 1.2f);
-			damage = (int)(damage * randomAdd);
+			float hitDamage = (int)(damage * randomAdd);
 			// Hits weakpoints
 			if (!MultiTagsHelperMethods.HasTag(victim, "WeakPoint")) {
-				victim.GetComponent<BasePathFindingAI>().currentHealth -= damage;
+				victim.GetComponent<BasePathFindingAI>().currentHealth -= hitDamage;
 				if (victim.GetComponent<BasePathFindingAI>().currentHealth <= 0) {
-					damage = 0;
+					hitDamage = 0;
 				}
 			}
 
@@ -53,7 +54,7 @@ public class MjolnirBehavior : MonoBehaviour {
 				} else {
 					damageTextTemp.GetComponent<Text>().color = new Color(1, .3f, .3f, 1);
 					damageTextTemp.GetComponent<Text>().fontSize = 25;
-					damageTextTemp.GetComponent<Text>().text = damage.ToString();
+					damageTextTemp.GetComponent<Text>().text = hitDamage.ToString();
 				}
 			}
 			victim.GetComponent<BasePathFindingAI>().mjolnirTimer = 100;

@@ -52,6 +52,7 @@ public class FireRuneExplosion : MonoBehaviour {
         }
 
         if (!other.gameObject.HasTag("HardSurface")) {
+            victim = null;
             if (other.gameObject.HasTag("WeakPoint")) {
                 victim = other.gameObject;
             }
@@ -74,21 +75,21 @@ public class FireRuneExplosion : MonoBehaviour {
             if (victim != null) {
                 float variance = Random.Range(0.8f, 1.2f);
 
-                damage = (int)(damage * variance);
+                float hitDamage = (int)(damage * variance);
                 if (!victim.HasTag("WeakPoint")) {
                     if (victim.GetComponent<BasePathFindingAI>() != null) {
-                        victim.GetComponent<BasePathFindingAI>().currentHealth -= damage;
+                        victim.GetComponent<BasePathFindingAI>().currentHealth -= hitDamage;
 
                         if (victim.GetComponent<BasePathFindingAI>().currentHealth <= 0f) {
-                            damage = 0f;
+                            hitDamage = 0f;
                         }
                     }
                 }
                 else if (victim.HasTag("WeakPoint")) {
-                    victim.GetComponent<WeakPoint>().health -= damage;
+                    victim.GetComponent<WeakPoint>().health -= hitDamage;
 
                     if (victim.GetComponent<WeakPoint>().health <= 0f) {
-                        damage = 0f;
+                        hitDamage = 0f;
                     }
                 }
 
@@ -105,7 +106,7 @@ public class FireRuneExplosion : MonoBehaviour {
                 else if (victim.HasTag("WeakPoint") && victim.GetComponent<WeakPoint>().health > 0f) {
                     damageTextTemp.GetComponent<Text>().color = new Color(1f, 0.3f, 0.3f, 1f);
                     damageTextTemp.GetComponent<Text>().fontSize = 25;
-                    damageTextTemp.GetComponent<Text>().text = damage.ToString();
+                    damageTextTemp.GetComponent<Text>().text = hitDamage.ToString();
                 }
 
                 if (!victim.HasTag("WeakPoint")) {
@@ -116,7 +117,7 @@ public class FireRuneExplosion : MonoBehaviour {
                     } else {
                         damageTextTemp.GetComponent<Text>().color = new Color(1f, 0.3f, 0.3f, 1f);
                         damageTextTemp.GetComponent<Text>().fontSize = 25;
-                        damageTextTemp.GetComponent<Text>().text = damage.ToString();
+                        damageTextTemp.GetComponent<Text>().text = hitDamage.ToString();
                     }
                 }
             }
