@@ -13,7 +13,7 @@ public class CollisionImpactProjectile : MonoBehaviour
     {
         if (MultiTagsHelperMethods.HasTag(collision.gameObject, "Destructible"))
         {
-            if (isInCrystalBiome)
+            if (isInCrystalBiome || isInJungleBiome || isInNetherBiome)
             {
                 spawnDestructible = (GameObject)Resources.Load("ParticleEffects/SmallCrystalDestructionParticles");
             }

@@ -36,6 +36,8 @@ public class HarpoonProjectile : BaseProjectile
 
     bool stopHarpoon;
 
+    bool hasExploded;
+
     bool hasStuck;
 
     bool finalStop;
@@ -182,10 +184,11 @@ public class HarpoonProjectile : BaseProjectile
         //if it hits a destructible AKA barrel then fire off these commands
         if (other.gameObject.HasTag("Destructible") && hasLaunched)
         {
-            if (!stopHarpoon)
+            if (!stopHarpoon && !hasExploded)
             {
                 //create a new contact point called a for the object gameobject we just hit
                 ContactPoint2D a = other.contacts[0];
+                hasExploded = true;
                 //spawn an explosion at the point with the harpoon's rotation
                 Instantiate(spawnDestructible, a.point, transform.rotation);
                 //remove the wake

@@ -25,6 +25,7 @@ public class FireDamage : MonoBehaviour {
 
     private void OnTriggerStay2D(Collider2D other) {
         if (!other.gameObject.HasTag("HardSurface")) {
+            victim = null;
             if (other.gameObject.HasTag("WeakPoint")) {
                 victim = other.gameObject;
             }
@@ -63,6 +64,7 @@ public class FireDamage : MonoBehaviour {
 
     private void OnCollisionStay2D(Collision2D other) {
         if (canDamage && !other.gameObject.HasTag("HardSurface")) {
+            victim = null;
             if (other.gameObject.HasTag("WeakPoint")) {
                 victim = other.gameObject;
             }

@@ -20,7 +20,7 @@ public class HeatSeekerLockon : MonoBehaviour {
                 closestTarget = currentTarget;
                 Debug.Log("First closest object is " + closestTarget);
             }
-            else if (Vector2.Distance(currentTarget.transform.position, Camera.main.ScreenToWorldPoint(Input.mousePosition)) < Vector3.Distance(closestTarget.transform.position, Camera.main.ScreenToWorldPoint(Input.mousePosition)))
+            else if (Vector2.Distance(currentTarget.transform.position, Camera.main.ScreenToWorldPoint(Input.mousePosition)) < Vector2.Distance(closestTarget.transform.position, Camera.main.ScreenToWorldPoint(Input.mousePosition)))
                 {
                     closestTarget = currentTarget;
                 Debug.Log("New Closest Target is " + closestTarget);
