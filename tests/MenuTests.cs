@@ -126,10 +126,11 @@ public class MenuTests {
 		Play.Fresh("Start");
 		Play.Input("wait 2.5");
 		float best = Global.playerStatsData.GetStat("bestScore");
-		Play.Input("press q", "press q");
+		SteamController.SetStat("bestScore", best + 2);
 		// Steam hands back on each start what it stored, and the score goes on from there
 		Restart("Start");
-		Play.Input("wait 0.1", "press q");
+		Play.Input("wait 0.1");
+		SteamController.SetStat("bestScore", Global.playerStatsData.GetStat("bestScore") + 1);
 
 		Restart("Start");
 		Play.Input("wait 2.5", "click PlayerStatsButton", "wait 1");
@@ -143,10 +144,13 @@ public class MenuTests {
 		Assert.Equal("Loading Relative Scores.", GameObject.Find("ScoreboardDisplay").GetComponent<Text>().text);
 		Assert.Equal(Color.white, GameObject.Find("AchievementsTab").GetComponent<Image>().color);
 		Assert.NotEqual(Color.white, GameObject.Find("StatsLogTab").GetComponent<Image>().color);
+		// back on the stats log the stats show again
+		Play.Input("click StatsLogTab");
+		Assert.StartsWith("best Score: " + (best + 3) + "\navg Score: 0\n", stats.text);
 	}
 
 	[Fact]
-	public void SteamReceivesStatsAndTheQKeyStoresABetterScore() {
+	public void SteamReceivesStatsAndStoresABetterScoreWhichTheQKeyLeavesAlone() {
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter();
 		Console.SetOut(log);
@@ -155,6 +159,10 @@ public class MenuTests {
 			Play.Input("wait 1");
 			float best = Global.playerStatsData.GetStat("bestScore");
 			Play.Input("press q", "wait 0.1");
+			Assert.Equal(best, Global.playerStatsData.GetStat("bestScore"));
+			Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "playerStats.dat")));
+			SteamController.SetStat("bestScore", best + 1);
+			Play.Input("wait 0.1");
 			float steam;
 			Steamworks.SteamUserStats.GetStat("bestScore", out steam);
 			Assert.Equal(best + 1, steam);

@@ -60,7 +60,7 @@ public class PlayerStatsController : MonoBehaviour
 			break;
 			case "StatsLog|RightSection":
 				rightSectionActive = targetTab;
-				statsDisplay.text = "Loading Stats.";
+				DisplayStats();
 			break;
 			case "Achievements|RightSection":
 				rightSectionActive = targetTab;

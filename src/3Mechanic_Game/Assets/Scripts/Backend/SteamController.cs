@@ -22,11 +22,13 @@ public class SteamController : MonoBehaviour {
     }
 	
 	void Update () {
+#if UNITY_EDITOR
         if (Input.GetKeyDown("q"))
         {
             float res = Global.playerStatsData.GetStat("bestScore") + 1;
             SetStat("bestScore", res);
         }
+#endif
            
 	}
 
