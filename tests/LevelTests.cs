@@ -67,6 +67,23 @@ public class LevelTests {
 		Assert.Equal(5, Fields(grown));
 	}
 
+	// A new piece's node is turned against the node it joins by the angle for their two sides: Top and Left, 45 degrees.
+	[Fact]
+	public void APieceJoinedToTheTopNodeByItsLeftNodeTurnsThatNodeByTheirAngle() {
+		Random.seed = 2;
+		Play.Fresh("CrystalBiome");
+		bool turned = false;
+		for (int i = 0; i < 60 && !turned; i++) {
+			Play.Input("wait 0.02");
+			foreach (ResetProceduralStructure piece in Object.FindObjectsOfType<ResetProceduralStructure>()) {
+				Transform top = piece.transform.parent == null ? null : piece.transform.parent.Find("Top"), left = piece.transform.Find("Left");
+				if (top != null && Vector2.Distance(top.position, left.position) < 0.01f)
+					turned |= Mathf.Abs(Mathf.Repeat(left.eulerAngles.z - top.eulerAngles.z - 45 + 1, 360) - 1) < 0.1f;
+			}
+		}
+		Assert.True(turned);
+	}
+
 	[Fact]
 	public void BackgroundPiecesGrowBeyondTheEdgeTheShipNearsJoinedWithoutOverlapsAndStopColliding() {
 		Random.seed = 1;

@@ -118,7 +118,7 @@ public class ProceduralLevelGeneration : MonoBehaviour
 						}
 
 						//Add a rotation for each side of the gameobject
-						if (structureTransforms2[randomStructurePoint2].name == "Right")
+						if (structureTransforms1[randomStructurePoint1].name == "Right")
 						{
 							if (structureTransforms2[randomStructurePoint2].name == "Right")
 							{
@@ -137,7 +137,7 @@ public class ProceduralLevelGeneration : MonoBehaviour
 								structureTransforms2[randomStructurePoint2].eulerAngles = new Vector3(0, 0, structureTransforms1[randomStructurePoint1].eulerAngles.z + 180);
 							}
 						}
-						else if (structureTransforms2[randomStructurePoint2].name == "Top")
+						else if (structureTransforms1[randomStructurePoint1].name == "Top")
 						{
 							if (structureTransforms2[randomStructurePoint2].name == "Right")
 							{
@@ -156,7 +156,7 @@ public class ProceduralLevelGeneration : MonoBehaviour
 								structureTransforms2[randomStructurePoint2].eulerAngles = new Vector3(0, 0, structureTransforms1[randomStructurePoint1].eulerAngles.z + 90);
 							}
 						}
-						else if (structureTransforms2[randomStructurePoint2].name == "Bottom")
+						else if (structureTransforms1[randomStructurePoint1].name == "Bottom")
 						{
 							if (structureTransforms2[randomStructurePoint2].name == "Right")
 							{
@@ -175,7 +175,7 @@ public class ProceduralLevelGeneration : MonoBehaviour
 								structureTransforms2[randomStructurePoint2].eulerAngles = new Vector3(0, 0, structureTransforms1[randomStructurePoint1].eulerAngles.z + 180);
 							}
 						}
-						else if (structureTransforms2[randomStructurePoint2].name == "Left")
+						else if (structureTransforms1[randomStructurePoint1].name == "Left")
 						{
 							if (structureTransforms2[randomStructurePoint2].name == "Right")
 							{
