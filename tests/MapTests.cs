@@ -138,6 +138,26 @@ public class MapTests {
 		Assert.Equal("Map", Application.loadedLevelName);
 	}
 
+	// Ta'bi slides up to talk and back down after; with the shop open she talks where she is and stays there.
+	[Fact]
+	public void TabiSlidesBackDownOnlyAfterSlidingUpToTalk() {
+		UnityEngine.Random.seed = 1;
+		Play.Fresh("Map");
+		Play.Input("wait 15");
+		DialogController dialog = GameObject.Find("Dialog").GetComponent<DialogController>();
+		Vector3 keeper = Find("KeeperButton").localPosition;
+		dialog.Load("RandomInteractions");
+		dialog.Run("2");
+		Play.Input("wait 2");
+		Assert.Equal(keeper.y + 228, Find("KeeperButton").localPosition.y, 2);
+		Play.Input("wait 4");
+		Assert.Equal(keeper.y, Find("KeeperButton").localPosition.y, 2);
+		Play.Input("click ShopButton", "wait 1");
+		dialog.Run("5");
+		Play.Input("wait 6");
+		Assert.Equal(keeper.y, Find("KeeperButton").localPosition.y, 2);
+	}
+
 	[Fact]
 	public void ShopStocksSixPricedItemsSellsForEnoughCreditsOnlyAndBuysBackForAFifth() {
 		UnityEngine.Random.seed = 4;

@@ -109,6 +109,7 @@ public class DialogController : MonoBehaviour {
 			textBox.GetComponent<RectTransform>().anchoredPosition = new Vector2(30, -2);
 			if (hasTabiSlideIn)
 			{
+				hasTabiSlideIn = false;
 				StartCoroutine("SlideTabiOut");
 			}
 		}
