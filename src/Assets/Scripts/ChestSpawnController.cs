@@ -31,8 +31,9 @@ public class ChestSpawnController : MonoBehaviour {
 		}
 		else if (lifeTimer >= 6 && hasSpawnedChest == false)
 		{
+			chestSpawnLocations.RemoveAll(location => location == null);
 			chestSpawns = new bool[chestSpawnLocations.Count];
-			for(int i = 0; i < (int)numberOfChests; i++)
+			for(int i = 0; i < Mathf.Min((int)numberOfChests, chestSpawnLocations.Count); i++)
 			{
 				int rand = Random.Range(0, chestSpawnLocations.Count);
 				if (chestSpawns[rand] == false && chestSpawnLocations[rand] != null)
