@@ -55,7 +55,7 @@ public class EnemySpawnZone : MonoBehaviour
             for (int i = 0; i < fishTransform.Count; i++)
             {
                 float distance = Vector2.Distance(fishTransform[i].GetComponent<FishSpawner>().fishPosition, playerTransform.position);
-                float baseSpawnDist = Vector2.Distance(fishTransform[i].GetComponent<FishSpawner>().baseAI.startingSpawnLocation, playerTransform.position);
+                float baseSpawnDist = fishTransform[i].GetComponent<FishSpawner>().baseAI != null ? Vector2.Distance(fishTransform[i].GetComponent<FishSpawner>().baseAI.startingSpawnLocation, playerTransform.position) : distance;
                 //if the distance is such the player cannot see the fish, 
                 //disable the fish and move that fish back to their starting location
                 if (distance >= 40f && baseSpawnDist >= 40f && fishOn[i] == true)
