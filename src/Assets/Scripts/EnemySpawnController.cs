@@ -151,7 +151,7 @@ public class EnemySpawnController : MonoBehaviour
     List<GameObject> GetEnemies(int scheme = 0)
     {
         if (scheme == 0)
-            scheme = Random.Range(0, 4);
+            scheme = Random.Range(0, 5);
 
         switch (scheme)
         {

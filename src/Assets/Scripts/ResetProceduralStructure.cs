@@ -102,7 +102,7 @@ public class ResetProceduralStructure : MonoBehaviour
         {
             thisSprite.enabled = false;
         }
-        else if (playerDistance > 50)
+        if (playerDistance > 50)
         {
             miniMapIcon.gameObject.SetActive(false);
         }

@@ -44,7 +44,7 @@ public class SpawnEnemyWaves : MonoBehaviour
 
             if (fishList.Count < numberOfFish)
             {
-                for (int i = 0; i < numberOfFish; i++)
+                for (int i = fishList.Count; i < numberOfFish; i++)
                 {
                     int randomFish = Random.Range(0, fish.Length);
                     float angle = Random.value * 2 * Mathf.PI;
