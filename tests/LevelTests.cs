@@ -86,7 +86,7 @@ public class LevelTests {
 
 	[Fact]
 	public void BackgroundPiecesGrowBeyondTheEdgeTheShipNearsJoinedWithoutOverlapsAndStopColliding() {
-		Random.seed = 1;
+		Random.seed = 8;
 		Play.Fresh("CrystalBiome");
 		Play.Input("wait 3");
 		Assert.Empty(Object.FindObjectsOfType<ResetProceduralStructureInBackground>());
@@ -142,7 +142,7 @@ public class LevelTests {
 
 	[Fact]
 	public void ThreeToSixChestsAKeyOpensOneAndItSpillsItsLoot() {
-		PlayerController ship = Hunt(3);
+		PlayerController ship = Hunt(4);
 		TreasureChestOpen[] chests = Object.FindObjectsOfType<TreasureChestOpen>();
 		Assert.InRange(chests.Length, 3, 6);
 		TreasureChestOpen chest = chests[0];
