@@ -176,7 +176,7 @@ public class DesertTropicalTests {
 
 	[Fact]
 	public void JungleFrogsHopThenLashTheirTongueAndWormsSpitFromTheEndTheShipIsAt() {
-		PlayerController ship = Hunt(BiomeType.Tropical, 1);
+		PlayerController ship = Hunt(BiomeType.Tropical, 2);
 		Assert.Equal(DesertTropicalFish.tropical.Select(n => n + "Spawner"), Kinds());
 		Play.Input("wait 5");
 		// the frog hops to a spot near the ship, lands heavy and slow, then (the ship within 9) lashes its tongue
