@@ -215,13 +215,14 @@ public class EnemyTests {
 		Transform player = Hunt(6);
 		Play.Input("wait 6");
 		ShooterAI fish = Loose<ShooterAI>("ShooterAI", player, 0, 30);
-		// the sonar sweeps by every 2 seconds; the icon's fade takes longer, so once lit it never goes out
+		// the sonar sweeps by every 2 seconds; the icon's fade takes longer, so once lit it never goes out while the ship keeps within sonar range
 		Renderer icon = fish.miniMapIcon.GetComponent<Renderer>();
 		Play.Input("wait 0.1");
 		for (int i = 0; i < 600 && icon.material.color.a < 0.5f; i++)
 			Engine.Step(Program.FrameTime);
 		float lowest = 1;
 		for (float t = 0; t < 6; t += Program.FrameTime) {
+			player.position = fish.transform.position + new Vector3(0, -30, 0);
 			Engine.Step(Program.FrameTime);
 			lowest = Mathf.Min(lowest, icon.material.color.a);
 		}
