@@ -65,9 +65,14 @@ public class DesertTropicalTests {
 	public void ASpidersWebHurtsTheShipAndADyingBeetleKingsExplosionStunsIt() {
 		PlayerController ship = Hunt(BiomeType.Desert, 1);
 		Play.Input("wait 5");
-		// the spider stands over the ship: its first web drops onto it
-		Loose<DesertSpider>("DesertSpider", ship, 0, 1.2f);
-		Play.Input("wait 0.2");
+		// the spider stands over the ship, which keeps under its spinneret: once it starts its attack (within 5 s) its first web
+		// drops onto it
+		DesertSpider spider = Loose<DesertSpider>("DesertSpider", ship, 0, 1.2f);
+		for (float t = 0; t < 5.5f && ship.health == 100; t += Program.FrameTime) {
+			ship.transform.position = spider.dropTransform.position;
+			Engine.Step(Program.FrameTime);
+		}
+		Assert.Equal(1, Count<SpiderWebProjectile>());
 		Assert.Equal(95, ship.health);
 		Assert.True(ship.recieveDamageTimer > 1.5f);
 		// while the ship flashes the next webs do nothing
@@ -228,5 +233,22 @@ public class DesertTropicalTests {
 		Assert.True(worm.playerIsInBack && !worm.playerIsInFront);
 		ends[1].gameObject.SendMessage("OnTriggerExit2D", hull);
 		Assert.False(worm.playerIsInFront || worm.playerIsInBack);
+	}
+
+	[Fact]
+	public void TheSpiderSoonStartsItsAttackSpitsVenomAndItsWebsSlowToHalfSpeed() {
+		PlayerController ship = Hunt(BiomeType.Desert, 2);
+		Play.Input("wait 5");
+		DesertSpider spider = Loose<DesertSpider>("DesertSpider", ship, 0, 10);
+		bool spat = false;
+		for (int i = 0; i < 160 && !spat; i++) {
+			Play.Input("wait 0.1");
+			spat = Object.FindObjectsOfType<BaseProjectile>().Any(p => p.name.StartsWith("DesertVenom"));
+		}
+		Assert.True(spat);
+		Assert.True(Count<SpiderWebProjectile>() > 1);
+		// a web slows down to half the speed it was dropped with, and keeps that
+		foreach (SpiderWebProjectile web in Object.FindObjectsOfType<SpiderWebProjectile>())
+			Assert.InRange(web.speed, 4.5f, 10);
 	}
 }

@@ -23,15 +23,16 @@ public class SpiderWebProjectile : BaseProjectile
     {
         yield return new WaitForSeconds(0.6f);
         animator.speed = 1;
+        float startSpeed = speed;
         speed = speed * 0.9f;
         while (webCollider.transform.localScale.y > -1.7f)
         {
             webCollider.transform.localScale = Vector3.Lerp(webCollider.transform.localScale, new Vector3(webCollider.transform.localScale.x, -1.8f, webCollider.transform.localScale.z), Time.deltaTime * 5);
             yield return 0;
         }
-        while (speed > base.speed/2)
+        while (speed > startSpeed/2)
         {
-            speed = Mathf.Lerp(speed, base.speed/3, Time.deltaTime * 1);
+            speed = Mathf.Lerp(speed, startSpeed/3, Time.deltaTime * 1);
             yield return 0;
         }
     }

@@ -66,7 +66,7 @@ public class DesertSpider : BasePathFindingAI {
 			fishDamagePoints[f].GetComponent<FishDamage>().damage = fishDamage;
 		}
 		
-		StartCoroutine("AttackPlayer");
+		StartCoroutine("StartAttacking");
 	}
 
 	//---------- Update AI ----------
