@@ -322,4 +322,98 @@ public class EnemyTests {
 		Assert.True(leviathan.rearSideFlaps[0].isFiring && !leviathan.rightSideCannons[0].firingBeam);
 		Assert.NotEmpty(Object.FindObjectsOfType<FrostEnchantedBehavior>());
 	}
+
+	// The spikes' headings, sorted round the circle, are a full turn apart divided evenly.
+	static void SpreadEvenly(List<BaseProjectile> spikes, int count) {
+		Assert.Equal(count, spikes.Count);
+		List<float> angles = spikes.Select(s => Mathf.Repeat(Mathf.Atan2(s.direction.y, s.direction.x) * Mathf.Rad2Deg, 360)).OrderBy(a => a).ToList();
+		for (int i = 0; i < count; i++)
+			Assert.InRange(Mathf.Repeat(angles[(i + 1) % count] - angles[i], 360), 360f / count - 1, 360f / count + 1);
+	}
+
+	[Fact]
+	public void PuffersSpreadTheirSpikesEvenlyAroundThem() {
+		Transform player = Hunt(5, BossName.Krakhammer, new LevelData { enemyEliteEncountersVariation = -100 });
+		Play.Input("wait 6");
+		CrystalPuffer puffer = Loose<CrystalPuffer>("CrystalPuffer", player, 0, -3);
+		List<BaseProjectile> spikes = new List<BaseProjectile>();
+		for (float t = 0; t < 2 && spikes.Count == 0; t += Program.FrameTime) {
+			Engine.Step(Program.FrameTime);
+			spikes = Object.FindObjectsOfType<PufferProjectile>().Where(s => s.transform.parent == puffer.transform).Cast<BaseProjectile>().ToList();
+		}
+		SpreadEvenly(spikes, 8);
+		// as they fly off
+		for (float t = 0; t < 3 && spikes[0].transform.parent != null; t += Program.FrameTime)
+			Engine.Step(Program.FrameTime);
+		Assert.All(spikes, s => Assert.Null(s.transform.parent));
+		SpreadEvenly(spikes, 8);
+		Object.Destroy(puffer.transform.parent.gameObject);
+
+		Play.Input("wait 2");
+		PufferAIOld old = Loose<PufferAIOld>("PufferAIOld", player, 0, 4);
+		spikes.Clear();
+		for (float t = 0; t < 10 && spikes.Count == 0; t += Program.FrameTime) {
+			Engine.Step(Program.FrameTime);
+			spikes = Object.FindObjectsOfType<PufferProjectile>().Where(s => Vector3.Distance(s.transform.position, old.transform.position) < 2).Cast<BaseProjectile>().ToList();
+		}
+		SpreadEvenly(spikes, 8);
+	}
+
+	// A horned charger turns on the ship beside it and charges; the ship keeps out of its reach till the charge and the cooldown
+	// (3 s) are over, then comes back beside it: once its charge wait (3 s) has run down it charges again.
+	static void ChargesAgainAfterItsCooldown(string kind, int seed) {
+		Transform player = Hunt(seed, BossName.Krakhammer, new LevelData { enemyEliteEncountersVariation = -100 });
+		Play.Input("wait 6");
+		BasePathFindingAI fish = Loose<BasePathFindingAI>(kind, player, 0, 6);
+		for (float t = 0; t < 15 && !fish.isLookingAtPlayer; t += Program.FrameTime)
+			Beside(player, fish.transform, 0, 6, Program.FrameTime);
+		for (float t = 0; t < 15 && !fish.finishedCharge; t += Program.FrameTime)
+			Beside(player, fish.transform, 0, 60, Program.FrameTime);
+		Assert.True(fish.finishedCharge);
+		Beside(player, fish.transform, 0, 60, 3.5f);
+		Assert.False(fish.isLookingAtPlayer);
+		bool charged = false;
+		for (float t = 0; t < 4 && !charged; t += Program.FrameTime) {
+			Beside(player, fish.transform, 0, 6, Program.FrameTime);
+			charged = fish.isLookingAtPlayer;
+		}
+		Assert.True(charged, kind);
+	}
+
+	[Fact]
+	public void IceChargersCoolDownOnceAfterACharge() {
+		ChargesAgainAfterItsCooldown("CrystalIceCrusher", 7);
+		ChargesAgainAfterItsCooldown("CrystalIcePoker", 7);
+		ChargesAgainAfterItsCooldown("CrystalIcePiercer", 7);
+	}
+
+	[Fact]
+	public void TheFrostPufferPuffsAgainOnlyOnceItsPuffIsOver() {
+		Transform player = Hunt(5, BossName.Krakhammer, new LevelData { enemyEliteEncountersVariation = -100 });
+		Play.Input("wait 6");
+		CrystalFrostDaddyPuffer frost = Loose<CrystalFrostDaddyPuffer>("CrystalFrostDaddyPuffer", player, 0, 2);
+		Beside(player, frost.transform, 0, 2, 0.5f);
+		Assert.True(frost.animator.GetBool("isPuffing"));
+		// puffing up (1.2 s), the frost beam (10 s), swimming off: its 8 s puff timer runs out meanwhile
+		for (float t = 0.5f; t < 12; t += 0.1f) {
+			Beside(player, frost.transform, 0, 2, 0.1f);
+			if (t > 1.5f)
+				Assert.False(frost.animator.GetBool("isPuffing"), "puffing again at " + t);
+		}
+	}
+
+	[Fact]
+	public void ALegacyChargerLetsTheShipGoWhenItLeavesItsRange() {
+		Transform player = Hunt(6);
+		Play.Input("wait 6");
+		ChargerAI charger = Loose<ChargerAI>("ChargerAI", player, 0, 8);
+		Play.Input("wait 3");
+		// the ship flies far off behind it: it wanders instead of hunting the ship down
+		player.position = charger.transform.TransformPoint(new Vector3(0, -60, 0));
+		for (float t = 0; t < 12; t += Program.FrameTime) {
+			Engine.Step(Program.FrameTime);
+			Assert.False(charger.anim.GetBool("isCharging"));
+		}
+		Assert.True(Vector3.Distance(charger.transform.position, player.position) > 40);
+	}
 }

@@ -59,7 +59,7 @@ public class CrystalFrostDaddyPuffer : BasePathFindingAI {
 			canAttack = true;
 		}
 
-		if (Vector2.Distance (transform.position, player.transform.position) < distanceToAttack && canAttack) {
+		if (Vector2.Distance (transform.position, player.transform.position) < distanceToAttack && canAttack && !canDamagePlayer) {
 			StartCoroutine("Puff");
 			lastPuffTimer = puffAttackTimer;
 			canAttack = false;

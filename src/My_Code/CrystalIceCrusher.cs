@@ -103,6 +103,7 @@ public class CrystalIceCrusher : BasePathFindingAI {
 		if (movementPattern == "chargePlayer" && finishedCharge) {
 			chargeAcceleration = tempChargeAcceleration;
 			StartCoroutine ("CoolDown");
+			finishedCharge = false;
 			animator.SetBool ("IceCrush", false);
 
 

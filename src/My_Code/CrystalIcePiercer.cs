@@ -108,6 +108,7 @@ public class CrystalIcePiercer : BasePathFindingAI {
 		if (movementPattern == "chargePlayer" && finishedCharge) {
 			chargeAcceleration = tempChargeAcceleration;
 			StartCoroutine ("CoolDown");
+			finishedCharge = false;
 			
 			animator.SetBool ("isCharging", false);
 

@@ -102,6 +102,7 @@ public class CrystalIcePoker : BasePathFindingAI {
 		if (movementPattern == "chargePlayer" && finishedCharge) {
 			chargeAcceleration = tempChargeAcceleration;
 			StartCoroutine ("CoolDown");
+			finishedCharge = false;
 			animator.SetBool ("IcePokeCharge", false);
             animator.SetBool("IcePokeSwim", true);
         }

@@ -67,6 +67,19 @@ public class ChargerAI : BigFishAI {
 		
 	}
 
+	// The player left aggro and lure range: end the attack sequence and wander
+	public override void Wander () {
+		if (inAttackSequence) {
+			inAttackSequence = false;
+			StopCoroutine("Charge");
+			anim.speed = 1;
+			anim.SetBool("isCharging", false);
+			accel = tempAccel;
+			maxSpeed = tempMaxSpeed;
+		}
+		base.Wander();
+	}
+
 	IEnumerator Charge () {
 	
 		seekAngle = 2 * Mathf.PI / numPoints * Random.Range(0, numPoints);

@@ -64,7 +64,7 @@ public class CrystalPuffer : BasePathFindingAI {
 		while (!animator.GetCurrentAnimatorStateInfo(0).IsName("Puff")) {
 			yield return null;
 		}
-		float step = numSpikes / (2 * Mathf.PI);
+		float step = 2 * Mathf.PI / numSpikes;
 		float theta = 0;
 		GameObject[] g = new GameObject[(int)numSpikes];
 		StartCoroutine("GrowCollider");
@@ -92,7 +92,7 @@ public class CrystalPuffer : BasePathFindingAI {
 				g[i].GetComponent<BaseProjectile>().speed = 0;
 			}
 		}
-		step = numSpikes / (2 * Mathf.PI);
+		step = 2 * Mathf.PI / numSpikes;
 		theta = 0;
 		for (int i = 0; i < numSpikes; i++) {
 			if (g[i] != null) {

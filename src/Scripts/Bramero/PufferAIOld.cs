@@ -109,7 +109,7 @@ public class PufferAIOld : BigFishAI {
 		anim.speed = 0;
 		
 		yield return new WaitForSeconds(chargeTime);
-		float step = numSpikes / (2 * Mathf.PI);
+		float step = 2 * Mathf.PI / numSpikes;
 		float theta = 0;
 		for (int i = 0; i < numSpikes; i++) {
 			circlePoint.x = Mathf.Cos(theta);

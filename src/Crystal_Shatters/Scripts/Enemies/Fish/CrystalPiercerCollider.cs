@@ -14,7 +14,7 @@ public class CrystalPiercerCollider : MonoBehaviour {
 	void Start () 
 	{
 		cooldownTimer = 0.1f;
-		SpawnCooldown = cooldownTimer;
+		cooldownTimer = SpawnCooldown;
 		piercerCollider2D = GetComponent<Collider2D>();
 		wantedPosition = transform.localPosition;
 	}
