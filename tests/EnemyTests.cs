@@ -307,7 +307,7 @@ public class EnemyTests {
 
 	[Fact]
 	public void SpearHitsNudgeKrakhammerAboutTheArenaTillTheyKillIt() {
-		Transform player = Hunt(3);
+		Transform player = Hunt(5);
 		Play.Input("wait 5.1");
 		CrystalElderFish krakhammer = Object.FindObjectOfType<CrystalElderFish>();
 		krakhammer.transform.position = player.position + new Vector3(0, 10, 0);

@@ -258,6 +258,7 @@ public class CrystalElderFish : BasePathFindingAI
         {
             chargeAcceleration = tempChargeAcceleration;
             StartCoroutine("CoolDown");
+            finishedCharge = false;
             animator.SetBool("IceCrush", value: false);
         }
     }
