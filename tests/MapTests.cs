@@ -9,7 +9,7 @@ using Xunit;
 
 public class MapTests {
 	// The program starts on scene with the save a hunt left.
-	static void Start(string scene, Global.GameData save) {
+	internal static void Start(string scene, Global.GameData save) {
 		Play.Fresh();
 		using (FileStream file = File.Create(Path.Combine(Application.persistentDataPath, "playerInfo1.dat")))
 			new BinaryFormatter().Serialize(file, save);

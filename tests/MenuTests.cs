@@ -303,15 +303,12 @@ public class MenuTests {
 
 	[Fact]
 	public void ASavedRuneForAnAlreadyFilledSpearSlotLeavesTheEquippedRuneOnTheSpear() {
-		Play.Fresh();
 		Global.GameData hunt = new Global.GameData { playerHealth = 100 };
 		hunt.spearTypes[0] = SpearRuneType.FireRune1;
 		hunt.itemParentNames[0] = "RuneSlot2";
 		hunt.spearTypes[1] = SpearRuneType.DamageRune1;
 		hunt.itemParentNames[1] = "RuneSlot2";
-		using (FileStream file = File.Create(Path.Combine(Application.persistentDataPath, "playerInfo1.dat")))
-			new BinaryFormatter().Serialize(file, hunt);
-		Engine.LoadScene("CrystalBiome");
+		MapTests.Start("CrystalBiome", hunt);
 		Play.Input("wait 6");
 		BaseRune equipped = GameObject.Find("RuneSlot2").GetComponentInChildren<BaseRune>();
 		Assert.Equal(SpearRuneType.FireRune1, equipped.spearRuneType);
