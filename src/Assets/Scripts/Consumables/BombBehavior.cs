@@ -66,12 +66,12 @@ public class BombBehavior : MonoBehaviour
 	}
 	private void ActivateExplosionParticles(bool activate = true)
 	{
-		GameObject go = (GameObject)Instantiate(explosionParticles, transform.position, Quaternion.identity);
-		GameObject go2 = (GameObject)Instantiate(fireDamage, transform.position, Quaternion.identity);
-		go2.GetComponent<FireRuneExplosion>().damage = damage;
-		go2.GetComponent<FireRuneExplosion>().isBomb = true;
-		Destroy (go2, 0.1f);
-		Destroy (go, 2);
+		GameObject explosion = (GameObject)Instantiate(explosionParticles, transform.position, Quaternion.identity);
+		GameObject fireExplosion = (GameObject)Instantiate(fireDamage, transform.position, Quaternion.identity);
+		fireExplosion.GetComponent<FireRuneExplosion>().damage = damage;
+		fireExplosion.GetComponent<FireRuneExplosion>().isBomb = true;
+		Destroy (fireExplosion, 0.1f);
+		Destroy (explosion, 2);
 	
 	}
 
