@@ -32,8 +32,8 @@ public class MjolnirBehavior : MonoBehaviour {
 		// Has to check if the fish even needs to push back etc
 		if (victim != null && victim.GetComponent<BasePathFindingAI>().mjolnirCanBeHit) {
 			// Randomize damage a little
-			float randomAdd = Random.Range(.8f, 1.2f);
-			float hitDamage = (int)(damage * randomAdd);
+			float variance = Random.Range(.8f, 1.2f);
+			float hitDamage = (int)(damage * variance);
 			// Hits weakpoints
 			if (!MultiTagsHelperMethods.HasTag(victim, "WeakPoint")) {
 				victim.GetComponent<BasePathFindingAI>().currentHealth -= hitDamage;
