@@ -89,10 +89,10 @@ public class BaseConsumable : BasePickup
 	}
 	public Vector2 RotateVector(Vector2 v, float radians) 
 	{
-	    Vector2 v2 = new Vector2();
-	    v2.x = v.x * Mathf.Cos(radians) - v.y * Mathf.Sin(radians);
-	    v2.y = v.x * Mathf.Sin(radians) + v.y * Mathf.Cos(radians);
-	   	return v2;
+	    Vector2 newVector = new Vector2();
+	    newVector.x = v.x * Mathf.Cos(radians) - v.y * Mathf.Sin(radians);
+	    newVector.y = v.x * Mathf.Sin(radians) + v.y * Mathf.Cos(radians);
+	   	return newVector;
 	}
 	public virtual void OnDrop()
 	{
