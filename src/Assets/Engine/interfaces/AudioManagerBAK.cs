@@ -22,8 +22,8 @@ public class AudioManagerBAK {
 		if(AudioManagerBAK.mixer == null) {
 			AudioManagerBAK.mixer = (AudioMixer)Resources.Load("Audio/AudioMixer");
 		}
-		int num = clipNames.Length;
-		for(int i = 0; i < num; i++) {
+		int clipCount = clipNames.Length;
+		for(int i = 0; i < clipCount; i++) {
 			if(dict.ContainsKey(clipNames[i])) {
 				dict.Remove(clipNames[i]);
 			}

@@ -311,9 +311,9 @@ public class TutorialController : MonoBehaviour {
 					}
 					else {
 						WeakPoint[] arr = fish.GetComponentsInChildren<WeakPoint>();
-						int num = arr.Length;
-						if(num == numWeakPoints) {
-							for(int i = 0; i < num; i++) {
+						int weakPointsLeft = arr.Length;
+						if(weakPointsLeft == numWeakPoints) {
+							for(int i = 0; i < weakPointsLeft; i++) {
 								if(arr[i].health < arr[i].maxHealth && player.isHarpooning) {
 									miscTimer = miscTime;
 								}
@@ -339,8 +339,8 @@ public class TutorialController : MonoBehaviour {
 		if(dict[8] && !dict[9]) {
 			if(miscTimer <= 0) {
 				GameObject fish = GameObject.Find("IcePiercerTutorial");
-				int num = fish.GetComponentsInChildren<WeakPoint>().Length;
-				if(fish.GetComponent<BasePathFindingAI>().currentHealth <= 0 && num == numWeakPoints) {
+				int weakPointsLeft = fish.GetComponentsInChildren<WeakPoint>().Length;
+				if(fish.GetComponent<BasePathFindingAI>().currentHealth <= 0 && weakPointsLeft == numWeakPoints) {
 					fish.name = "IcePiercer";
 					fish = Instantiate(icepiercer, player.transform.position + Vector3.up * 15, Quaternion.identity);
 					fish.GetComponent<FishSpawner>().centerPoint = player.transform;
@@ -353,7 +353,7 @@ public class TutorialController : MonoBehaviour {
 					fish.name = "IcePiercerTutorial";
 					arrowTarget = fish.transform;
 				}
-				else if(num < numWeakPoints) {
+				else if(weakPointsLeft < numWeakPoints) {
 					arrowTarget = null;
 					miscTimer = miscTime;
 					fish.GetComponent<BasePathFindingAI>().currentHealth = 0;
@@ -390,8 +390,8 @@ public class TutorialController : MonoBehaviour {
 			hasUsedItem = true;
 		}
 		if(dict[10] && !dict[11]) {
-			int num = spearMgr.rune.Length;
-			for(int i = 0; i < num; i++) {
+			int runeCount = spearMgr.rune.Length;
+			for(int i = 0; i < runeCount; i++) {
 				if(spearMgr.rune[i] && spearMgr.rune[i].name != "Runes" && miscTimer <= 0) {
 					miscTimer = miscTime;
 				}
