@@ -87,16 +87,16 @@ public class Global {
 	}
 
 	public static void BeginLevel() {
-		Loader gl = GameObject.Find("Loader").GetComponent<Loader>();
+		Loader loader = GameObject.Find("Loader").GetComponent<Loader>();
 		instance.LoadGame(1);
-		gl.BeginAnim("");
+		loader.BeginAnim("");
 	}
 
 	public static void LoadLevel(string name) {
 
-		Loader gl = GameObject.Find("Loader").GetComponent<Loader>();
+		Loader loader = GameObject.Find("Loader").GetComponent<Loader>();
 		if (instance != null) {
-			gl.BeginAnim(name);
+			loader.BeginAnim(name);
 		}
 	}
 
@@ -385,12 +385,12 @@ public class Global {
 		}
 		int x = optionsData.resolution[0];
 		int y = optionsData.resolution[1];
-		int n = optionsData.resolution[2];
-		int d = optionsData.resolution[3];
+		int widthRatio = optionsData.resolution[2];
+		int heightRatio = optionsData.resolution[3];
 		Screen.SetResolution(x, y, optionsData.isFullscreen);
 
 		if (GameObject.Find("ResolutionButton") != null) {
-			GameObject.Find("ResolutionButton").GetComponentInChildren<Text>().text = x + "x" + y + " (" + n + ":" + d + ")";
+			GameObject.Find("ResolutionButton").GetComponentInChildren<Text>().text = x + "x" + y + " (" + widthRatio + ":" + heightRatio + ")";
 		}
 
 		// update the input page
