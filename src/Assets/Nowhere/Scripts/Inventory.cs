@@ -1264,7 +1264,7 @@ public class Inventory : MonoBehaviour {
                         selectedItem = button.transform.GetChild(0).gameObject;
                     }       
 
-                GameObject g = Instantiate(selectedItem, selectedItem.transform.position, selectedItem.transform.rotation) as GameObject;
+                GameObject placeholder = Instantiate(selectedItem, selectedItem.transform.position, selectedItem.transform.rotation) as GameObject;
 
                 if (inMapScreen)
                 {
@@ -1275,12 +1275,12 @@ public class Inventory : MonoBehaviour {
                     selectedItem.transform.SetParent(GameObject.Find("GameCanvas").transform);
                 }
 
-                g.transform.SetParent(button.transform);
-                g.transform.localScale = selectedItem.transform.localScale;
-                g.GetComponent<Image>().color = new Color(1, 1, 1, 0.35f);
-                g.GetComponent<CanvasGroup>().blocksRaycasts = false;
+                placeholder.transform.SetParent(button.transform);
+                placeholder.transform.localScale = selectedItem.transform.localScale;
+                placeholder.GetComponent<Image>().color = new Color(1, 1, 1, 0.35f);
+                placeholder.GetComponent<CanvasGroup>().blocksRaycasts = false;
 
-                previouslySelectedItem = g;
+                previouslySelectedItem = placeholder;
 
                 selectedItem.GetComponent<CanvasGroup>().blocksRaycasts = false;
                 selectedItem.transform.localScale = new Vector3(1, 1, 1);
