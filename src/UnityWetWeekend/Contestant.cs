@@ -49,9 +49,9 @@ public class Contestant : System.IComparable<Contestant> {
         }
     }
 
-    public static void SetContestantScore(string n, LevelData levelData) {
+    public static void SetContestantScore(string contestantName, LevelData levelData) {
         for (int i = 0, l = _list.Count; i < l; i++) {
-            if (_list [i].name == n) {
+            if (_list [i].name == contestantName) {
                 _list [i].conqueredBounties [Global.currentLevel] = levelData;
                 _list [i].totalScore += levelData.totalBountyPointsAwarded;
             }
