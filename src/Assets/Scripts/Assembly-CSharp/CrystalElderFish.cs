@@ -153,17 +153,17 @@ public class CrystalElderFish : BasePathFindingAI
         {
             tongueOuter.SetActive(value: true);
             hasTongue = true;
-            float num = 0f;
-            float num2 = 0f;
+            float leftHealth = 0f;
+            float rightHealth = 0f;
             for (int i = 0; i < leftWeakPoints.Length; i++)
             {
-                num += leftWeakPoints[i].health;
+                leftHealth += leftWeakPoints[i].health;
             }
             for (int j = 0; j < rightWeakPoints.Length; j++)
             {
-                num2 += rightWeakPoints[j].health;
+                rightHealth += rightWeakPoints[j].health;
             }
-            if (num >= num2)
+            if (leftHealth >= rightHealth)
             {
                 tongue.localEulerAngles = new Vector3(0f, -180f, 0f);
             }
@@ -321,29 +321,29 @@ public class CrystalElderFish : BasePathFindingAI
             projectileCooldown = -2f;
             if (burstCooldown <= 0f && tempNumberOfProjectile < numberOfProjectiles)
             {
-                float num = (-1f + Random.value * 2f) * shotSpread;
-                Vector2 a = Vector2.zero;
-                GameObject gameObject = null;
+                float angleOffset = (-1f + Random.value * 2f) * shotSpread;
+                Vector2 shootDir = Vector2.zero;
+                GameObject projectile = null;
                 if (shootRight)
                 {
-                    a = elderFishLeftOutPosition.position - elderFishSpawnLocation.position;
-                    a = RotateVector(a, num);
-                    gameObject = Object.Instantiate(elderFishProjectile, elderFishSpawnLocation.position, Quaternion.identity) as GameObject;
+                    shootDir = elderFishLeftOutPosition.position - elderFishSpawnLocation.position;
+                    shootDir = RotateVector(shootDir, angleOffset);
+                    projectile = Object.Instantiate(elderFishProjectile, elderFishSpawnLocation.position, Quaternion.identity) as GameObject;
                 }
                 else
                 {
-                    a = elderFishRightOutPosition.position - elderFishRightSpawnLocation.position;
-                    a = RotateVector(a, num);
-                    gameObject = Object.Instantiate(elderFishProjectile, elderFishRightSpawnLocation.position, Quaternion.identity) as GameObject;
+                    shootDir = elderFishRightOutPosition.position - elderFishRightSpawnLocation.position;
+                    shootDir = RotateVector(shootDir, angleOffset);
+                    projectile = Object.Instantiate(elderFishProjectile, elderFishRightSpawnLocation.position, Quaternion.identity) as GameObject;
                 }
-                Vector3 eulerAngles = gameObject.transform.eulerAngles;
-                eulerAngles.z = Mathf.Atan2(a.y, a.x) * 57.29578f - 90f;
-                gameObject.transform.eulerAngles = eulerAngles;
-                BaseProjectile component = gameObject.GetComponent<BaseProjectile>();
-                component.speed = projectileSpeed;
-                component.direction = a.normalized;
-                component.damage = projectileDamage;
-                component.timeToDeath = 3f;
+                Vector3 eulerAngles = projectile.transform.eulerAngles;
+                eulerAngles.z = Mathf.Atan2(shootDir.y, shootDir.x) * 57.29578f - 90f;
+                projectile.transform.eulerAngles = eulerAngles;
+                BaseProjectile baseProjectile = projectile.GetComponent<BaseProjectile>();
+                baseProjectile.speed = projectileSpeed;
+                baseProjectile.direction = shootDir.normalized;
+                baseProjectile.damage = projectileDamage;
+                baseProjectile.timeToDeath = 3f;
                 burstCooldown = tempBurstCooldown;
                 tempNumberOfProjectile++;
             }
@@ -368,20 +368,20 @@ public class CrystalElderFish : BasePathFindingAI
     {
         if (burstCooldown <= 0f && tempNumberOfProjectile < numberOfProjectiles)
         {
-            float num = (-1f + Random.value * 2f) * shotSpread;
-            Vector2 a = Vector2.zero;
-            GameObject gameObject = null;
-            a = unleashHellPosition.position - elderFishSpawnLocation.position;
-            a = RotateVector(a, num);
-            gameObject = Object.Instantiate(elderFishProjectile, elderFishSpawnLocation.position, Quaternion.identity) as GameObject;
-            Vector3 eulerAngles = gameObject.transform.eulerAngles;
-            eulerAngles.z = Mathf.Atan2(a.y, a.x) * 57.29578f - 90f;
-            gameObject.transform.eulerAngles = eulerAngles;
-            BaseProjectile component = gameObject.GetComponent<BaseProjectile>();
-            component.speed = projectileSpeed;
-            component.direction = a.normalized;
-            component.damage = projectileDamage;
-            component.timeToDeath = 3f;
+            float angleOffset = (-1f + Random.value * 2f) * shotSpread;
+            Vector2 shootDir = Vector2.zero;
+            GameObject projectile = null;
+            shootDir = unleashHellPosition.position - elderFishSpawnLocation.position;
+            shootDir = RotateVector(shootDir, angleOffset);
+            projectile = Object.Instantiate(elderFishProjectile, elderFishSpawnLocation.position, Quaternion.identity) as GameObject;
+            Vector3 eulerAngles = projectile.transform.eulerAngles;
+            eulerAngles.z = Mathf.Atan2(shootDir.y, shootDir.x) * 57.29578f - 90f;
+            projectile.transform.eulerAngles = eulerAngles;
+            BaseProjectile baseProjectile = projectile.GetComponent<BaseProjectile>();
+            baseProjectile.speed = projectileSpeed;
+            baseProjectile.direction = shootDir.normalized;
+            baseProjectile.damage = projectileDamage;
+            baseProjectile.timeToDeath = 3f;
             burstCooldown = tempBurstCooldown;
             tempNumberOfProjectile++;
         }
