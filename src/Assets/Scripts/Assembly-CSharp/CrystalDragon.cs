@@ -150,7 +150,7 @@ public class CrystalDragon : BasePathFindingAI
     public override void SetBaseStats()
     {
         base.SetBaseStats();
-        fleeSpeed = fleeSpeed * (1f + (float)levelData.enemySpeedVariation / 100f);
+        fleeSpeed = fleeSpeed * (1f + levelData.enemySpeedVariation / 100f);
     }
 
     public override void LostWeakPoint(float amountLost)

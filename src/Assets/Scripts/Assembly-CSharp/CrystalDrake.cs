@@ -105,7 +105,7 @@ public class CrystalDrake : BasePathFindingAI
     public override void SetBaseStats()
     {
         base.SetBaseStats();
-        fleeSpeed = fleeSpeed * (1f + (float)levelData.enemySpeedVariation / 100f);
+        fleeSpeed = fleeSpeed * (1f + levelData.enemySpeedVariation / 100f);
     }
 
     public override void LostWeakPoint(float amountLost)

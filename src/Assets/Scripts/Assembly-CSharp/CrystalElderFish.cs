@@ -212,7 +212,7 @@ public class CrystalElderFish : BasePathFindingAI
             {
                 circleTurnRight = true;
             }
-            if ((double)Random.value > 0.5)
+            if (Random.value > 0.5)
             {
                 movementPattern = "chargePlayer";
             }
@@ -443,13 +443,13 @@ public class CrystalElderFish : BasePathFindingAI
     public override void SetBaseStats()
     {
         base.SetBaseStats();
-        originalAccel *= 1f + (float)levelData.enemySpeedVariation / 100f;
-        originalChargeMaxSpeed *= 1f + (float)levelData.enemySpeedVariation / 100f;
-        originalMaxSpeed *= 1f + (float)levelData.enemySpeedVariation / 100f;
-        coolDownMaxSpeed *= 1f + (float)levelData.enemySpeedVariation / 100f;
-        tempChargeAcceleration *= 1f + (float)levelData.enemySpeedVariation / 100f;
-        chargeAcceleration *= 1f + (float)levelData.enemySpeedVariation / 100f;
-        damageNeededForTongue *= 1f + (float)levelData.enemyHealthVariation / 100f;
+        originalAccel *= 1f + levelData.enemySpeedVariation / 100f;
+        originalChargeMaxSpeed *= 1f + levelData.enemySpeedVariation / 100f;
+        originalMaxSpeed *= 1f + levelData.enemySpeedVariation / 100f;
+        coolDownMaxSpeed *= 1f + levelData.enemySpeedVariation / 100f;
+        tempChargeAcceleration *= 1f + levelData.enemySpeedVariation / 100f;
+        chargeAcceleration *= 1f + levelData.enemySpeedVariation / 100f;
+        damageNeededForTongue *= 1f + levelData.enemyHealthVariation / 100f;
         currentHealth = maxHealth;
     }
 

@@ -45,13 +45,13 @@ public class CrystalElderFishC1Tongue : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if ((bool)MultiTagsHelperMethods.HasTag(other.gameObject, "PlayerSpear"))
+        if (MultiTagsHelperMethods.HasTag(other.gameObject, "PlayerSpear"))
         {
             damage = other.GetComponent<SpearProjectile>().damage;
             weakPoint.health -= damage;
             HitFunction(other.gameObject);
         }
-        else if ((bool)MultiTagsHelperMethods.HasTag(other.gameObject, "HarpoonProjectile"))
+        else if (MultiTagsHelperMethods.HasTag(other.gameObject, "HarpoonProjectile"))
         {
             HitFunction2(other.gameObject);
         }
