@@ -131,24 +131,24 @@ public class DialogController : MonoBehaviour {
 		GameObject shopObj = GameObject.Find("ShopButton");
 		shopObj.GetComponent<Button>().enabled = false;
 		RectTransform shopBtn = shopObj.GetComponent<RectTransform>();
-		Vector3 startPos0 = shopBtn.localPosition;
-		Vector3 endPos0 = startPos0 + Vector3.down * 75;
+		Vector3 shopStartPos = shopBtn.localPosition;
+		Vector3 shopEndPos = shopStartPos + Vector3.down * 75;
 
 		//Bounty Button
 		GameObject bountyObj = GameObject.Find("BountyButton");
 		bountyObj.GetComponent<Button>().enabled = false;
 		RectTransform bountyBtn = bountyObj.GetComponent<RectTransform>();
-		Vector3 startPos1 = bountyBtn.localPosition;
+		Vector3 bountyStartPos = bountyBtn.localPosition;
 		BountyBoard bountyBoard = FindObjectOfType<BountyBoard>();
-		Vector3 endPos1;
+		Vector3 bountyEndPos;
 		if (bountyBoard.isOpen || (!bountyBoard.isOpen && bountyBoard.isLerping))
 		{
-			endPos1 = startPos1;
+			bountyEndPos = bountyStartPos;
 			shouldVoidBountyBtnLerp = true;
 		}
 		else
 		{
-			endPos1 = startPos1 + Vector3.down * 75;
+			bountyEndPos = bountyStartPos + Vector3.down * 75;
 		}
 
 
@@ -169,14 +169,14 @@ public class DialogController : MonoBehaviour {
 			else 
 				perc = 1 - Mathf.Pow(1 - perc, 2 * factor);
 			tabi.localPosition = Vector3.Lerp(startPos, endPos, perc);
-			shopBtn.localPosition = Vector3.Lerp(startPos0, endPos0, perc);
-			bountyBtn.localPosition = Vector3.Lerp(startPos1, endPos1, perc);
+			shopBtn.localPosition = Vector3.Lerp(shopStartPos, shopEndPos, perc);
+			bountyBtn.localPosition = Vector3.Lerp(bountyStartPos, bountyEndPos, perc);
 			elapsedTime += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 		tabi.localPosition = endPos;
-		shopBtn.localPosition = endPos0;
-		bountyBtn.localPosition = endPos1;
+		shopBtn.localPosition = shopEndPos;
+		bountyBtn.localPosition = bountyEndPos;
 	}
 
 	private IEnumerator SlideTabiOut()
@@ -185,23 +185,23 @@ public class DialogController : MonoBehaviour {
 		GameObject shopObj = GameObject.Find("ShopButton");
 		shopObj.GetComponent<Button>().enabled = false;
 		RectTransform shopBtn = shopObj.GetComponent<RectTransform>();
-		Vector3 startPos0 = shopBtn.localPosition;
-		Vector3 endPos0 = startPos0 + Vector3.up * 75;
+		Vector3 shopStartPos = shopBtn.localPosition;
+		Vector3 shopEndPos = shopStartPos + Vector3.up * 75;
 
 		//Bounty button
 		GameObject bountyObj = GameObject.Find("BountyButton");
 		bountyObj.GetComponent<Button>().enabled = false;
 		RectTransform bountyBtn = bountyObj.GetComponent<RectTransform>();
-		Vector3 startPos1 = bountyBtn.localPosition;
-		Vector3 endPos1;
+		Vector3 bountyStartPos = bountyBtn.localPosition;
+		Vector3 bountyEndPos;
 		if (shouldVoidBountyBtnLerp)
 		{
-			endPos1 = startPos1;
+			bountyEndPos = bountyStartPos;
 			shouldVoidBountyBtnLerp = false;
 		}
 		else
 		{
-			endPos1 = startPos1 + Vector3.up * 75;
+			bountyEndPos = bountyStartPos + Vector3.up * 75;
 		}
  
 		//Tabi
@@ -215,14 +215,14 @@ public class DialogController : MonoBehaviour {
 		while(elapsedTime < slideTabiInTime) {
 			float perc = elapsedTime / slideTabiInTime;
 			tabi.localPosition = Vector3.Lerp(startPos, endPos, perc);
-			shopBtn.localPosition = Vector3.Lerp(startPos0, endPos0, perc);
-			bountyBtn.localPosition = Vector3.Lerp(startPos1, endPos1, perc);
+			shopBtn.localPosition = Vector3.Lerp(shopStartPos, shopEndPos, perc);
+			bountyBtn.localPosition = Vector3.Lerp(bountyStartPos, bountyEndPos, perc);
 			elapsedTime += Time.deltaTime;
 			yield return new WaitForEndOfFrame();
 		}
 		tabi.localPosition = endPos;
-		shopBtn.localPosition = endPos0;
-		bountyBtn.localPosition = endPos1;
+		shopBtn.localPosition = shopEndPos;
+		bountyBtn.localPosition = bountyEndPos;
 		keeper.GetComponent<Button>().enabled = true;
 		shopObj.GetComponent<Button>().enabled = true;
 		bountyObj.GetComponent<Button>().enabled = true;
