@@ -43,11 +43,11 @@ public class ContestantDisplay : MonoBehaviour {
             if (Contestant.list[i].name == conquererName)
             {
                 bool done = false;
-                int len_0 = Contestant.list[i].conqueredBounties.Length;
-                for (int j = 1; j < len_0; j++)
+                int bountyCount = Contestant.list[i].conqueredBounties.Length;
+                for (int j = 1; j < bountyCount; j++)
                 {
-                    int len_1 = conqueredNodesLevelData.Count;
-                    for (int k = 0; k < len_1; k++)
+                    int conqueredCount = conqueredNodesLevelData.Count;
+                    for (int k = 0; k < conqueredCount; k++)
                     {
                         if (Contestant.list[i].conqueredBounties[j] == null) { done = true; break; }
                         if (Contestant.list[i].conqueredBounties[j].totalBountyPointsAwarded == conqueredNodesLevelData[k].totalBountyPointsAwarded && Contestant.list[i].conqueredBounties[j].conquererName == conqueredNodesLevelData[k].conquererName)
