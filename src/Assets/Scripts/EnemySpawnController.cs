@@ -132,10 +132,10 @@ public class EnemySpawnController : MonoBehaviour
             //checks to see if the node is an existing node
             if (!enemySpawnZones[i].gameObject.Equals(temp))
             {
-                Vector3 a = temp.transform.position;
-                Vector3 b = enemySpawnZones[i].gameObject.transform.position;
+                Vector3 newZonePosition = temp.transform.position;
+                Vector3 otherZonePosition = enemySpawnZones[i].gameObject.transform.position;
                 //Checks to see if it's too close to an existing node
-                float distance = Vector3.Distance(a, b);
+                float distance = Vector3.Distance(newZonePosition, otherZonePosition);
                 if (distance < innerNodeSpacing)
                 {
                     return false;
