@@ -447,29 +447,29 @@ public class FishDrops : MonoBehaviour {
 	private void PopulateItems()
 	{
 		var chest = (GameObject)Resources.Load("ItemPrefab/Chest");
-		TreasureChestOpen t = chest.GetComponent<TreasureChestOpen>();
+		TreasureChestOpen treasureChest = chest.GetComponent<TreasureChestOpen>();
 		
-		commonConsumables = t.commonConsumables;
-		uncommonConsumables = t.uncommonConsumables;
-		rareConsumables = t.rareConsumables;
-		epicConsumables = t.epicConsumables;
-		legendaryConsumables = t.legendaryConsumables;
+		commonConsumables = treasureChest.commonConsumables;
+		uncommonConsumables = treasureChest.uncommonConsumables;
+		rareConsumables = treasureChest.rareConsumables;
+		epicConsumables = treasureChest.epicConsumables;
+		legendaryConsumables = treasureChest.legendaryConsumables;
 		
-		commonBoatRune = t.commonBoatRune;
-		uncommonBoatRune = t.uncommonBoatRune;
-		rareBoatRune = t.rareBoatRune;
-		epicBoatRune = t.epicBoatRune;
-		legendaryBoatRune = t.legendaryBoatRune;
+		commonBoatRune = treasureChest.commonBoatRune;
+		uncommonBoatRune = treasureChest.uncommonBoatRune;
+		rareBoatRune = treasureChest.rareBoatRune;
+		epicBoatRune = treasureChest.epicBoatRune;
+		legendaryBoatRune = treasureChest.legendaryBoatRune;
 		
-		commonWeaponRune = t.commonWeaponRune;
-		uncommonWeaponRune = t.uncommonWeaponRune;
-		rareWeaponRune = t.rareWeaponRune;
-		epicWeaponRune = t.epicWeaponRune;
-		legendaryWeaponRune = t.legendaryWeaponRune;
+		commonWeaponRune = treasureChest.commonWeaponRune;
+		uncommonWeaponRune = treasureChest.uncommonWeaponRune;
+		rareWeaponRune = treasureChest.rareWeaponRune;
+		epicWeaponRune = treasureChest.epicWeaponRune;
+		legendaryWeaponRune = treasureChest.legendaryWeaponRune;
 		
-		commonHealthDrop = t.commonHealthDrop;
-		uncommonHealthDrop = t.uncommonHealthDrop;
-		rareHealthDrop = t.rareHealthDrop;
+		commonHealthDrop = treasureChest.commonHealthDrop;
+		uncommonHealthDrop = treasureChest.uncommonHealthDrop;
+		rareHealthDrop = treasureChest.rareHealthDrop;
 	}
 	
 	private Vector2 RotateVector(Vector2 v, float radians)
