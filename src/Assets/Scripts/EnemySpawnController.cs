@@ -37,7 +37,7 @@ public class EnemySpawnController : MonoBehaviour
 
     public void TurnOffMiniMapIcons()
     {
-        ClampMiniMap[] icons = FindObjectsOfType<ClampMiniMap>() as ClampMiniMap[];
+        ClampMiniMap[] icons = FindObjectsOfType<ClampMiniMap>();
         for (int i = 0; i < icons.Length; i++)
             icons[i].gameObject.SetActive(false);
     }
@@ -95,7 +95,7 @@ public class EnemySpawnController : MonoBehaviour
                 spawnZone.GetComponent<EnemySpawnZone>().fishOn.Add(false);
 				// make it so the enemies are in not in the scene until the player has entered the node
 				temp.GetComponent<FishSpawner> ().childFish.SetActive (true);
-				SpriteRenderer[] enemySprites = (temp.GetComponentsInChildren<SpriteRenderer>()) as SpriteRenderer[];
+				SpriteRenderer[] enemySprites = temp.GetComponentsInChildren<SpriteRenderer>();
 
 				for (int sprite = 0; sprite < enemySprites.Length; sprite++)
 					enemySprites[sprite].enabled = false;
@@ -288,7 +288,7 @@ public class EnemySpawnController : MonoBehaviour
     void TintEnemy(GameObject enemy)
     {
         Color tempColor = GetRandomColor();
-        SpriteRenderer[] spriteRend = (enemy.GetComponentsInChildren<SpriteRenderer>()) as SpriteRenderer[];
+        SpriteRenderer[] spriteRend = enemy.GetComponentsInChildren<SpriteRenderer>();
         for (int i = 0, l = spriteRend.Length; i < l; i++)
         {
             spriteRend[i].color = tempColor;
