@@ -281,8 +281,7 @@ public class EnemySpawnController : MonoBehaviour
     void ScaleEnemy(GameObject enemy)
     {
         float size = Random.Range(minSpawnsize, maxSpawnSize);
-        Vector3 toBeScale = new Vector3(size, size, 1); ;
-        enemy.transform.localScale = toBeScale;
+        enemy.transform.localScale = new Vector3(size, size, 1);
     }
     //picks a random neon color for the group to have
     void TintEnemy(GameObject enemy)

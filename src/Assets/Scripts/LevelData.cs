@@ -217,8 +217,7 @@ public class LevelData
         biomeType = biome;
         if (biomeType == BiomeType.Crystal)
         {
-             int temp = Random.Range(0, 2);
-            if (temp == 0)
+            if (Random.Range(0, 2) == 0)
             {
                 bossName = BossName.Krakhammer;
             }
@@ -274,8 +273,7 @@ public class LevelData
                 {
                     mod += '+';
                 }
-                string finalpoints = points.ToString();
-                mod += finalpoints + "%" + '\n';
+                mod += points.ToString() + "%" + '\n';
             }
         }
         return mod;

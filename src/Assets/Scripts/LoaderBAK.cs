@@ -144,11 +144,9 @@ public class LoaderBAK : MonoBehaviour {
 			}
 
 			if (moveDoors) {
-				Vector3 offsetLeft = Vector3.Lerp (startPosLeft, endPosLeft, perc);
-				left.localPosition = offsetLeft;
+				left.localPosition = Vector3.Lerp (startPosLeft, endPosLeft, perc);
 
-				Vector3 offsetRight = Vector3.Lerp (startPosRight, endPosRight, perc);
-				right.localPosition = offsetRight;
+				right.localPosition = Vector3.Lerp (startPosRight, endPosRight, perc);
 			} else {
 				Color newColor = Color.Lerp(startColor, endColor, perc);
 				fade.color = newColor;

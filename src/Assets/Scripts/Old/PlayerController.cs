@@ -749,13 +749,11 @@ public class PlayerController : MonoBehaviour {
 
     Vector2 RotateVector(Vector2 v, float radians)
     {
-        Vector2 calcVect = new Vector2
+        return new Vector2
         {
             x = v.x * Mathf.Cos(radians) - v.y * Mathf.Sin(radians),
             y = v.x * Mathf.Sin(radians) + v.y * Mathf.Cos(radians)
         };
-
-        return calcVect;
     }
 
     public void TakeDamage(float amount)

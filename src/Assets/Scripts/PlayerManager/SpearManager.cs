@@ -971,11 +971,10 @@ public class SpearManager : MonoBehaviour
     }
     private Vector2 RotateVector(Vector2 v, float radians)
     {
-        Vector2 vector2 = new Vector2
+        return new Vector2
         {
             x = v.x * Mathf.Cos(radians) - v.y * Mathf.Sin(radians),
             y = v.x * Mathf.Sin(radians) + v.y * Mathf.Cos(radians)
         };
-        return vector2;
     }
 }
