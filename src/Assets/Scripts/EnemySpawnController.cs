@@ -37,7 +37,7 @@ public class EnemySpawnController : MonoBehaviour
 
     public void TurnOffMiniMapIcons()
     {
-        ClampMiniMap[] icons = FindObjectsOfType<ClampMiniMap>() as ClampMiniMap[];
+        ClampMiniMap[] icons = FindObjectsOfType<ClampMiniMap>();
         for (int i = 0; i < icons.Length; i++)
             icons[i].gameObject.SetActive(false);
     }
@@ -95,7 +95,7 @@ public class EnemySpawnController : MonoBehaviour
                 spawnZone.GetComponent<EnemySpawnZone>().fishOn.Add(false);
 				// make it so the enemies are in not in the scene until the player has entered the node
 				temp.GetComponent<FishSpawner> ().childFish.SetActive (true);
-				SpriteRenderer[] enemySprites = (temp.GetComponentsInChildren<SpriteRenderer>()) as SpriteRenderer[];
+				SpriteRenderer[] enemySprites = temp.GetComponentsInChildren<SpriteRenderer>();
 
 				for (int sprite = 0; sprite < enemySprites.Length; sprite++)
 					enemySprites[sprite].enabled = false;
@@ -132,10 +132,10 @@ public class EnemySpawnController : MonoBehaviour
             //checks to see if the node is an existing node
             if (!enemySpawnZones[i].gameObject.Equals(temp))
             {
-                Vector3 a = temp.transform.position;
-                Vector3 b = enemySpawnZones[i].gameObject.transform.position;
+                Vector3 newZonePosition = temp.transform.position;
+                Vector3 otherZonePosition = enemySpawnZones[i].gameObject.transform.position;
                 //Checks to see if it's too close to an existing node
-                float distance = Vector3.Distance(a, b);
+                float distance = Vector3.Distance(newZonePosition, otherZonePosition);
                 if (distance < innerNodeSpacing)
                 {
                     return false;
@@ -281,14 +281,13 @@ public class EnemySpawnController : MonoBehaviour
     void ScaleEnemy(GameObject enemy)
     {
         float size = Random.Range(minSpawnsize, maxSpawnSize);
-        Vector3 toBeScale = new Vector3(size, size, 1); ;
-        enemy.transform.localScale = toBeScale;
+        enemy.transform.localScale = new Vector3(size, size, 1);
     }
     //picks a random neon color for the group to have
     void TintEnemy(GameObject enemy)
     {
         Color tempColor = GetRandomColor();
-        SpriteRenderer[] spriteRend = (enemy.GetComponentsInChildren<SpriteRenderer>()) as SpriteRenderer[];
+        SpriteRenderer[] spriteRend = enemy.GetComponentsInChildren<SpriteRenderer>();
         for (int i = 0, l = spriteRend.Length; i < l; i++)
         {
             spriteRend[i].color = tempColor;
