@@ -28,7 +28,7 @@ public class CrystalPiranha : BasePathFindingAI{
 	{
 		if(MultiTagsHelperMethods.HasTag(other.gameObject, "Player"))
 		{
-			playerController.TakeDamage((int)((float)fishDamage * Random.Range(0.8f, 1.2f)));
+			playerController.TakeDamage((int)(fishDamage * Random.Range(0.8f, 1.2f)));
 			Vector3 pushDirection = other.transform.position - transform.position; 
 			playerController.TakeKnockBack(pushDirection, 300f);
 			AudioManager.Play(gameObject, "VO/Enemies/CrystalBiome/PiranhaFish/Piranha_attack");

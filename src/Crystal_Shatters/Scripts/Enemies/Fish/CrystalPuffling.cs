@@ -86,7 +86,7 @@ public class CrystalPuffling : BasePathFindingAI
 	{
 		if(MultiTagsHelperMethods.HasTag(other.gameObject, "Player") && canDamagePlayer)
 		{
-			playerController.TakeDamage((int)((float)fishDamage * Random.Range(0.8f, 1.2f)));
+			playerController.TakeDamage((int)(fishDamage * Random.Range(0.8f, 1.2f)));
 			Vector3 pushDirection = other.transform.position - transform.position; 
             playerController.TakeKnockBack(pushDirection, puffKnockBack);
 		}
