@@ -66,7 +66,7 @@ public class CrystalPuffer : BasePathFindingAI {
 		}
 		float step = 2 * Mathf.PI / numSpikes;
 		float theta = 0;
-		GameObject[] g = new GameObject[(int)numSpikes];
+		GameObject[] spawnedSpikes = new GameObject[(int)numSpikes];
 		StartCoroutine("GrowCollider");
 		canDamagePlayer = true;
 		bool hasPuffedColliders = false;
@@ -77,28 +77,28 @@ public class CrystalPuffer : BasePathFindingAI {
 				for (int i = 0; i < numSpikes; i++) {
 					circlePoint.x = Mathf.Cos(theta);
 					circlePoint.y = Mathf.Sin(theta);
-					g[i] = Instantiate(spikes, transform.position + circlePoint * spikeRadius, Quaternion.identity) as GameObject;
-					g[i].GetComponent<BaseProjectile>().direction = Mathg.GetHeading(theta - Mathf.PI / 2);
-					g[i].GetComponent<BaseProjectile>().speed /= 5;
+					spawnedSpikes[i] = Instantiate(spikes, transform.position + circlePoint * spikeRadius, Quaternion.identity) as GameObject;
+					spawnedSpikes[i].GetComponent<BaseProjectile>().direction = Mathg.GetHeading(theta - Mathf.PI / 2);
+					spawnedSpikes[i].GetComponent<BaseProjectile>().speed /= 5;
 					theta += step;
-					g[i].transform.SetParent(transform);
+					spawnedSpikes[i].transform.SetParent(transform);
 				}
 				yield return null; // wait for once frame there for projectiles to setup.
 			}
 		}
 		animator.speed = 0;
 		for (int i = 0; i < numSpikes; i++) {
-			if (g[i] != null) {
-				g[i].GetComponent<BaseProjectile>().speed = 0;
+			if (spawnedSpikes[i] != null) {
+				spawnedSpikes[i].GetComponent<BaseProjectile>().speed = 0;
 			}
 		}
 		step = 2 * Mathf.PI / numSpikes;
 		theta = 0;
 		for (int i = 0; i < numSpikes; i++) {
-			if (g[i] != null) {
-				g[i].GetComponent<BaseProjectile>().speed = projectileSpeed;
-				g[i].transform.SetParent(null);
-				g[i].GetComponent<BaseProjectile>().direction = Mathg.GetHeading(theta - Mathf.PI / 2);
+			if (spawnedSpikes[i] != null) {
+				spawnedSpikes[i].GetComponent<BaseProjectile>().speed = projectileSpeed;
+				spawnedSpikes[i].transform.SetParent(null);
+				spawnedSpikes[i].GetComponent<BaseProjectile>().direction = Mathg.GetHeading(theta - Mathf.PI / 2);
 			}
 			theta += step;
 		}
@@ -131,8 +131,8 @@ public class CrystalPuffer : BasePathFindingAI {
 	void OnTriggerEnter2D (Collider2D other) {
         if (other.gameObject.HasTag("Player") && canDamagePlayer) { // if spikes are reaching out
             playerController.TakeDamage((int)(fishDamage * Random.Range(0.8f, 1.2f)));
-            Vector3 p = other.transform.position - transform.position;
-            playerController.TakeKnockBack(p, puffKnockBack);
+            Vector3 pushDirection = other.transform.position - transform.position;
+            playerController.TakeKnockBack(pushDirection, puffKnockBack);
         }
         if (other.gameObject.HasTag("HarpoonProjectile")) {
         	harpoon = other.gameObject;

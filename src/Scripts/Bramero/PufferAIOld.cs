@@ -114,8 +114,8 @@ public class PufferAIOld : BigFishAI {
 		for (int i = 0; i < numSpikes; i++) {
 			circlePoint.x = Mathf.Cos(theta);
 			circlePoint.y = Mathf.Sin(theta);
-			GameObject g = Instantiate(spikes, transform.position + circlePoint * spikeRadius, Quaternion.identity) as GameObject;
-			g.GetComponent<BaseProjectile>().direction = Mathg.GetHeading(theta - Mathf.PI / 2);
+			GameObject spike = Instantiate(spikes, transform.position + circlePoint * spikeRadius, Quaternion.identity) as GameObject;
+			spike.GetComponent<BaseProjectile>().direction = Mathg.GetHeading(theta - Mathf.PI / 2);
 			theta += step;
 		}
 		yield return new WaitForSeconds(attackCooldown);
