@@ -234,11 +234,11 @@ public class CrystalKingFish : BasePathFindingAI {
 
 		playerController.isBoosting = true;
 
-		Vector2 v = targetTransform.position - player.position;
-		v = RotateVector(v, 0.01f);
+		Vector2 pushDirection = targetTransform.position - player.position;
+		pushDirection = RotateVector(pushDirection, 0.01f);
 
 		Vector3 euler = player.transform.eulerAngles;
-		euler.z = Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg - 90f;
+		euler.z = Mathf.Atan2(pushDirection.y, pushDirection.x) * Mathf.Rad2Deg - 90f;
 		player.transform.eulerAngles = euler;
 
 		playerController.thrusters.SetThrusterMode(ThrusterMode.BoostHigh);

@@ -102,8 +102,8 @@ public class ShooterAI : BigFishAI {
 				}
 
 				// Actually fire the projectile
-				GameObject g = Instantiate (projectile, transform.position, Quaternion.identity) as GameObject;
-				g.GetComponent<BaseProjectile>().direction = Seek(target.position);
+				GameObject shot = Instantiate (projectile, transform.position, Quaternion.identity) as GameObject;
+				shot.GetComponent<BaseProjectile>().direction = Seek(target.position);
 
 				// Wait until the animation finishes
 				while (anim.GetCurrentAnimatorStateInfo(0).normalizedTime < 1) {
