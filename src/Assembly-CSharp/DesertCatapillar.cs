@@ -16,7 +16,7 @@ public class DesertCatapillar : BasePathFindingAI
 
     public FishDamage rightHorn;
 
-    private SpriteRenderer[] spriteRenderers2;
+    private SpriteRenderer[] bodyRenderers;
 
     public GameObject sandConeParticlesPrefab;
 
@@ -49,10 +49,10 @@ public class DesertCatapillar : BasePathFindingAI
         isLookingAtHeading = true;
         usingPathfinding = false;
         nonPathfindingAcceleration = 1.5f * Random.Range(0.7f, 1.2f);
-        spriteRenderers2 = GetComponentsInChildren<SpriteRenderer>();
-        for (int i = 0; i < spriteRenderers2.Length; i++)
+        bodyRenderers = GetComponentsInChildren<SpriteRenderer>();
+        for (int i = 0; i < bodyRenderers.Length; i++)
         {
-            spriteRenderers2[i].sortingOrder -= 15;
+            bodyRenderers[i].sortingOrder -= 15;
         }
     }
 

@@ -10,7 +10,7 @@ public class DesertCatapillar2 : BasePathFindingAI
     private float originalUpdateSpeedReducer;
     public FishDamage leftHorn;
     public FishDamage rightHorn;
-    private SpriteRenderer[] spriteRenderers2;
+    private SpriteRenderer[] bodyRenderers;
     public GameObject sandConeParticlesPrefab;
     public Transform[] puffPositions;
     public Transform forwardPoint;
@@ -37,16 +37,16 @@ public class DesertCatapillar2 : BasePathFindingAI
         lookAtPlayerSpeed = lookAtPlayerSpeed * Random.Range(0.6f, 1.2f);
         circleDistance = circleDistance * Random.Range(0.55f, 1.2f);
         circleTurnRight = true;
-        spriteRenderers2 = GetComponentsInChildren<SpriteRenderer>();
-        for (int i = 0; i < spriteRenderers2.Length; i++)
+        bodyRenderers = GetComponentsInChildren<SpriteRenderer>();
+        for (int i = 0; i < bodyRenderers.Length; i++)
         {
-            if (spriteRenderers2[i].sortingOrder >= 0)
+            if (bodyRenderers[i].sortingOrder >= 0)
             {
-                spriteRenderers2[i].sortingOrder = (spriteRenderers2[i].sortingOrder * -1) - 25;
+                bodyRenderers[i].sortingOrder = (bodyRenderers[i].sortingOrder * -1) - 25;
             }
             else
             {
-                spriteRenderers2[i].sortingOrder = spriteRenderers2[i].sortingOrder - 25;
+                bodyRenderers[i].sortingOrder = bodyRenderers[i].sortingOrder - 25;
             }
         }
         usingPathfinding = false;

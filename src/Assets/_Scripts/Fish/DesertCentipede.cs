@@ -4,7 +4,7 @@ public class DesertCentipede : BasePathFindingAI
 {
     [Header("Desert Centipede")]
     private Animator[] legAnimators;
-    private SpriteRenderer[] spriteRenderers2;
+    private SpriteRenderer[] bodyRenderers;
     public Transform forwardPoint;
     private Vector3 lookPoint;
     public float turnLengthTemp;
@@ -23,16 +23,16 @@ public class DesertCentipede : BasePathFindingAI
         }
         turnLengthTemp = turnLength;
         turnTimerTemp = turnUpdateTimer;
-        spriteRenderers2 = GetComponentsInChildren<SpriteRenderer>();
-        for (int i = 0; i < spriteRenderers2.Length; i++)
+        bodyRenderers = GetComponentsInChildren<SpriteRenderer>();
+        for (int i = 0; i < bodyRenderers.Length; i++)
         {
-            if (spriteRenderers2[i].sortingOrder >= 0)
+            if (bodyRenderers[i].sortingOrder >= 0)
             {
-                spriteRenderers2[i].sortingOrder = (spriteRenderers2[i].sortingOrder * -1) - 25;
+                bodyRenderers[i].sortingOrder = (bodyRenderers[i].sortingOrder * -1) - 25;
             }
             else
             {
-                spriteRenderers2[i].sortingOrder = spriteRenderers2[i].sortingOrder - 25;
+                bodyRenderers[i].sortingOrder = bodyRenderers[i].sortingOrder - 25;
             }
         }
         usingPathfinding = false;

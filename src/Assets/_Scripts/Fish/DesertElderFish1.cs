@@ -407,10 +407,10 @@ public class DesertElderFish1 : BasePathFindingAI
                         newPiranha.GetComponent<BasePathFindingAI>().enabled = true;
                         newPiranha.GetComponent<BasePathFindingAI>().isAttacking = true;
                         newPiranha.name = "Beetleling";
-                        SpriteRenderer[] spriteRenderers2 = newPiranha.GetComponentsInChildren<SpriteRenderer>();
-                        for (int j = 0; j < spriteRenderers2.Length; j++)
+                        SpriteRenderer[] piranhaRenderers = newPiranha.GetComponentsInChildren<SpriteRenderer>();
+                        for (int j = 0; j < piranhaRenderers.Length; j++)
                         {
-                            spriteRenderers2[j].sortingOrder -= 30;
+                            piranhaRenderers[j].sortingOrder -= 30;
                         }
                         Destroy(piranhaSpawnedAtDeath[i].gameObject);
                     }

@@ -25,7 +25,7 @@ public class DesertSnake : BasePathFindingAI {
 	bool hasSwapped = false;
 	float originalAttackTimer;
 
-	private SpriteRenderer[] spriteRenderers2; // For Changing Sprite Order
+	private SpriteRenderer[] bodyRenderers; // For Changing Sprite Order
 	public BoxCollider2D mouth;
 
     //---------- Initialize ----------
@@ -53,10 +53,10 @@ public class DesertSnake : BasePathFindingAI {
 		usingPathfinding = false;
 
 		//Get all Sprite Renderers and Change Sprite Layer Order
-		spriteRenderers2 = GetComponentsInChildren<SpriteRenderer>();
-		for(int s = 0; s < spriteRenderers2.Length; s++)
+		bodyRenderers = GetComponentsInChildren<SpriteRenderer>();
+		for(int s = 0; s < bodyRenderers.Length; s++)
 		{
-			spriteRenderers2[s].sortingOrder -= 25;
+			bodyRenderers[s].sortingOrder -= 25;
 		}
 	}
 	

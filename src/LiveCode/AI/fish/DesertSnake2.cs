@@ -6,7 +6,7 @@ public class DesertSnake2 : BasePathFindingAI {
 	
 	//---------- Special AI (Press) ---------
 	[Header("Desert Snake")]
-	private SpriteRenderer[] spriteRenderers2; // For Changing Sprite Order
+	private SpriteRenderer[] bodyRenderers; // For Changing Sprite Order
 	public Transform forwardPoint;
 	private Vector3 lookPoint;
 	
@@ -37,16 +37,16 @@ public class DesertSnake2 : BasePathFindingAI {
 		turnTimerTemp = turnUpdateTimer;
 		
 		//Get all Sprite Renderers and Change Sprite Layer Order
-		spriteRenderers2 = GetComponentsInChildren<SpriteRenderer>();
-		for(int s = 0; s < spriteRenderers2.Length; s++)
+		bodyRenderers = GetComponentsInChildren<SpriteRenderer>();
+		for(int s = 0; s < bodyRenderers.Length; s++)
 		{
-			if(spriteRenderers2[s].sortingOrder >= 0)
+			if(bodyRenderers[s].sortingOrder >= 0)
 			{
-				spriteRenderers2[s].sortingOrder = (spriteRenderers2[s].sortingOrder*-1) - 25;
+				bodyRenderers[s].sortingOrder = (bodyRenderers[s].sortingOrder*-1) - 25;
 			}
 			else
 			{
-				spriteRenderers2[s].sortingOrder -= 25;
+				bodyRenderers[s].sortingOrder -= 25;
 			}
 		}
 
