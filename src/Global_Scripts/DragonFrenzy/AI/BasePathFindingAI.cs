@@ -1283,8 +1283,8 @@ public class BasePathFindingAI : PolyNavAgent {
 							continue;
 						}
 						if (miniMapIcons[i].GetComponent<Renderer>() != null){
-						Color color1 = miniMapIcons[i].GetComponent<Renderer>().material.color;
-						miniMapIcons[i].GetComponent<Renderer>().material.color = color1;
+						Color iconColor = miniMapIcons[i].GetComponent<Renderer>().material.color;
+						miniMapIcons[i].GetComponent<Renderer>().material.color = iconColor;
 					} else {
 						miniMapIcons.Remove(miniMapIcons[i]);
 						miniMapIconParents.Remove(miniMapIconParents[i]);
