@@ -337,7 +337,7 @@ public class CrystalElderFish : BasePathFindingAI
                     projectile = Object.Instantiate(elderFishProjectile, elderFishRightSpawnLocation.position, Quaternion.identity) as GameObject;
                 }
                 Vector3 eulerAngles = projectile.transform.eulerAngles;
-                eulerAngles.z = Mathf.Atan2(shootDir.y, shootDir.x) * 57.29578f - 90f;
+                eulerAngles.z = Mathf.Atan2(shootDir.y, shootDir.x) * Mathf.Rad2Deg - 90f;
                 projectile.transform.eulerAngles = eulerAngles;
                 BaseProjectile baseProjectile = projectile.GetComponent<BaseProjectile>();
                 baseProjectile.speed = projectileSpeed;
@@ -375,7 +375,7 @@ public class CrystalElderFish : BasePathFindingAI
             shootDir = RotateVector(shootDir, angleOffset);
             projectile = Object.Instantiate(elderFishProjectile, elderFishSpawnLocation.position, Quaternion.identity) as GameObject;
             Vector3 eulerAngles = projectile.transform.eulerAngles;
-            eulerAngles.z = Mathf.Atan2(shootDir.y, shootDir.x) * 57.29578f - 90f;
+            eulerAngles.z = Mathf.Atan2(shootDir.y, shootDir.x) * Mathf.Rad2Deg - 90f;
             projectile.transform.eulerAngles = eulerAngles;
             BaseProjectile baseProjectile = projectile.GetComponent<BaseProjectile>();
             baseProjectile.speed = projectileSpeed;

@@ -122,7 +122,7 @@ public class DesertCatapillar2 : BasePathFindingAI
             lookDir = (transform.position - player.position).normalized;
         }
         euler = transform.eulerAngles;
-        euler.z = Mathf.LerpAngle(euler.z, (Mathf.Atan2(lookDir.y, lookDir.x)) * 57.29578f - 90, lookAtHeadingSpeed * Time.deltaTime);
+        euler.z = Mathf.LerpAngle(euler.z, (Mathf.Atan2(lookDir.y, lookDir.x)) * Mathf.Rad2Deg - 90, lookAtHeadingSpeed * Time.deltaTime);
         transform.eulerAngles = euler;
         lookAtEuler = euler;
     }

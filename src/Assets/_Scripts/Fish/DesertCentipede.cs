@@ -87,7 +87,7 @@ public class DesertCentipede : BasePathFindingAI
             lookDir = (-player.position - transform.position).normalized;
         }
         euler = transform.eulerAngles;
-        euler.z = Mathf.LerpAngle(euler.z, (Mathf.Atan2(lookDir.y, lookDir.x)) * 57.29578f - 90, lookAtHeadingSpeed * Time.deltaTime);
+        euler.z = Mathf.LerpAngle(euler.z, (Mathf.Atan2(lookDir.y, lookDir.x)) * Mathf.Rad2Deg - 90, lookAtHeadingSpeed * Time.deltaTime);
         transform.eulerAngles = euler;
         lookAtEuler = euler;
     }

@@ -298,7 +298,7 @@ public class DesertElderFish1 : BasePathFindingAI
             broodling.GetComponent<Rigidbody2D>().AddForce(direction * force);
             piranhaBabies.Add(broodling.transform);
             Vector3 euler = broodling.transform.eulerAngles;
-            euler.z = (Mathf.Atan2(direction.y, direction.x)) * 57.29578f - 90;
+            euler.z = (Mathf.Atan2(direction.y, direction.x)) * Mathf.Rad2Deg - 90;
             broodling.transform.eulerAngles = euler;
             GameObject temp = (GameObject)Instantiate(spawnBeetleParticles, pussSpawnPoints[i].position, pussSpawnPoints[i].rotation);
             temp.transform.SetParent(piranhaSpawnPoint);
