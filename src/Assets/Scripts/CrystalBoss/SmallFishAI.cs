@@ -187,7 +187,7 @@ public class SmallFishAI : BaseAI {
         private Vector2 Separate() {
 
                 Vector2 sum = new Vector2();
-                int num = 0;
+                int neighborCount = 0;
 
                 // Iterate through all the boids
                 float dist;
@@ -201,13 +201,13 @@ public class SmallFishAI : BaseAI {
                                 Vector2 near = (Vector2)(transform.position - swimmer.transform.position).normalized;
                                 near /= dist;
                                 sum += near;
-                                num++;
+                                neighborCount++;
                         }
                 }
 
-                if (num > 0) {
+                if (neighborCount > 0) {
 
-                        sum /= num;
+                        sum /= neighborCount;
                 }
 
                 // As long as we are not trying to go to our desired destination
@@ -227,7 +227,7 @@ public class SmallFishAI : BaseAI {
         private Vector2 Align() {
 
                 Vector2 sum = new Vector2();
-                int num = 0;
+                int neighborCount = 0;
 
                 float dist;
                 foreach (GameObject swimmer in family) {
@@ -238,14 +238,14 @@ public class SmallFishAI : BaseAI {
                         if (dist > 0 && dist < neighborDistance) {
 
                                 sum += swimmer.GetComponent<Rigidbody2D>().velocity;
-                                num++;
+                                neighborCount++;
                         }
                 }
 
-                if (num > 0) {
+                if (neighborCount > 0) {
 
                         // Scale it and clamp it to max speed
-                        sum /= num;
+                        sum /= neighborCount;
                         sum = sum.normalized;
                         sum *= maxAccel;
                         Vector2 steer = sum - GetComponent<Rigidbody2D>().velocity;
@@ -261,7 +261,7 @@ public class SmallFishAI : BaseAI {
         private Vector2 Cohesion() {
 
                 Vector2 sum = new Vector2();
-                int num = 0;
+                int neighborCount = 0;
 
                 float dist;
                 foreach (GameObject swimmer in family) {
@@ -272,13 +272,13 @@ public class SmallFishAI : BaseAI {
                         if (dist > 0 && dist < neighborDistance) {
 
                                 sum += (Vector2)swimmer.transform.position;
-                                num++;
+                                neighborCount++;
                         }
                 }
 
-                if (num > 0) {
+                if (neighborCount > 0) {
 
-                        sum /= num;
+                        sum /= neighborCount;
 
                         return Seek(sum);
 
