@@ -309,30 +309,30 @@ public class FishDrops : MonoBehaviour {
 						
 						else if (randomRuneQuality > chanceOfCommonRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune-magicFindAjustment)
 						{
-							int newCommonConsumable = Random.Range (0, uncommonConsumables.Length);
+							int newUncommonConsumable = Random.Range (0, uncommonConsumables.Length);
 							
-							newRune = Instantiate (uncommonConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (uncommonConsumables[newUncommonConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 						else if (randomRuneQuality-magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune)
 						{						
-							int newCommonConsumable = Random.Range (0, rareConsumables.Length);
+							int newRareConsumable = Random.Range (0, rareConsumables.Length);
 							
-							newRune = Instantiate (rareConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (rareConsumables[newRareConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 						else if (randomRuneQuality-magicFindAjustment > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune)
 						{						
-							int newCommonConsumable = Random.Range (0, epicConsumables.Length);
+							int newEpicConsumable = Random.Range (0, epicConsumables.Length);
 							
-							newRune = Instantiate (epicConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (epicConsumables[newEpicConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 						else if (randomRuneQuality > chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune && randomRuneQuality <= chanceOfCommonRune + chanceOfUncommonRune + chanceOfRareRune + chanceOfEpicRune + chanceOfLegendaryRune)
 						{						
-							int newCommonConsumable = Random.Range (0, legendaryConsumables.Length);
+							int newLegendaryConsumable = Random.Range (0, legendaryConsumables.Length);
 							
-							newRune = Instantiate (legendaryConsumables[newCommonConsumable], transform.position, transform.rotation) as GameObject;
+							newRune = Instantiate (legendaryConsumables[newLegendaryConsumable], transform.position, transform.rotation) as GameObject;
 						}
 						
 					}else if (randomRuneType > chanceOfConsumableRuneType && randomRuneType <= chanceOfConsumableRuneType + chanceOfBoatRuneType)
