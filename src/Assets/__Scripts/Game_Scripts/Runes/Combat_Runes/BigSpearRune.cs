@@ -20,7 +20,7 @@ public class BigSpearRune : BaseRune {
     public override void OnUnequip()
     {
         spearManager.sizeModifier -= sizeModifier;
-        spearManager.spearHeld.transform.localScale = new Vector3(1f + 1f * spearManager.sizeModifier, 1f + 1f * spearManager.sizeModifier, 1f + 1f * spearManager.sizeModifier);
+        spearManager.spearHeld.transform.localScale = new Vector3(1f + spearManager.sizeModifier, 1f + spearManager.sizeModifier, 1f + spearManager.sizeModifier);
         base.OnUnequip();
     }
 
